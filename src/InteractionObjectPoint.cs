@@ -1,0 +1,22 @@
+using UnityEngine;
+using RootMotion.FinalIK;
+
+
+
+/// <summary>
+/// Has no behaviour of its own. Start and Update are empty.
+/// </summary>
+public class InteractionObjectPoint : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SurfaceScroll : MonoBehaviour {
+
+	public Vector2 bumpMap1Speed;
+	Vector2 bumpMap1UV;
+
+	Renderer rend;
+
+	// Use this for initialization
+	void Start () {
+		// Runs once in Start, so inspector speeds are ten times the UV offset per second.
+		bumpMap1Speed /= 10;
+		rend = GetComponent<Renderer>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		// The offset comes straight from Time.time, not from a running sum.
+		bumpMap1UV.x = Time.time * bumpMap1Speed.x;
+		bumpMap1UV.y = Time.time * bumpMap1Speed.y;
+
+		rend.material.SetTextureOffset("_MainTex", bumpMap1UV);
+	}
+}
