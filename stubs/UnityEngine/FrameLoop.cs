@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public static class FrameLoop
+    public static partial class FrameLoop
     {
         /// <summary>Scaled-less length of one simulated frame in seconds.</summary>
         public static float FrameDuration = 1f / 60f;
@@ -278,9 +278,9 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
+    public partial class YieldInstruction { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed partial class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -298,19 +298,19 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed partial class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForSecondsRealtime
+    public partial class WaitForSecondsRealtime
     {
         public float waitTime { get; set; }
         public WaitForSecondsRealtime(float time) { waitTime = time; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed partial class WaitForEndOfFrame : YieldInstruction { }
 
-    public class AsyncOperation : YieldInstruction
+    public partial class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }

@@ -11,7 +11,7 @@ namespace UnityEngine
     public enum FindObjectsSortMode { None, InstanceID }
     public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
-    public class Object
+    public partial class Object
     {
         static int lastId;
         int instanceId = ++lastId;
@@ -172,7 +172,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class GameObject : Object
+    public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal SceneData sceneData;
@@ -307,7 +307,7 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
     }
 
-    public class Component : Object
+    public partial class Component : Object
     {
         internal GameObject owner;
         internal bool awoken, started;
@@ -332,7 +332,7 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => owner.GetComponentsInParent<T>(includeInactive);
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         internal bool enabledState = true;
         public bool enabled
@@ -349,7 +349,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled => enabledState && owner != null && owner.activeInHierarchy && !isDestroyed;
     }
 
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => FrameLoop.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
@@ -369,7 +369,7 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
     }
 
-    public class ScriptableObject : Object
+    public partial class ScriptableObject : Object
     {
         public ScriptableObject() { FrameLoop.scriptableObjects.Add(this); }
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
-    public static class Time
+    public static partial class Time
     {
         static float scaledDelta, unscaledDelta;
         internal static bool inFixedStep;
@@ -46,7 +46,7 @@ namespace UnityEngine
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
-    public static class Debug
+    public static partial class Debug
     {
         static void Write(LogType type, object message)
         {
@@ -81,7 +81,7 @@ namespace UnityEngine
         Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
-    public static class Application
+    public static partial class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
@@ -106,7 +106,7 @@ namespace UnityEngine
     }
 
     /// <summary>The engine's player preferences, kept as JSON in PlayerPrefs.json under Application.persistentDataPath.</summary>
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         static Dictionary<string, object> values;
         static string loadedFrom;
@@ -137,7 +137,7 @@ namespace UnityEngine
     }
 
     /// <summary>The game's Resources folders: no assets ship with the scripts, so nothing is found.</summary>
-    public static class Resources
+    public static partial class Resources
     {
         public static Object Load(string path) => null;
         public static T Load<T>(string path) where T : Object => null;
@@ -147,7 +147,7 @@ namespace UnityEngine
     }
 
     /// <summary>The engine's JSON: public and [SerializeField] fields only, as JsonUtility does; handed on to Newtonsoft.Json.</summary>
-    public static class JsonUtility
+    public static partial class JsonUtility
     {
         class FieldsOnly : DefaultContractResolver
         {

@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
         public readonly List<GameObject> roots = new List<GameObject>();
     }
 
-    public struct Scene
+    public partial struct Scene
     {
         internal readonly SceneData data;
         internal Scene(SceneData data) { this.data = data; }
@@ -35,7 +35,7 @@ namespace UnityEngine.SceneManagement
         public override int GetHashCode() => data?.handle ?? 0;
     }
 
-    public static class SceneManager
+    public static partial class SceneManager
     {
         static readonly List<SceneData> scenes = new List<SceneData>();
         static readonly List<string> buildScenes = new List<string>();

@@ -28,7 +28,7 @@ namespace UnityEngine
     }
 
     /// <summary>A set of layers. Layer names come from the project's settings: the built-in ones, and each other name a slot of its own.</summary>
-    public struct LayerMask
+    public partial struct LayerMask
     {
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
         int mask;
@@ -54,7 +54,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Keyframe
+    public partial struct Keyframe
     {
         public float time, value, inTangent, outTangent;
         public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
@@ -63,7 +63,7 @@ namespace UnityEngine
 
     /// <summary>A curve of keys, evaluated by cubic Hermite interpolation between them and clamped outside.</summary>
     [Serializable]
-    public class AnimationCurve
+    public partial class AnimationCurve
     {
         public Keyframe[] keys = new Keyframe[0];
         public AnimationCurve() { }
@@ -86,7 +86,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution
+    public partial struct Resolution
     {
         public int width { get; set; }
         public int height { get; set; }
