@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Audio;
-using Photon.Pun;
 
 /// <summary>
 /// Persistent hub that exposes its child audio event components through static fields.

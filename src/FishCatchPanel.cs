@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Photon.Pun;
 using Rewired;
 using DG.Tweening;
 using System;

@@ -1,4 +1,3 @@
-using Photon.Realtime;
 using QFSW.QC;
 using Sirenix.Utilities;
 using System;

@@ -1,8 +1,5 @@
-using ExitGames.Client.Photon;
 using HeathenEngineering.SteamworksIntegration.API;
 using Newtonsoft.Json;
-using Photon.Pun;
-using Photon.Realtime;
 using QFSW.QC;
 using QFSW.QC.Actions;
 using UFSNet;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Photon.Pun;
 
 /// <summary>
 /// Keeps a body near the water height and probes terrain and surface on each physics step. It

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Photon.Pun;
-using Photon.Realtime;
 
 
 /// <summary>
