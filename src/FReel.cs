@@ -6,7 +6,6 @@ using KWS;
 using System;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.PostProcessing;
-using UFS2.Game;
 using UFS2.Gameplay;
 
 /// <summary>

@@ -1,19 +1,13 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UFS2.Services;
 using System.Numerics;
 using Rewired;
 using System.Collections.Generic;
 using System.Linq;
 using Steamworks;
-using UFS2.Saving;
 using UFS2.Gameplay;
 using UFS2.Tokens;
-using UFS2.Server;
-using UFS2.Server.Models;
-using UFS2.Advertisements;
-using SocketIOClient;
 using Firesplash.UnityAssets.SocketIO;
 using UnityEngine.SceneManagement;
 

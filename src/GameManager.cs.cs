@@ -4,10 +4,6 @@ using Rewired;
 using SojaExiles;
 using Steamworks;
 using TMPro;
-using UFS2;
-using UFS2.Assets.UFS2.Scripts.Soda;
-using UFS2.PickUps;
-using UFS2.RecoverSystem;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

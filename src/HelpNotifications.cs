@@ -1,4 +1,3 @@
-using TutorialHandler;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using Obi;
 using Photon.Pun;
 using System.Collections.Generic;
-using UFSNet;
 using UnityEngine;
 
 public class MultiplayerRodSupportSpawner : MonoBehaviour 

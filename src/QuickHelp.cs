@@ -1,5 +1,3 @@
-using InputHelper;
-using LoaderBundles;
 using UFS2.Gameplay;
 using UnityEngine;
 using UnityEngine.InputSystem;

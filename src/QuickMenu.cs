@@ -1,4 +1,3 @@
-using TutorialHandler;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

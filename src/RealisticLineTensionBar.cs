@@ -1,5 +1,3 @@
-using InputHelper;
-using LoaderBundles;
 using UnityEngine;
 using UnityEngine.UI;
 using static GameManager;

@@ -1,5 +1,3 @@
-using Project.Gameplay.Events;
-using Project.ScriptableObjects;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -6,8 +6,6 @@ using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using CI.QuickSave;
-using ES3Types;
 using FIMSpace.Generating;
 using Newtonsoft.Json;
 using UnityEngine.Networking;

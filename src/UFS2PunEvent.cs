@@ -5,7 +5,6 @@ using Photon.Pun;
 using Photon.Realtime;
 using QFSW.QC;
 using QFSW.QC.Actions;
-using UFSNet;
 using UnityEngine;
 using static UnityEngine.Analytics.IAnalytic;
 
