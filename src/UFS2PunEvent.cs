@@ -2,7 +2,6 @@ using HeathenEngineering.SteamworksIntegration.API;
 using Newtonsoft.Json;
 using QFSW.QC;
 using QFSW.QC.Actions;
-using UFSNet;
 using UnityEngine;
 using static UnityEngine.Analytics.IAnalytic;
 
