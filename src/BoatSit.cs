@@ -32,7 +32,7 @@ public class BoatSit : MonoBehaviour
         }
     }
 
-    public void SitDown(PlayerCharacter playerCharacter)
+    public void SitDown(FPlayer playerCharacter)
     {
 
     }

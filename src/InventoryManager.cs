@@ -237,7 +237,7 @@ public class InventoryManager : MonoBehaviour
         int listID = GameManager.Instance.GetIndexByItemId(GameManager.ItemType.Accesories, gameAccesoryID);
         // Only supported accessories spawn a model; others are just consumed. The previous support
         // is destroyed first, so only one is placed at a time.
-        if (GameManager.Instance.gameAccesories[listID].type == GameManager.ItemUseType.supported) // rodsupport
+        if (GameManager.Instance.gameAccesories[listID].type == GameManager.GameAccesories.Type.RodSupport) // rodsupport
         {
             if (currentAccesory)
             {

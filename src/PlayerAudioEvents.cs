@@ -1,0 +1,6 @@
+// The player's audio events, one of AudioEventController's child components.
+using UnityEngine;
+
+public class PlayerAudioEvents : MonoBehaviour
+{
+}

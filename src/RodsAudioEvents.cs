@@ -1,0 +1,6 @@
+// The rods' audio events, one of AudioEventController's child components.
+using UnityEngine;
+
+public class RodsAudioEvents : MonoBehaviour
+{
+}
