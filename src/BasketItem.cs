@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Steamworks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using JetBrains.Annotations;
 using KWS;
 using Obvious.Soap;
 using QFSW.QC.Actions;
-using Rewired;
 using Sirenix.Serialization;
 using Steamworks;
 using TMPro;

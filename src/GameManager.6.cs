@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using Rewired;
 using Sirenix.Utilities;
 using UnityEngine.EventSystems;
 using DG.Tweening;

@@ -1,4 +1,3 @@
-using Steamworks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

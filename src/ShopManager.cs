@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Rewired;
 using SRF;
 using SRF.UI;
 using SRF.UI.Layout;

@@ -13,7 +13,6 @@ using QFSW.QC;
 using TMPro;
 using System.Linq;
 using Firesplash.UnityAssets.SocketIO;
-using HeathenEngineering.Scriptable;
 using DG.Tweening.Plugins;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rewired;
 using QFSW.QC;
 using UnityEngine.UI;
 using FIMSpace.FProceduralAnimation;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine.Audio;
 using UnityEngine;
-using Rewired;
 using System;
 using SFB;
 using QFSW.QC;
@@ -40,11 +39,9 @@ using UnityEngine.Rendering;
 using UFS2.Gameplay;
 using UnityEngine.Rendering.PostProcessing;
 using DG.Tweening.Core;
-using Rewired.Dev;
 using SRDebugger;
 using Cinemachine;
 using UnityEngine.SceneManagement;
-using Steamworks;
 
 /// <summary>
 /// Runs the tutorial. It swaps the player's gear for the tutorial set, steps through the lessons in

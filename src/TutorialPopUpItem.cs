@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using UnityEngine.Audio;
 using UnityEngine;
-using Rewired;
 using SFB;
 using QFSW.QC;
 using UnityEngine.UI;
@@ -38,13 +37,11 @@ using UFS2.Gameplay;
 using UnityEngine.Rendering.PostProcessing;
 using DG.Tweening.Core;
 using Firesplash.UnityAssets.SocketIO;
-using Rewired.Dev;
 using SRDebugger;
 using Cinemachine;
 using UFS2.Equipment;
 using UnityEngine.SceneManagement;
 using static UFS2.Scripts.Gameplay.FishSpot.FishingLine;
-using Rewired.UI;
 
 /// <summary>
 /// A lesson pop-up. TutorialManager owns it and destroys it when closed.

@@ -1,5 +1,4 @@
 using ExitGames.Client.Photon;
-using HeathenEngineering.SteamworksIntegration.API;
 using Newtonsoft.Json;
 using Photon.Pun;
 using Photon.Realtime;

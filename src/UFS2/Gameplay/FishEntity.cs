@@ -11,7 +11,6 @@ using sc3d.trailblazer.core;
 using UnityEngine;
 using UFS2.ScriptableObjects;
 using Random = UnityEngine.Random;
-using Rewired;
 using System.Linq;
 using DistantLands.Cozy.Data;
 using Sirenix.Utilities;

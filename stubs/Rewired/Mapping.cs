@@ -1,0 +1,114 @@
+// Stand-in for Rewired (input library): keyboard and mouse maps and the user data store that saves them to a file.
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace Rewired
+{
+    public class ActionElementMap
+    {
+        public string actionDescriptiveName { get; }
+        public ActionElementMap(string actionDescriptiveName) { this.actionDescriptiveName = actionDescriptiveName; }
+    }
+
+    public abstract class ControllerMap
+    {
+        public IList<ActionElementMap> ButtonMaps { get; } = new List<ActionElementMap>();
+    }
+
+    public class KeyboardMap : ControllerMap { }
+
+    public class MouseMap : ControllerMap
+    {
+        public IList<ActionElementMap> AxisMaps { get; } = new List<ActionElementMap>();
+    }
+
+    /// <summary>
+    /// The default maps stand for the editor data of Rewired's Input Manager (empty unless filled through DefaultMap).
+    /// A saved-or-default map is the player's own map: the one loaded by the user data store, else a copy of the
+    /// default kept from then on, so that changes to it are saved.
+    /// </summary>
+    public sealed class MappingHelper
+    {
+        readonly Dictionary<string, ControllerMap> defaults = new Dictionary<string, ControllerMap>();
+        internal readonly Dictionary<string, ControllerMap> saved = new Dictionary<string, ControllerMap>();
+
+        public KeyboardMap GetKeyboardMapInstance(int categoryId, int layoutId) => Copy(DefaultMap<KeyboardMap>(categoryId, layoutId));
+        public MouseMap GetMouseMapInstance(int categoryId, int layoutId) => Copy(DefaultMap<MouseMap>(categoryId, layoutId));
+        public KeyboardMap GetKeyboardMapInstanceSavedOrDefault(int controllerId, int categoryId, int layoutId) => SavedOrDefault<KeyboardMap>(controllerId, categoryId, layoutId);
+        public MouseMap GetMouseMapInstanceSavedOrDefault(int controllerId, int categoryId, int layoutId) => SavedOrDefault<MouseMap>(controllerId, categoryId, layoutId);
+
+        /// <summary>For tests and the start (not in Rewired): the default map of a kind, to fill as the editor data would.</summary>
+        public T DefaultMap<T>(int categoryId, int layoutId) where T : ControllerMap, new()
+        {
+            string key = typeof(T).Name + "/" + categoryId + "/" + layoutId;
+            if (!defaults.TryGetValue(key, out var map)) defaults[key] = map = new T();
+            return (T)map;
+        }
+
+        T SavedOrDefault<T>(int controllerId, int categoryId, int layoutId) where T : ControllerMap, new()
+        {
+            string key = typeof(T).Name + "/" + controllerId + "/" + categoryId + "/" + layoutId;
+            if (!saved.TryGetValue(key, out var map)) saved[key] = map = Copy(DefaultMap<T>(categoryId, layoutId));
+            return (T)map;
+        }
+
+        static T Copy<T>(T source) where T : ControllerMap, new()
+        {
+            var copy = new T();
+            foreach (var m in source.ButtonMaps) copy.ButtonMaps.Add(m);
+            if (source is MouseMap mouse) foreach (var m in mouse.AxisMaps) ((MouseMap)(object)copy).AxisMaps.Add(m);
+            return copy;
+        }
+    }
+
+    /// <summary>Saves the player's maps as JSON in Rewired/UserData.json under Application.persistentDataPath.</summary>
+    public sealed class UserDataStore
+    {
+        class MapData { public List<string> buttons = new List<string>(); public List<string> axes = new List<string>(); }
+
+        static string FilePath => Path.Combine(Application.persistentDataPath, "Rewired", "UserData.json");
+
+        public void Save()
+        {
+            var data = new Dictionary<string, MapData>();
+            foreach (var pair in ReInput.mapping.saved)
+            {
+                var d = data[pair.Key] = new MapData();
+                foreach (var m in pair.Value.ButtonMaps) d.buttons.Add(m.actionDescriptiveName);
+                if (pair.Value is MouseMap mouse) foreach (var m in mouse.AxisMaps) d.axes.Add(m.actionDescriptiveName);
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(data, Formatting.Indented));
+        }
+
+        /// <summary>The maps kept are all player 0's, so this saves the same data as Save.</summary>
+        public void SavePlayerData(int playerId) => Save();
+
+        /// <summary>Fills the player's maps from the file; maps already handed out are updated in place.</summary>
+        public void Load()
+        {
+            if (!File.Exists(FilePath)) return;
+            var data = JsonConvert.DeserializeObject<Dictionary<string, MapData>>(File.ReadAllText(FilePath));
+            if (data == null) return;
+            foreach (var pair in data)
+            {
+                if (!ReInput.mapping.saved.TryGetValue(pair.Key, out var map))
+                {
+                    if (pair.Key.StartsWith(nameof(MouseMap))) map = new MouseMap();
+                    else if (pair.Key.StartsWith(nameof(KeyboardMap))) map = new KeyboardMap();
+                    else continue;
+                    ReInput.mapping.saved[pair.Key] = map;
+                }
+                map.ButtonMaps.Clear();
+                foreach (var name in pair.Value.buttons) map.ButtonMaps.Add(new ActionElementMap(name));
+                if (map is MouseMap mouse)
+                {
+                    mouse.AxisMaps.Clear();
+                    foreach (var name in pair.Value.axes) mouse.AxisMaps.Add(new ActionElementMap(name));
+                }
+            }
+        }
+    }
+}
