@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Rewired;
 using DG.Tweening;
 using System;
 using Firesplash.UnityAssets.SocketIO;

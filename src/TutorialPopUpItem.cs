@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using UnityEngine.Audio;
 using UnityEngine;
-using Rewired;
 using SFB;
 using QFSW.QC;
 using UnityEngine.UI;
@@ -32,11 +31,9 @@ using UFS2.Gameplay;
 using UnityEngine.Rendering.PostProcessing;
 using DG.Tweening.Core;
 using Firesplash.UnityAssets.SocketIO;
-using Rewired.Dev;
 using SRDebugger;
 using Cinemachine;
 using UnityEngine.SceneManagement;
-using Rewired.UI;
 
 /// <summary>
 /// A lesson pop-up. TutorialManager owns it and destroys it when closed.

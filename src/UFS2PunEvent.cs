@@ -1,4 +1,3 @@
-using HeathenEngineering.SteamworksIntegration.API;
 using Newtonsoft.Json;
 using QFSW.QC;
 using QFSW.QC.Actions;
