@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

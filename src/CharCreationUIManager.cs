@@ -1,8 +1,6 @@
 using UnityEngine;
-using TMPro;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using System;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
-using TMPro;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// One shop tile. rarity, ItemName, ItemPrice and Itemlevel must be assigned before Start, because

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 using GameManager;
-using UnityEngine.Events;
 using Obvious.Soap;
 using UFS2.Gameplay;
 

@@ -8,7 +8,6 @@ using Sirenix.Utilities;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.Serialization;
-using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UFS2.Gameplay;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Gives an object in water its buoyancy and movement profile. On entering or leaving water it

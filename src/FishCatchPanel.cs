@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Photon.Pun;
 using Rewired;
 using DG.Tweening;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Receives animation events from the full-body avatar. Each handler finds the owning FPlayer

@@ -3,13 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Rewired;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
-using TMPro;
 using UFS2.Gameplay;
 using UnityEngine.Serialization;
-using UnityEngine.UI;
 
 public partial class GameManager : MonoBehaviour
 {

@@ -9,13 +9,10 @@ using QFSW.QC.Actions;
 using Rewired;
 using Sirenix.Serialization;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Random = System.Random;
 
 public partial class GameManager : MonoBehaviour

@@ -4,12 +4,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using Rewired;
 using Sirenix.Utilities;
-using UnityEngine.EventSystems;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using UnityEngine.UI;
-using TMPro;
 using System.Collections;
 using Newtonsoft.Json;
 

@@ -1,7 +1,6 @@
 using Steamworks;
 using UnityEngine;
 
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using Firesplash.UnityAssets.SocketIO;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Rewired;
 using SojaExiles;
 using Steamworks;
-using TMPro;
 using UFS2;
 using UFS2.Assets.UFS2.Scripts.Soda;
 using UFS2.PickUps;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// The same animation events for the hands-only rig. The player is assigned in the inspector rather

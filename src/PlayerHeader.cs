@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 using Steamworks;
 using System;
-using UnityEngine.Events;
 using Rewired.UI.ControlMapper;
 
 public class PlayerHeader : MonoBehaviour

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RootMotion.FinalIK;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.UI;
 using UnityEngine.XR;
 using UnityStandardAssets.CrossPlatformInput;
 

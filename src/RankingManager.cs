@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UFS2.Gameplay;
 
 public class RodSupport : MonoBehaviour

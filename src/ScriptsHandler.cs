@@ -3,7 +3,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.Serialization;
-using UnityEngine.UI;
 
 /// <summary>
 /// Scene-wide lookup of managers and prefabs. The first instance to wake becomes Instance.

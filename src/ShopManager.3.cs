@@ -1,6 +1,5 @@
 using QFSW.QC;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System;
 

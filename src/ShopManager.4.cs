@@ -1,6 +1,5 @@
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 
 public partial class ShopManager : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using AS.GeneratedQuests;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
 using DG.Tweening;

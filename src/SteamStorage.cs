@@ -10,7 +10,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using static HeathenEngineering.SteamApi.PlayerServices.SteamworksRemoteStorageManager;
 using QFSW.QC;
-using TMPro;
 using System.Linq;
 using Firesplash.UnityAssets.SocketIO;
 using HeathenEngineering.Scriptable;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Countdown overlay. The lobby card sets playerTournament right after creating it, and that card

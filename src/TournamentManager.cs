@@ -4,7 +4,6 @@ using Sirenix.Utilities;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Scene-persistent singleton. It holds the tournament lists, the player's invites, and the

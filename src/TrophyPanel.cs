@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using RootMotion.FinalIK;
-using UnityEngine.Events;
 /// <summary>
 /// Wall panel that spawns the player's saved catch of fishSpecies under fishPanelConatiner and
 /// labels it with the fish's name and weight.

@@ -3,7 +3,6 @@ using QFSW.QC;
 using FIMSpace.FProceduralAnimation;
 using UFS2.Scripts.Gameplay.Core;
 using UFS2.Scripts.Gameplay.FishSpot;
-using UnityEngine.UI;
 using LocalizationPro.Scripts;
 using Steamworks;
 

@@ -1,0 +1,33 @@
+// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUISkin, GUIStyle, GUIContent) used by OnGUI panels.
+// Nothing is drawn and no input comes in: a button is never pressed, a toggle and a slider give back the value passed in.
+namespace UnityEngine
+{
+    public class GUIStyle
+    {
+        /// <summary>No font is loaded, so text takes no room.</summary>
+        public Vector2 CalcSize(GUIContent content) => Vector2.zero;
+    }
+
+    public sealed class GUISkin
+    {
+        public GUIStyle label { get; } = new GUIStyle();
+    }
+
+    /// <summary>Text handed to a style to measure; nothing is measured, so it is not kept.</summary>
+    public class GUIContent
+    {
+        public GUIContent(string text) { }
+    }
+
+    public static class GUI
+    {
+        public static GUISkin skin { get; } = new GUISkin();
+        public static int depth { get; set; }
+        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Box(Rect position, string text) { }
+        public static bool Button(Rect position, string text) => false;
+        public static bool Toggle(Rect position, bool value, string text) => value;
+        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
+    }
+}
