@@ -2,13 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
-using TMPro;
 using UFS2.Gameplay;
 using UnityEngine.Serialization;
-using UnityEngine.UI;
 
 public partial class GameManager : MonoBehaviour
 {

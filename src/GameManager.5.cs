@@ -8,13 +8,10 @@ using Obvious.Soap;
 using QFSW.QC.Actions;
 using Sirenix.Serialization;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Random = System.Random;
 
 public partial class GameManager : MonoBehaviour

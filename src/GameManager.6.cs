@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using Sirenix.Utilities;
-using UnityEngine.EventSystems;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using UnityEngine.UI;
-using TMPro;
 using System.Collections;
 using Newtonsoft.Json;
 

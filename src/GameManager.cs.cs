@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SojaExiles;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using QFSW.QC;
 using FIMSpace.FProceduralAnimation;
-using UnityEngine.UI;
 using LocalizationPro.Scripts;
 using Steamworks;
 
