@@ -4,8 +4,6 @@ using QFSW.QC;
 using UnityEngine.Events;
 using KWS;
 using System;
-using UnityEngine.Rendering;
-using UnityEngine.Rendering.PostProcessing;
 using UFS2.Game;
 using UFS2.Gameplay;
 

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using RootMotion.FinalIK;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.UI;
-using UnityEngine.XR;
 using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using DarkTonic.MasterAudio;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// Residence scene singleton that applies music and effects volume. Settings are scaled by 0.1: a

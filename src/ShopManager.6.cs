@@ -10,7 +10,6 @@ using CI.QuickSave;
 using ES3Types;
 using FIMSpace.Generating;
 using Newtonsoft.Json;
-using UnityEngine.Networking;
 
 
 public partial class ShopManager:MonoBehaviour

@@ -11,7 +11,6 @@ using UFS2.Scripts.Gameplay.GUI;
 using UFS2.Scripts.Gameplay.Skills;
 using VehicleBehaviour;
 using UFS2.Gameplay;
-using UnityEngine.Rendering.PostProcessing;
 using GPUInstancer;
 using Cinemachine;
 

@@ -7,7 +7,6 @@ using QFSW.QC;
 using QFSW.QC.Actions;
 using UFSNet;
 using UnityEngine;
-using static UnityEngine.Analytics.IAnalytic;
 
 /// <summary>
 /// Photon event codes used with RaiseEvent. Each must be unique, identical on all clients, and
