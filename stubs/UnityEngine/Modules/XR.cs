@@ -16,6 +16,6 @@ namespace UnityEngine.XR
 
     public partial class XRDisplaySubsystem
     {
-        public bool running { get; private set; }
+        public bool running { get; }
     }
 }

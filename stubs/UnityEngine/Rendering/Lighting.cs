@@ -3,9 +3,9 @@
 
 namespace UnityEngine
 {
-    public enum LightType { Spot = 0, Directional = 1, Point = 2 }
-    public enum LightShadows { None, Hard, Soft }
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
+    public enum LightType { Point = 2 }
+    public enum LightShadows { None }
+    public enum RenderingPath { Forward = 1 }
 
     public partial class Light : Behaviour
     {
@@ -38,6 +38,6 @@ namespace UnityEngine
         public static int masterTextureLimit { get; set; }
         public static float shadowDistance { get; set; } = 150f;
         public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = index;
+        public static void SetQualityLevel(int index) => level = index;
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
     }
 
     public enum CursorLockMode { None, Locked, Confined }
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static partial class Cursor
     {
