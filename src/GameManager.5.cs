@@ -9,8 +9,6 @@ using QFSW.QC.Actions;
 using Sirenix.Serialization;
 using Steamworks;
 using UnityEngine;
-using UnityEngine.Audio;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using Random = System.Random;
 

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using RootMotion.FinalIK;
 using UnityEngine;
-using UnityEngine.AI;
-using UnityEngine.XR;
 using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>

@@ -6,7 +6,6 @@ using DG.Tweening;
 using UnityEngine.SceneManagement;
 using FIMSpace.Generating;
 using Newtonsoft.Json;
-using UnityEngine.Networking;
 
 
 public partial class ShopManager:MonoBehaviour

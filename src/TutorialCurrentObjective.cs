@@ -5,7 +5,6 @@ using FIMSpace.FProceduralAnimation;
 using FPPro;
 using VehicleBehaviour;
 using UFS2.Gameplay;
-using UnityEngine.Rendering.PostProcessing;
 using GPUInstancer;
 using Cinemachine;
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using UnityEngine.Audio;
 using UnityEngine;
 using SFB;
 using QFSW.QC;
@@ -20,12 +19,9 @@ using Pinwheel.Griffin.BackupTool;
 using Pinwheel.Griffin.Splat;
 using GPUInstancer;
 using SRDebugger.Internal;
-using UnityEngine.AI;
 using LocalizationPro.Scripts;
 using DG.Tweening;
-using UnityEngine.Rendering;
 using UFS2.Gameplay;
-using UnityEngine.Rendering.PostProcessing;
 using DG.Tweening.Core;
 using Firesplash.UnityAssets.SocketIO;
 using SRDebugger;

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using QFSW.QC;
 using QFSW.QC.Actions;
 using UnityEngine;
-using static UnityEngine.Analytics.IAnalytic;
 
 /// <summary>
 /// Photon event codes used with RaiseEvent. Each must be unique, identical on all clients, and
