@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's math types: Vector2/3/4, Quaternion, Mathf, Color, Color32, Rect, Ray, Random.
+// Stand-in for the Unity engine's math types: Vector2/3/4, Quaternion, Mathf, Color, Color32, ColorUtility, Rect, Ray, Random.
 using System;
 
 namespace UnityEngine
@@ -81,6 +81,16 @@ namespace UnityEngine
         {
             float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
             return d < 1e-15f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg);
+        }
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            float cm = current.magnitude, tm = target.magnitude;
+            if (cm < 1e-6f || tm < 1e-6f) return MoveTowards(current, target, maxMagnitudeDelta);
+            float angle = Angle(current, target) * Mathf.Deg2Rad;
+            var axis = Cross(current, target);
+            if (axis.sqrMagnitude < 1e-12f) axis = Math.Abs(current.normalized.y) < 0.99f ? Cross(current, up) : Cross(current, right);
+            var dir = angle <= maxRadiansDelta ? target.normalized : Quaternion.AngleAxis(maxRadiansDelta * Mathf.Rad2Deg, axis) * current.normalized;
+            return dir * Mathf.MoveTowards(cm, tm, maxMagnitudeDelta);
         }
         public static float SignedAngle(Vector3 a, Vector3 b, Vector3 axis) { float u = Angle(a, b); return Dot(axis, Cross(a, b)) < 0 ? -u : u; }
         public static Vector3 SmoothDamp(Vector3 c, Vector3 t, ref Vector3 vel, float smooth, float maxSpeed = float.PositiveInfinity) =>
@@ -173,6 +183,14 @@ namespace UnityEngine
             axis = axis.normalized;
             double h = angle * Mathf.Deg2Rad * 0.5; float s = (float)Math.Sin(h);
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
+        }
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            var q = w < 0 ? new Quaternion(-x, -y, -z, -w) : this;
+            q = q.normalized;
+            angle = (float)(2 * Math.Acos(Math.Min(1f, q.w)) * Mathf.Rad2Deg);
+            float s = (float)Math.Sqrt(1 - q.w * q.w);
+            axis = s < 1e-6f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
         }
         public static Quaternion Inverse(Quaternion q) { float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w; return n < 1e-12f ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n); }
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
@@ -347,6 +365,11 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Color c && Equals(c);
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+    }
+
+    public static partial class ColorUtility
+    {
+        public static string ToHtmlStringRGB(Color c) { Color32 k = c; return $"{k.r:X2}{k.g:X2}{k.b:X2}"; }
     }
 
     public partial struct Color32

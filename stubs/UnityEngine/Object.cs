@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     public enum FindObjectsSortMode { None, InstanceID }
+    public enum FindObjectsInactive { Exclude, Include }
     public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public partial class Object
@@ -62,6 +63,8 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => FindAll(typeof(T), includeInactive).Cast<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type) => FindAll(type, false).ToArray();
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object => FindObjectsOfType<T>(false);
+        public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive, FindObjectsSortMode sortMode) where T : Object =>
+            FindObjectsOfType<T>(findObjectsInactive == FindObjectsInactive.Include);
 
         static IEnumerable<Object> FindAll(Type type, bool includeInactive)
         {

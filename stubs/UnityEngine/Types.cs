@@ -70,6 +70,15 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
         public int length => keys.Length;
         public Keyframe this[int index] => keys[index];
+        public int AddKey(float time, float value)
+        {
+            var list = new List<Keyframe>(keys ?? new Keyframe[0]);
+            if (list.Exists(k => k.time == time)) return -1;
+            list.Add(new Keyframe(time, value));
+            list.Sort((a, b) => a.time.CompareTo(b.time));
+            keys = list.ToArray();
+            return list.FindIndex(k => k.time == time);
+        }
         public float Evaluate(float t)
         {
             if (keys == null || keys.Length == 0) return 0;

@@ -23,6 +23,7 @@ namespace UnityEngine
     {
         public static GUISkin skin { get; } = new GUISkin();
         public static int depth { get; set; }
+        public static Matrix4x4 matrix { get; set; }
         public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static void Box(Rect position, string text) { }

@@ -49,5 +49,5 @@ namespace UnityEngine.UI
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
-    public class RawImage : Graphic { }
+    public class RawImage : Graphic { public Texture texture { get; set; } }
 }
