@@ -76,8 +76,13 @@ namespace UnityEngine
             if (list.Exists(k => k.time == time)) return -1;
             list.Add(new Keyframe(time, value));
             list.Sort((a, b) => a.time.CompareTo(b.time));
+            int i = list.FindIndex(k => k.time == time);
+            // The new key gets a smooth tangent from its neighbours, as the engine does.
+            var prev = list[Math.Max(0, i - 1)]; var next = list[Math.Min(list.Count - 1, i + 1)];
+            float slope = next.time > prev.time ? (next.value - prev.value) / (next.time - prev.time) : 0;
+            list[i] = new Keyframe(time, value, slope, slope);
             keys = list.ToArray();
-            return list.FindIndex(k => k.time == time);
+            return i;
         }
         public float Evaluate(float t)
         {
