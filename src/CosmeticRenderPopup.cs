@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 

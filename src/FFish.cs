@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using Random = UnityEngine.Random;
 using System.Linq;
 using static FLineHandler;
-using Lean.Pool;
 
 public class FFish : MonoBehaviour
 {

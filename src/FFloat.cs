@@ -1,9 +1,7 @@
 using System;
 using Newtonsoft.Json.Bson;
 using UnityEngine;
-using KWS;
 using UltimateWater;
-using DG.Tweening;
 using UFS2.Gameplay;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Obi;
-using RootMotion.FinalIK;
 using UFS2.Gameplay;
 using UFS2.Helpers;
 using UnityEngine;

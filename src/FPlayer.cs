@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DG.Tweening;
 using GameManager;
 using UnityEngine.Events;
 using Obvious.Soap;

@@ -1,8 +1,6 @@
 using Rewired;
 using UnityEngine;
-using QFSW.QC;
 using UnityEngine.Events;
-using KWS;
 using System;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.PostProcessing;

@@ -1,5 +1,3 @@
-using QFSW.QC;
-using RootMotion.FinalIK;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Obi;
 using RootMotion.FinalIK;
 using UFS2.Gameplay;
 using UnityEngine;

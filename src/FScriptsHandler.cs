@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BeautifyEffect;
 using DarkTonic.MasterAudio;
-using DG.Tweening;
 using OLDCODE;
 using Sirenix.Utilities;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Photon.Pun;
 using Rewired;
-using DG.Tweening;
 using System;
 using Firesplash.UnityAssets.SocketIO;
 using UFS2.Gameplay;

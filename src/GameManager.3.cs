@@ -1,8 +1,6 @@
-using Sirenix.OdinInspector;
 using System;
 using System.Linq;
 using UnityEngine;
-using static I2.Loc.ScriptLocalization;
 
 
 public partial class GameManager : MonoBehaviour

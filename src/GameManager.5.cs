@@ -1,13 +1,7 @@
-using DG.Tweening;
 using System;
 using System.Runtime.CompilerServices;
 using Firesplash.UnityAssets.SocketIO;
-using JetBrains.Annotations;
-using KWS;
-using Obvious.Soap;
-using QFSW.QC.Actions;
 using Rewired;
-using Sirenix.Serialization;
 using Steamworks;
 using TMPro;
 using UnityEngine;

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using Firesplash.UnityAssets.SocketIO;
 
 public partial class GameManager : MonoBehaviour

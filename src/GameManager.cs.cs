@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Rewired;
-using SojaExiles;
 using Steamworks;
 using TMPro;
 using UFS2;

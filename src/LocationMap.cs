@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using static FishingDatabase;
 
 using _Data.Variabales.DayWeather;
-using QuantumTek.QuantumDialog;
 using MapData = LocationMap.LocationMapData;
 
 /// <summary>

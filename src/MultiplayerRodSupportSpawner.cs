@@ -1,4 +1,3 @@
-using Obi;
 using Photon.Pun;
 using System.Collections.Generic;
 using UFSNet;

@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;

@@ -1,6 +1,4 @@
-using JetBrains.Annotations;
 using Newtonsoft.Json;
-using Obi;
 using UnityEngine;
 
 

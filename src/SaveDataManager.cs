@@ -4,7 +4,6 @@ using System;
 using GameManager;
 using System.Reflection;
 using System.Linq;
-using GRTools;
 using UFS2.Tokens;
 using GameManager.PlayerData;
 using System.Diagnostics;

@@ -1,5 +1,3 @@
-using Cinemachine;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.Serialization;

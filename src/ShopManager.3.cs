@@ -1,4 +1,3 @@
-using QFSW.QC;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,14 +1,9 @@
-using AS.GeneratedQuests;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using UnityEngine.Localization;
-using UnityEngine.Localization.Settings;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 using CI.QuickSave;
 using ES3Types;
-using FIMSpace.Generating;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
 

@@ -1,15 +1,9 @@
-using DG.Tweening;
 using Rewired;
-using SRF;
-using SRF.UI;
-using SRF.UI.Layout;
-using SRF.UI.Lists;
 using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public partial class ShopManager : MonoBehaviour
 {

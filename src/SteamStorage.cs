@@ -9,12 +9,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using static HeathenEngineering.SteamApi.PlayerServices.SteamworksRemoteStorageManager;
-using QFSW.QC;
 using TMPro;
 using System.Linq;
 using Firesplash.UnityAssets.SocketIO;
 using HeathenEngineering.Scriptable;
-using DG.Tweening.Plugins;
 
 /// <summary>
 /// Survives scene loads, loads profiles from the Steam cloud or local files at start, and autosaves

@@ -1,19 +1,13 @@
 using UnityEngine;
 using Rewired;
-using QFSW.QC;
 using UnityEngine.UI;
-using FIMSpace.FProceduralAnimation;
-using FPPro;
 using UFS2.Scripts.Gameplay.Core;
 using UFS2.Scripts.Gameplay.FishSpot;
 using UFS2.Scripts.Gameplay.FishSupport;
 using UFS2.Scripts.Gameplay.GUI;
 using UFS2.Scripts.Gameplay.Skills;
-using VehicleBehaviour;
 using UFS2.Gameplay;
 using UnityEngine.Rendering.PostProcessing;
-using GPUInstancer;
-using Cinemachine;
 
 /// <summary>
 /// Shows the title and text of the current tutorial lesson, using the gamepad or keyboard keys

@@ -3,8 +3,6 @@ using HeathenEngineering.SteamworksIntegration.API;
 using Newtonsoft.Json;
 using Photon.Pun;
 using Photon.Realtime;
-using QFSW.QC;
-using QFSW.QC.Actions;
 using UFSNet;
 using UnityEngine;
 using static UnityEngine.Analytics.IAnalytic;

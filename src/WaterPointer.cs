@@ -1,6 +1,3 @@
-using DG.Tweening;
-using KWS;
-using ProjectDawn.Localization;
 using UFS2.Gameplay;
 using UnityEngine;
 using UnityEngine.UI;

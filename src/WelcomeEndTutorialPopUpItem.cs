@@ -1,10 +1,7 @@
 using UnityEngine;
-using QFSW.QC;
-using FIMSpace.FProceduralAnimation;
 using UFS2.Scripts.Gameplay.Core;
 using UFS2.Scripts.Gameplay.FishSpot;
 using UnityEngine.UI;
-using LocalizationPro.Scripts;
 using Steamworks;
 
 public class WelcomeEndTutorialPopUpItem : MonoBehaviour

@@ -1,19 +1,15 @@
 using IxveTor.UFS2;
 using System;
 using RootMotion.FinalIK;
-using DG.Tweening;
 using Firesplash.UnityAssets.SocketIO;
 using Lean.Pool;
 using Newtonsoft.Json.Linq;
 using Photon.Pun;
-using QFSW.QC;
-using sc3d.trailblazer.core;
 using UnityEngine;
 using UFS2.ScriptableObjects;
 using Random = UnityEngine.Random;
 using Rewired;
 using System.Linq;
-using DistantLands.Cozy.Data;
 using Sirenix.Utilities;
 
 namespace UFS2.Gameplay

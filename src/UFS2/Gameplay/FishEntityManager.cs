@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using KWS;
 using Obvious.Soap;
 using IxveTor.UFS2;
 using UFS2.ScriptableObjects;

@@ -1,4 +1,3 @@
-using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using UnityEngine;
 using UFS2.ScriptableObjects;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using _SkeletonTelneren;
 using Cinemachine;
-using DG.Tweening;
 using UnityEngine;
 
 namespace UFS2.Gameplay
