@@ -3,7 +3,6 @@ using System.Linq;
 using BeautifyEffect;
 using DarkTonic.MasterAudio;
 using OLDCODE;
-using Sirenix.Utilities;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.Serialization;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using Rewired;
-using Sirenix.Utilities;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;

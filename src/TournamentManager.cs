@@ -1,5 +1,4 @@
 using Photon.Realtime;
-using Sirenix.Utilities;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
