@@ -1,7 +1,5 @@
 using UnityEngine;
-using QFSW.QC;
 using UnityEngine.Events;
-using KWS;
 using System;
 using UFS2.Gameplay;
 

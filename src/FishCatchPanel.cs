@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using System;
 using Firesplash.UnityAssets.SocketIO;
 using UFS2.Gameplay;

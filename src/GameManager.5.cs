@@ -1,12 +1,6 @@
-using DG.Tweening;
 using System;
 using System.Runtime.CompilerServices;
 using Firesplash.UnityAssets.SocketIO;
-using JetBrains.Annotations;
-using KWS;
-using Obvious.Soap;
-using QFSW.QC.Actions;
-using Sirenix.Serialization;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using Sirenix.Utilities;
-using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using System.Collections;
 using Newtonsoft.Json;
 

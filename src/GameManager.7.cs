@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using Firesplash.UnityAssets.SocketIO;
 
 public partial class GameManager : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SojaExiles;
 using Steamworks;
 using UnityEngine;
 using Random = UnityEngine.Random;

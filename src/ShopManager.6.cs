@@ -1,10 +1,5 @@
-using AS.GeneratedQuests;
 using UnityEngine;
-using UnityEngine.Localization;
-using UnityEngine.Localization.Settings;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
-using FIMSpace.Generating;
 using Newtonsoft.Json;
 
 

@@ -1,13 +1,7 @@
-using DG.Tweening;
-using SRF;
-using SRF.UI;
-using SRF.UI.Layout;
-using SRF.UI.Lists;
 using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public partial class ShopManager : MonoBehaviour
 {

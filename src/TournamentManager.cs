@@ -1,5 +1,3 @@
-using QFSW.QC;
-using Sirenix.Utilities;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,12 +1,6 @@
 using UnityEngine;
-using QFSW.QC;
 using UnityEngine.UI;
-using FIMSpace.FProceduralAnimation;
-using FPPro;
-using VehicleBehaviour;
 using UFS2.Gameplay;
-using GPUInstancer;
-using Cinemachine;
 
 /// <summary>
 /// Shows the title and text of the current tutorial lesson, using the gamepad or keyboard keys

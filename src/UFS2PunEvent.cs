@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using QFSW.QC;
-using QFSW.QC.Actions;
 using UnityEngine;
 
 /// <summary>

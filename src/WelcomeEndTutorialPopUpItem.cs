@@ -1,7 +1,4 @@
 using UnityEngine;
-using QFSW.QC;
-using FIMSpace.FProceduralAnimation;
-using LocalizationPro.Scripts;
 using Steamworks;
 
 public class WelcomeEndTutorialPopUpItem : MonoBehaviour
