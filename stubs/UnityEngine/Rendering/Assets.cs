@@ -30,14 +30,14 @@ namespace UnityEngine
         public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
     }
 
-    public partial class Texture : Object { }
+    public partial class Texture : Object { public virtual int width { get; set; } public virtual int height { get; set; } }
     public partial class RenderTexture : Texture { }
     public enum TextureFormat { RGBA32 = 4 }
 
     public partial class Texture2D : Texture
     {
         internal byte[] rawData;
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) { this.width = width; this.height = height; }
         public void LoadRawTextureData(byte[] data) => rawData = (byte[])data.Clone();
         /// <summary>Uploads to the graphics card in the engine; the stand-in has none.</summary>
         public void Apply() { }
