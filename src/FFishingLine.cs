@@ -129,7 +129,7 @@ public class FFishingLine : MonoBehaviour
 
         // The point count must match the branches below: reel centre, one reel exit point, an
         // optional finger point, then every guide.
-        if (rod.currentReel.isBailOpen & blockLineByFinger & rod.currentReel.type == ReelType.SpinningReel)
+        if (rod.currentReel.isBailOpen & blockLineByFinger & rod.currentReel.type == FReel.Type.Normal)
         {
             lineRenderer.positionCount = rodLinePoints.Length + 3;
         }
@@ -141,7 +141,7 @@ public class FFishingLine : MonoBehaviour
         lineRenderer.SetPosition(i, rod.currentReel.szpulaCenterPoint.position);
         i++;
 
-        if (rod.currentReel.isBailOpen && rod.currentReel.type == ReelType.SpinningReel) 
+        if (rod.currentReel.isBailOpen && rod.currentReel.type == FReel.Type.Normal) 
         {
             lineRenderer.SetPosition(i, rod.currentReel.linePointSzpula.position);
             i++;

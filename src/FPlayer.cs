@@ -109,6 +109,7 @@ public class FPlayer : MonoBehaviour
     {
         Manual = 0,
         Automatic = 1,
+        SurfCasting = 2,
     }
 
     public enum ThrowMode

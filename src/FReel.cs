@@ -533,7 +533,7 @@ public class FReel : MonoBehaviour
         }
 
         // Setting rod mouse scroll
-        if (FScriptsHandler.Instance.m_HudManager.selectorRodSetting == HudManager.SelectorRodSetting.ReelingSpeed && Input.mouseScrollDelta.y != 0 && Time.timeScale != 0)
+        if (FScriptsHandler.Instance.m_HudManager.selectorRodSetting == HudManager.SelectorRodSetting.Speed && Input.mouseScrollDelta.y != 0 && Time.timeScale != 0)
         {
             // Each scroll notch is 0.04. Scrolling is ignored while time is paused.
             reelingSpeed += Input.mouseScrollDelta.y * 0.04f;

@@ -92,7 +92,7 @@ public class FishFightState : IState
         OnEnter?.Invoke();
         // Cleared first so nothing from an earlier fight is carried over.
         bait = null;
-        lure = null;
+        this.lure = null;
         rod = null;
 
         // A lure takes precedence. A hook is only looked for when there is no FLure component.
@@ -457,7 +457,7 @@ public class FishFightState : IState
     /// </summary>
     void HandleLine()
     {
-        FRod frod = FScriptsHandler.Instance.m_PlayerMain;
+        FRod frod = FScriptsHandler.Instance.m_PlayerMain.currentRod;
         FFishingLine line = rod.fishingLine;
 
         float reelingDrag = rod.currentReel.reelingDrag;
@@ -630,7 +630,7 @@ public class FishFightState : IState
             var asisDir = Mathf.Abs(Vector3.Dot(directionOppositeObstacle, Vector3.up)) < 0.99f ? Vector3.up : Vector3.right;
             var perpendicular = Vector3.Cross(asisDir, directionOppositeObstacle).normalized;
 
-            void add30and70deg(ref List<Vector3> lst)
+            void add30and70deg(List<Vector3> lst)
             {
                 void addRotatedDirections(float angle)
                 {
@@ -653,7 +653,7 @@ public class FishFightState : IState
             dirList.Clear();
 
             dirList.Add(directionOppositeObstacle);
-            add30and70deg(ref dirList);
+            add30and70deg(dirList);
 
             // Sorted by descending dot with forward, so the candidate closest to the current
             // heading is tried first.

@@ -85,7 +85,7 @@ public class FishStats : MonoBehaviour
             {
                 // A swimming fish beyond 20 units of the active camera stops rendering and
                 // animating. Other stages keep it drawn.
-                if (Vector3.Distance(transform.position, cameraCheck.transform.position) > 20 && fishMovement.stage == FishMovement.Stage.swim)
+                if (Vector3.Distance(transform.position, cameraCheck.transform.position) > 20 && fishMovement.stage == FishMovement.Stage.freeMove)
                 {
                     if (m_Renderer.enabled)
                     {
@@ -114,7 +114,7 @@ public class FishStats : MonoBehaviour
 
             // Ages only while swimming and unseen by every camera, so the reset happens out of
             // view.
-            if (!m_Renderer.isVisible && fishMovement.stage == FishMovement.Stage.swim)
+            if (!m_Renderer.isVisible && fishMovement.stage == FishMovement.Stage.freeMove)
             {
                 currentTimeLife = Mathf.MoveTowards(currentTimeLife, maxTimeLife, Time.deltaTime);
 

@@ -744,7 +744,7 @@ public partial class GameManager : MonoBehaviour
 
 
             }
-            else if (GameManager.instance.gameFish[(int)fishSpecies].type == GameFish.Type.Omnivorous && type == Type.Natural)
+            else if (GameManager.instance.gameFish[(int)fishSpecies].type == GameFish.Type.WhiteFish && type == Type.Natural)
             {
                 if (acceptFish.Contains(fishSpecies))
                 {

@@ -151,7 +151,7 @@ public class ShopItem : MonoBehaviour, IPointerClickHandler
                 // Groundbait matches fish through acceptFishBaits. Every other bait matches
                 // through acceptFishLures. Apart from that, the two branches build the list the
                 // same way.
-                if (GameManager.Instance.gameBaits[index].type == FishBait.FishType.Groundbait)
+                if (GameManager.Instance.gameBaits[index].type == GameManager.GameBaits.Type.Natural)
                 {
                     colorText.text = LanguageManager.Instance.GetText(GameManager.Instance.gameBaits[index].type.ToString().ToUpper());
 

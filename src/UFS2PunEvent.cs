@@ -1,13 +1,5 @@
-using ExitGames.Client.Photon;
-using HeathenEngineering.SteamworksIntegration.API;
 using Newtonsoft.Json;
-using Photon.Pun;
-using Photon.Realtime;
-using QFSW.QC;
-using QFSW.QC.Actions;
-using UFSNet;
 using UnityEngine;
-using static UnityEngine.Analytics.IAnalytic;
 
 /// <summary>
 /// Photon event codes used with RaiseEvent. Each must be unique, identical on all clients, and

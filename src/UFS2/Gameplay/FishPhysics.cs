@@ -176,7 +176,7 @@ namespace UFS2.Gameplay
             softJointLimit.contactDistance = distance;
             _Joint.linearLimit = softJointLimit;
         }
-        public void GravityScaleDown(float scale)
+        public void GravityScaleDown(float scale = 0.9f)
         {
             rb.velocity = rb.velocity * scale;
         }
