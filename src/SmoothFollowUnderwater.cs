@@ -1,32 +1,27 @@
-// The underwater camera: follows the tackle of the current rod (or a given target) at a distance and
-// keeps looking at it.
 using UnityEngine;
 
+/// <summary>
+/// The underwater camera: it eases to Distance from the followed object and looks at it. It
+/// follows target when one is set, otherwise the lure or hook of currentRod.
+/// </summary>
 public class SmoothFollowUnderwater : MonoBehaviour
 {
     public Transform target;
-    [HideInInspector] public FRod currentRod;
-    [SerializeField] private float distance = 1.5f;
-    [SerializeField] private float smoothTime = 0.3f;
-    private Vector3 velocity;
+    public FRod currentRod;
+    public float Distance = 1.5f;
+    public float SmoothSpeed = 5f;
 
-    private void LateUpdate()
+    void LateUpdate()
     {
-        if (currentRod)
-        {
-            target = currentRod.LureHookWaterDisplacement.transform;
-        }
-        if (!target) return;
+        Transform followed = target;
+        if (!followed && currentRod && currentRod.LureHookWaterDisplacement)
+            followed = currentRod.LureHookWaterDisplacement.transform;
+        if (!followed)
+            return;
 
-        // The camera stays on its own side of the target, at the set distance on the level.
-        Vector3 away = transform.position - target.position;
-        away.y = 0f;
-        if (away.sqrMagnitude < 1e-6f)
-        {
-            away = -target.forward;
-        }
-        Vector3 wanted = target.position + away.normalized * distance;
-        transform.position = Vector3.SmoothDamp(transform.position, wanted, ref velocity, smoothTime);
-        transform.LookAt(target);
+        // Keeps the current bearing to the followed object, so the camera trails it.
+        Vector3 desired = followed.position + (transform.position - followed.position).normalized * Distance;
+        transform.position = Vector3.Lerp(transform.position, desired, SmoothSpeed * Time.deltaTime);
+        transform.LookAt(followed);
     }
 }
