@@ -556,7 +556,7 @@ public class Boat : Singleton<Boat>
 	{
 		if ((bool)player.currentRod)
 		{
-			GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("ENTER_TO_BOAT_WITH_ROD"), FScriptsHandler.Instance.m_Canvas.transform, status: false, key: true);
+			GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("ENTER_TO_BOAT_WITH_ROD"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
 			return;
 		}
 		Debug.Log("Gracz wszedl do lodki");
@@ -599,14 +599,14 @@ public class Boat : Singleton<Boat>
 				{
 					if (rodSupports[i].currentRod_1 != null)
 					{
-						GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BOAT_LEFT_ROD"), FScriptsHandler.Instance.m_Canvas.transform, status: false, key: true);
+						GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BOAT_LEFT_ROD"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
 						return;
 					}
 				}
 				wasExitClicked = true;
 				if ((bool)currentPlayerCharacter.currentRod)
 				{
-					GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("LEAVE_FROM_BOAT_WITH_ROD"), FScriptsHandler.Instance.m_Canvas.transform, status: false, key: true);
+					GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("LEAVE_FROM_BOAT_WITH_ROD"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
 					return;
 				}
 				Debug.Log("Gracz wyszedl z lodki");

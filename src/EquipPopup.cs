@@ -862,7 +862,7 @@ public static event System.Action OnItemRepairGlobal;
 
                             int accessoriesIndex = GameManager.Instance._playerData.GetItemIdByUniqueId(itemType, Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerAccessories[i].uniqueId);
 
-                            if (GameManager.Instance.gameAccesories[accessoriesIndex].type == GameManager.GameAccesories.Type.StandsAndHolders)
+                            if (GameManager.Instance.gameAccesories[accessoriesIndex].type == GameManager.GameAccesories.Type.RodSupport)
                             {
                                 CreateItemSlot(
                                 itemType,
@@ -1498,7 +1498,7 @@ public static event System.Action OnItemRepairGlobal;
 
             // Stands and holders open installSignalizerOptionsContent, passing the catalog id, the
             // uniqueId and the index in PlayerAccessories.
-            if(GameManager.Instance.gameAccesories[gameItemIndex].type == GameManager.GameAccesories.Type.StandsAndHolders)
+            if(GameManager.Instance.gameAccesories[gameItemIndex].type == GameManager.GameAccesories.Type.RodSupport)
             {
                 installSignalizerOptionsContent.gameId = itemId;
                 installSignalizerOptionsContent.playerUniqueId = uniqueIdItem;
@@ -1881,7 +1881,7 @@ public static event System.Action OnItemRepairGlobal;
                     {
                         BaitFishListItem newListItem = Instantiate(FishListItemPrefab, TakingFishBaitContainer).GetComponent<BaitFishListItem>();
                         newListItem.fishName = orderedFishList[i].GetFishName();
-                        newListItem.fishIcon = orderedFishList[i].GetFishIcon();
+                        newListItem.fishIcon = orderedFishList[i].GetFishIcon(10);
                     }                  
                 }
                 break;

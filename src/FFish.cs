@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameManager;
+using static GameManager;
 using UnityEngine;
 using UnityEngine.Events;
 using Random = UnityEngine.Random;
@@ -377,7 +377,7 @@ public class FFish : MonoBehaviour
         if (takeDelay > 0f)
             return;
 
-        var gameManager = GameManager.GameManager.Instance;
+        var gameManager = GameManager.Instance;
 
         for (int i = 0; i < fFishSystem.inwaterObjects.Count; i++)
         {
@@ -642,7 +642,7 @@ public class FFish : MonoBehaviour
         if (Vector3.Distance(transform.position, currentRod.transform.position) < 10f)
             return false;
 
-        var gameManager = GameManager.GameManager.Instance;
+        var gameManager = GameManager.Instance;
         Vector2 acceptWeight = Vector2.zero;
         if (currentRod.currentHook)
         {
@@ -1387,7 +1387,7 @@ public class FFish : MonoBehaviour
                 return;
             }
             if (Singleton<SaveDataManager>.Instance.SettingsData.IsControllerVibrationEnabled)
-                GameManager.GameManager.Instance.ControllerVibrate(0.5f, GameManager.GameManager.Hand.Both);
+                GameManager.Instance.ControllerVibrate(0.5f, 1);
             Debug.Log("Branie Haczyk!!");
             currentRod = fHook.currentRod;
             currentRod.takeFish = this;
@@ -1443,7 +1443,7 @@ public class FFish : MonoBehaviour
                 return;
             }
             if (Singleton<SaveDataManager>.Instance.SettingsData.IsControllerVibrationEnabled)
-                GameManager.GameManager.Instance.ControllerVibrate(0.5f, GameManager.GameManager.Hand.Both);
+                GameManager.Instance.ControllerVibrate(0.5f, 1);
             currentRod = fLure.currentRod;
             currentRod.takeFish = this;
             currentBaitLure = fLure.rigidbody;

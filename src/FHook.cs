@@ -259,7 +259,7 @@ public class FHook : MonoBehaviour
 
                 GameManager.Instance.ShowMessagePopup(
                     LanguageManager.Instance.GetText("HOOK_NOT_ACCEPT_FISH_INFO"),
-                    FScriptsHandler.Instance.m_Canvas.transform, isErrorPopup: false);
+                    FScriptsHandler.Instance.m_Canvas.transform);
             }
         }
     }

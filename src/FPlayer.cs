@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GameManager;
+using static GameManager;
 using Obvious.Soap;
 using UFS2.Gameplay;
 
@@ -108,6 +108,7 @@ public class FPlayer : MonoBehaviour
         Manual = 0,
         Automatic = 1,
         SurfCasting = 2,
+        None = -1,
     }
 
     public enum ThrowMode
@@ -128,7 +129,7 @@ public class FPlayer : MonoBehaviour
 
     void Start()
     {
-        GameManager.GameManager.Instance.SetMouseCurrsor(false);
+        GameManager.Instance.SetMouseCurrsor(false);
         m_Camera = Camera.main;
         m_EagleCamera.enabled = false;
         currentCameraView = m_Camera;
@@ -185,7 +186,7 @@ public class FPlayer : MonoBehaviour
         firstPersonController.vertical = InputManager.movementAxis.y;
         firstPersonController.isJumping = InputManager.isJumping;
         firstPersonController.isRuning = InputManager.isRunning;
-        firstPersonController.m_MouseLook.ControllerHandMode = GameManager.GameManager.Instance._playerData.Player[GameManager.GameManager.Instance._playerData.currentPlayerProfileIndex].controllerSetup;
+        firstPersonController.m_MouseLook.ControllerHandMode = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].controllerSetup;
 
         player_CurrentPosition.Value = transform.position;
 
@@ -370,7 +371,7 @@ public class FPlayer : MonoBehaviour
     private void ViewAnglerHandler()
     {
         // Opening the fish reception panel does not work for these fish.
-        if (FishEntity.CurrentFishInFight == null || FishEntity.CurrentFishInFight.Weight >= 35f || !GameManager.GameManager.Instance.fishCatchPanel)
+        if (FishEntity.CurrentFishInFight == null || FishEntity.CurrentFishInFight.Weight >= 35f || !GameManager.Instance.fishCatchPanel)
         {
             // The input is cleared so a press made now does not act on a later fish.
             InputManager.isCameraChange = false;
@@ -715,8 +716,8 @@ public class FPlayer : MonoBehaviour
             float ekstraLureWeightForCalc = 0;
             if (currentRod.currentLure)
             {
-                int index = GameManager.GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
-                ekstraLureWeightForCalc += GameManager.GameManager.Instance.gameBaits[index].weight;
+                int index = GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
+                ekstraLureWeightForCalc += GameManager.Instance.gameBaits[index].weight;
             }
             if (currentRod.currentWeight)
             {
@@ -759,8 +760,8 @@ public class FPlayer : MonoBehaviour
             float ekstraLureWeightForCalc = 0;
             if (currentRod.currentLure)
             {
-                int index = GameManager.GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
-                ekstraLureWeightForCalc += GameManager.GameManager.Instance.gameBaits[index].weight;
+                int index = GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
+                ekstraLureWeightForCalc += GameManager.Instance.gameBaits[index].weight;
             }
             if (currentRod.currentWeight)
             {
@@ -857,25 +858,25 @@ public class FPlayer : MonoBehaviour
 
         if (currentRod.isDamaged)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("ROD_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("ROD_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
         if (currentRod.currentReel.isDamaged)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("REEL_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("REEL_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
         if (!currentRod.currentLure && !currentRod.currentHook)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BAIT_ON_HOOK_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BAIT_ON_HOOK_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip[currentRod.indexOfslot].status != GameManager.PlayerData.CSlots.Status.Completed)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("SET_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("SET_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
@@ -921,8 +922,8 @@ public class FPlayer : MonoBehaviour
         float addPower = 0;
         if (currentRod.currentLure)
         {
-            int index = GameManager.GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
-            addPower = GameManager.GameManager.Instance.gameBaits[index].weight;
+            int index = GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
+            addPower = GameManager.Instance.gameBaits[index].weight;
         }
         if (currentRod.currentWeight)
         {
@@ -971,25 +972,25 @@ public class FPlayer : MonoBehaviour
 
         if (currentRod.isDamaged)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("ROD_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("ROD_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
         if (currentRod.currentReel.isDamaged)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("REEL_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("REEL_DAMAGE"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
         if (!currentRod.currentLure && !currentRod.currentHook)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BAIT_ON_HOOK_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BAIT_ON_HOOK_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip[currentRod.indexOfslot].status != GameManager.PlayerData.CSlots.Status.Completed)
         {
-            GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("SET_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+            GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("SET_EMPTY"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             return;
         }
 
@@ -1079,7 +1080,7 @@ public class FPlayer : MonoBehaviour
         {
             if (!CheckLineLenght())
             {
-                GameManager.GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("LOW_LINE_LENGHT"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
+                GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("LOW_LINE_LENGHT"), FScriptsHandler.Instance.m_Canvas.transform, false, true);
             }
 
             currentRod.throwPower = 0;
@@ -1103,8 +1104,8 @@ public class FPlayer : MonoBehaviour
         float addPower = 0;
         if (currentRod.currentLure)
         {
-            int index = GameManager.GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
-            addPower = GameManager.GameManager.Instance.gameBaits[index].weight;
+            int index = GameManager.Instance.GetIndexByItemId(ItemType.Bait, currentRod.currentLure.gameID);
+            addPower = GameManager.Instance.gameBaits[index].weight;
         }
         if (currentRod.currentWeight)
         {
@@ -1318,16 +1319,16 @@ public class FPlayer : MonoBehaviour
         if (currentRod.isThrowing)
             return;
 
-        if (GameManager.GameManager.Instance.addectiveSceneLoading)
+        if (GameManager.Instance.addectiveSceneLoading)
             return;
 
-        if (GameManager.GameManager.Instance.addectiveSceneLoaded != "none")
+        if (GameManager.Instance.addectiveSceneLoaded != "none")
             return;
 
         if (Singleton<GameCameraController>.Instance.IsCameraZoomIn)
             return;
 
-        if(Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().GameMode == GameManager.PlayerData.CPlayer.GameMode.Realistic && !GameManager.GameManager.Instance.isDevModeAllowed)
+        if(Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().GameMode == GameManager.PlayerData.CPlayer.GameMode.Realistic && !GameManager.Instance.isDevModeAllowed)
             return;
 
         if (Time.timeScale == 0)

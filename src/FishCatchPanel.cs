@@ -517,7 +517,7 @@ public class FishCatchPanel : MonoBehaviour
         int id = FishEntity.CurrentFishInFight.Data.ID;
         float weight = FishEntity.CurrentFishInFight.Weight;
 
-        if (id != (int)GameManager.FishSpecies.ZOMBIE_FISH)
+        if (id != (int)GameManager.FishSpecies.ZombieBass)
         {
             return;
         }

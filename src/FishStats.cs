@@ -73,7 +73,7 @@ public class FishStats : MonoBehaviour
 
             if (ScriptsHandler.Instance.playerManager.freeCamera.gameObject.activeSelf)
             {
-                cameraCheck = ScriptsHandler.Instance.playerManager.freeCamera.camera;
+                cameraCheck = ScriptsHandler.Instance.playerManager.freeCamera.GetComponent<Camera>();
             }
             else
             {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static FPlayer;
 
 /// <summary>
 /// Receives animation events from the full-body avatar. Each handler finds the owning FPlayer

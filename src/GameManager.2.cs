@@ -276,7 +276,7 @@ public partial class GameManager : MonoBehaviour
         {
             InputManager inputManager = Singleton<InputManager>.Instance;
 
-            if(controllerType == ControllerType.MouseAndKeyboard)
+            if(controllerType == ControllerType.KeyboardMouse)
             {
                 Cursor.visible = true;
             }
@@ -286,7 +286,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            if(controllerType == ControllerType.MouseAndKeyboard)
+            if(controllerType == ControllerType.KeyboardMouse)
             {
                 Cursor.visible = false;
             }

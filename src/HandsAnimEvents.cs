@@ -1,4 +1,5 @@
 using UnityEngine;
+using static FPlayer;
 
 /// <summary>
 /// The same animation events for the hands-only rig. The player is assigned in the inspector rather

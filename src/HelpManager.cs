@@ -44,7 +44,7 @@ public class HelpManager : MonoBehaviour
 
 
         // HelpContents index 0 is keyboard help and index 1 is controller help.
-        if (GameManager.Instance.controllerType == ControllerType.Keyboard)
+        if (GameManager.Instance.controllerType == GameManager.ControllerType.KeyboardMouse)
         {
             ShowContent(0);
         }

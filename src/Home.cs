@@ -142,7 +142,7 @@ public class Home : MonoBehaviour
 
         GameManager.FishSpecies[] test = GameManager.Instance.gameLocations[playLocationIndex].fishSpecies;
 
-        string left = GameManager.Instance.gameFish[0].speciesName;
+        GameManager.FishSpecies left = GameManager.Instance.gameFish[0].speciesName;
         foreach (var item in test)
         {
             // FirstOrDefault yields null when no gameFish entry has this species name, and

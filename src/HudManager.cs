@@ -978,14 +978,14 @@ public class HudManager : MonoBehaviour
         }
     }
 
-    public void ShowGetDropPanel(bool hide, string infoText = "")
+    public void ShowGetDropPanel(bool status = false, string infoText = "")
     {
-        if (hide && currentGetDropPanel)
+        if (status && currentGetDropPanel)
         {
             Destroy(currentGetDropPanel.gameObject);
             currentGetDropPanel = null;
         }
-        else if (!hide)
+        else if (!status)
         {
             if (currentGetDropPanel) return;
             currentGetDropPanel = Instantiate(getDropRodPrefab, FScriptsHandler.Instance.m_Canvas.transform).GetComponent<GetDropRodPanel>();
@@ -994,14 +994,14 @@ public class HudManager : MonoBehaviour
             currentGetDropPanel.Set(infoText, "E", 1);
         }
     }
-    public void ShowGetDropSupportPanel(bool hide, int mouseIndex = 0, string infoText = "", string cancel = "")
+    public void ShowGetDropSupportPanel(bool status = false, int mouseIndex = 0, string infoText = "", string cancel = "")
     {
-        if (hide && currentGetDropSupportPanel)
+        if (status && currentGetDropSupportPanel)
         {
             Destroy(currentGetDropSupportPanel.gameObject);
             currentGetDropSupportPanel = null;
         }
-        else if (!hide)
+        else if (!status)
         {
             if (currentGetDropSupportPanel) return;
             currentGetDropSupportPanel = Instantiate(getDropSupportPrefab, FScriptsHandler.Instance.m_Canvas.transform).GetComponent<GetDropSupportPanel>();
@@ -1009,16 +1009,16 @@ public class HudManager : MonoBehaviour
         }
     }
 
-    public void ShowLeaveBoatPanel(bool hide, string infoText = "")
+    public void ShowLeaveBoatPanel(bool status = false, string infoText = "")
     {
-        if (hide && currentLeaveBoatPanel)
+        if (status && currentLeaveBoatPanel)
         {
   
                 Destroy(currentLeaveBoatPanel.gameObject);
                 currentLeaveBoatPanel = null;
   
         }
-        else if (!hide)
+        else if (!status)
         {
             // Showing again while the prompt exists restarts its hold circle from empty instead of
             // building a second panel.
@@ -1034,16 +1034,16 @@ public class HudManager : MonoBehaviour
             currentLeaveBoatPanel.Set(infoText, cancel, 2);
         }
     }
-    public void ShowEnterToBoatPanel(bool hide, string infoText = "")
+    public void ShowEnterToBoatPanel(bool status = false, string infoText = "")
     {
-        if (hide && currentEnterBoatPanel)
+        if (status && currentEnterBoatPanel)
         {
             
                 Destroy(currentEnterBoatPanel.gameObject);
                 currentEnterBoatPanel = null;
             
         }
-        else if (!hide)
+        else if (!status)
         {
             if (currentEnterBoatPanel)
             {
@@ -1057,16 +1057,16 @@ public class HudManager : MonoBehaviour
             currentEnterBoatPanel.Set(infoText, cancel, 2);
         }
     }
-    public void ShowSteerBoatPanel(bool hide, string infoText = "")
+    public void ShowSteerBoatPanel(bool status = false, string infoText = "")
     {
-        if (hide && currentSteerBoatPanel)
+        if (status && currentSteerBoatPanel)
         {
 
             Destroy(currentSteerBoatPanel.gameObject);
             currentSteerBoatPanel = null;
 
         }
-        else if (!hide)
+        else if (!status)
         {
             if (currentSteerBoatPanel)
             {
@@ -1079,16 +1079,16 @@ public class HudManager : MonoBehaviour
             currentSteerBoatPanel.Set(infoText, cancel, 3);
         }
     }
-    public void ShowTeleportToParkingBoatPanel(bool hide, string infoText = "")
+    public void ShowTeleportToParkingBoatPanel(bool status = false, string infoText = "")
     {
-        if (hide && currentTeleportBoatPanel)
+        if (status && currentTeleportBoatPanel)
         {
 
             Destroy(currentTeleportBoatPanel.gameObject);
             currentTeleportBoatPanel = null;
 
         }
-        else if (!hide)
+        else if (!status)
         {
             if (currentTeleportBoatPanel)
             {

@@ -474,9 +474,9 @@ public class InputManager : Singleton<InputManager>
                 && FScriptsHandler.Instance.m_PlayerMain
                 && FScriptsHandler.Instance.m_PlayerMain.currentRod)
             {
-                // With a LureFly rod, holding LT hands the reel buttons over to float depth
+                // With a Float rod, holding LT hands the reel buttons over to float depth
                 // instead of reel speed.
-                if (!LT || FScriptsHandler.Instance.m_PlayerMain.currentRod.rodType != RodType.LureFly)
+                if (!LT || FScriptsHandler.Instance.m_PlayerMain.currentRod.rodType != FRod.RodType.Float)
                 {
                     if (!RB)
                     {

@@ -93,7 +93,7 @@ public class InteractionControl : MonoBehaviour
 
     void Update()
     {
-        if (ScriptsHandler.Instance.m_PlayerMain.m_CameraTypeView == CameraTypeView.First)
+        if (ScriptsHandler.Instance.m_PlayerMain.m_CameraTypeView == PlayerMain.CameraTypeView.FirstPerson)
         {
             var clipinfo = ScriptsHandler.Instance.m_PlayerMain.animator.GetCurrentAnimatorClipInfo(0);
             Debug.Log(_playerMain.m_Jumping);

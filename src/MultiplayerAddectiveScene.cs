@@ -378,7 +378,7 @@ public class MultiplayerAddectiveScene : Singleton<MultiplayerAddectiveScene>
             if (right_DropdownLanguages.value != 0)
                 filterDropdownLanguage = right_DropdownLanguages.value - 1;
 
-            List<MultiplayerManager.RoomInfoData> liActiveRoomsFiltered = MultiplayerManager.Instance.ActiveRoomsFiltered(filterDropdownLanguage: filterDropdownLanguage);
+            List<MultiplayerManager.RoomInfoData> liActiveRoomsFiltered = MultiplayerManager.Instance.ActiveRoomsFiltered(preferredLanguageIndex: filterDropdownLanguage);
 
             List<GameObject> toRemove = new List<GameObject>();
             foreach (GameObject rr in roomRows)//existing row removal
@@ -525,7 +525,7 @@ public class MultiplayerAddectiveScene : Singleton<MultiplayerAddectiveScene>
         if (GameManager.Instance == null)
             return;
 
-        GameManager.Instance.ShowMessagePopup(msgText, transform: GetComponent<Canvas>().transform, darken: true, silent: true);
+        GameManager.Instance.ShowMessagePopup(msgText, GetComponent<Canvas>().transform);
     }
 
     IEnumerator EnterLocationCoroutine()

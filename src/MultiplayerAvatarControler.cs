@@ -221,8 +221,8 @@ public class MultiplayerAvatarControler : MonoBehaviourPun, IPunObservable
         fullBodyAvatar.MovementAnimation(transform.forward, transform.right, remoteVelocity, boatVelocity, smoothing, maxAcceleration);
 
         // Fingers
-        fullBodyAvatar.SetFingersRight(fingersRightOnRod ? FullBodyAvatar.FingersRight.OnTheRod : FullBodyAvatar.FingersRight.Idle);
-        fullBodyAvatar.SetFingersLeft(fingersLeftOnReel ? FullBodyAvatar.FingersLeft.OnTheReel : FullBodyAvatar.FingersLeft.Idle);
+        fullBodyAvatar.SetFingersRight(fingersRightOnRod ? FullBodyAvatar.FingersRight.OnRodLoose : FullBodyAvatar.FingersRight.Idle);
+        fullBodyAvatar.SetFingersLeft(fingersLeftOnReel ? FullBodyAvatar.FingersLeft.OnReelHandle : FullBodyAvatar.FingersLeft.Idle);
 
         // IK
         if (!leftArm_Hand_Remote)

@@ -269,7 +269,7 @@ public class MultiplayerManager : MonoBehaviourPunCallbacks
             MaxPlayers = maxPlayers,
             IsVisible = visibleInLobby,
             PublishUserId = true,
-            CustomRoomProperties = new Hashtable()
+            CustomRoomProperties = new ExitGames.Client.Photon.Hashtable()
             {
                 {RoomPropertyKeys.LocationIndex, locationIndex },
                 {RoomPropertyKeys.PreferredLanguageIndex, preferredLanguageIndex },

@@ -249,7 +249,7 @@ public class PlayerTournamentItem : MonoBehaviour
 
         // Each call advances one step: connect while outside, then join or create the room on a
         // later call once in the lobby.
-        if (MultiplayerManager.Instance.CurrentState == MultiplayerManager.State.Outside)
+        if (MultiplayerManager.Instance.CurrentState == MultiplayerManager.State.Disconnected)
         {
             MultiplayerManager.Instance.Connect();
             return;

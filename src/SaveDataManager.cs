@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameManager;
+using static GameManager;
 using System.Reflection;
 using System.Linq;
 using UFS2.Tokens;
-using GameManager.PlayerData;
+using static GameManager.PlayerData;
 using System.Diagnostics;
 using System.IO;
 

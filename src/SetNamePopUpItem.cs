@@ -29,7 +29,7 @@ public class SetNamePopUpItem : MonoBehaviour
 
     public void SetCustomName()
     {
-        Player playerData = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex];
+        GameManager.PlayerData.CPlayer playerData = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex];
 
         // SetID is 1-based. Set 1 writes SetNames[0].
         Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().SetNames[SetID - 1] = inputField.text;

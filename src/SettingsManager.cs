@@ -532,7 +532,7 @@ public class SettingsManager : MonoBehaviour
     /// </summary>
     private void SetupControlsPageByController()
     {
-        if (GameManager.Instance.controllerType == GameManager.ControllerType.Mouse)
+        if (GameManager.Instance.controllerType == GameManager.ControllerType.KeyboardMouse)
         {
             controlsLabelText[0].text = LanguageManager.Instance.GetText("SETTINGS_MOUSE_SENSITIVE");
             controlsLabelText[1].text = LanguageManager.Instance.GetText("SETTINGS_INVERT_MOUSE_AXIS");

@@ -86,7 +86,7 @@ public partial class ShopManager : MonoBehaviour
                             // An empty itemsPackage gives a page with no entries.
                             for (int j = 0; j < GameManager.Instance.gamePackages[i].itemsPackage.Length; j++)
                             {
-                                // Baits are split by their bait type: Ground goes under the Baits
+                                // Baits are split by their bait type: Natural goes under the Baits
                                 // category, Spinning under Lures. A bait of any other type gets no
                                 // entry in the list.
                                 if (GameManager.Instance.gamePackages[i].itemsPackage[j].itemType == GameManager.ItemType.Bait)
@@ -94,7 +94,7 @@ public partial class ShopManager : MonoBehaviour
                                     // The index returned here is used directly on gameBaits, so a
                                     // package should only name bait ids that exist in that table.
                                     int baitItemIndex = GameManager.Instance.GetIndexByItemId(GameManager.ItemType.Bait, GameManager.Instance.gamePackages[i].itemsPackage[j].itemId);
-                                    if (GameManager.Instance.gameBaits[baitItemIndex].type == GameManager.GameBaits.Type.Ground)
+                                    if (GameManager.Instance.gameBaits[baitItemIndex].type == GameManager.GameBaits.Type.Natural)
                                     {
                                         QuickShowShopItem(Categories.Baits, GameManager.Instance.gamePackages[i].itemsPackage[j].itemId, shopPackagePage.packageItemsContent, GameManager.Instance.gamePackages[i].itemsPackage[j].itemAmount);
                                     }
@@ -174,7 +174,7 @@ public partial class ShopManager : MonoBehaviour
                                     // As with packages, the index is used directly, and only
                                     // Ground and Spinning baits get an entry.
                                     int baitItemIndex = GameManager.Instance.GetIndexByItemId(GameManager.ItemType.Bait, GameManager.Instance.gameSets[k].itemsPackage[l].itemId);
-                                    if (GameManager.Instance.gameBaits[baitItemIndex].type == GameManager.GameBaits.Type.Ground)
+                                    if (GameManager.Instance.gameBaits[baitItemIndex].type == GameManager.GameBaits.Type.Natural)
                                     {
                                         QuickShowShopItem(Categories.Baits, GameManager.Instance.gameSets[k].itemsPackage[l].itemId, shopPackagePage.packageItemsContent, itemAmount);
                                     }
@@ -802,7 +802,7 @@ public partial class ShopManager : MonoBehaviour
                         }
 
                         // Ground baits show Type, Amount and Level.
-                        if (GameManager.Instance.gameBaits[baitIndex].type == GameManager.GameBaits.Type.Ground)
+                        if (GameManager.Instance.gameBaits[baitIndex].type == GameManager.GameBaits.Type.Natural)
                         {
                             shopOfferPage.itemStatsLabels[0].text = LanguageManager.Instance.GetText("TYPE") + "\n";
                             shopOfferPage.itemStatsLabels[0].text += LanguageManager.Instance.GetText("AMOUNT") + "\n";

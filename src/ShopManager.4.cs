@@ -484,10 +484,10 @@ public partial class ShopManager : MonoBehaviour
                             page.brandLogo.sprite = logoBrandImage;
                         }
 
-                        // Only Floating and Spinning fill the stats. For any other bait type both
+                        // Only Natural and Spinning fill the stats. For any other bait type both
                         // columns stay blank from the reset above, while the name, description,
                         // picture and logo are still shown.
-                        if (GameManager.Instance.gameBaits[i].type == GameManager.GameBaits.Type.Floating)
+                        if (GameManager.Instance.gameBaits[i].type == GameManager.GameBaits.Type.Natural)
                         {
                             page.itemStatsLabels[0].text = LanguageManager.Instance.GetText("TYPE") + "\n";
                             if (amount > 1)

@@ -748,10 +748,10 @@ public partial class ShopManager : MonoBehaviour
                 }
 
                 for (var i = 0; i < GameManager.Instance.gameBaits.Length; i++) {
-                    // Only entries of type Bait pass, so an entry shows in at most one of Lures
+                    // Only entries of type Natural pass, so an entry shows in at most one of Lures
                     // and Baits.
                     if (!GameManager.Instance.gameBaits[i].isInShop
-                        || GameManager.Instance.gameBaits[i].type != GameManager.GameBaits.Type.Bait
+                        || GameManager.Instance.gameBaits[i].type != GameManager.GameBaits.Type.Natural
                         || !IsLevelAllowedInTournament(GameManager.Instance.gameBaits[i].Level)
                         || (!chestItemBaits && GameManager.Instance.gameBaits[i].typeOfBait != typeBaits))
                         continue;

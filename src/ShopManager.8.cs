@@ -22,6 +22,7 @@ public partial class ShopManager : MonoBehaviour
 		Weights,
 		Basket,
 		Favorites,
-		Accesories
+		Accesories,
+		Boats
 	}
 }

@@ -16,12 +16,12 @@ public partial class ShopManager : MonoBehaviour
         public Transform QuickLinkContent;
         public Transform ViewItemsContent;
         /// <summary>
-        /// Indexed by Categories value, so slot 12 must hold Misc's button. Each entry needs a Text
+        /// Indexed by Categories value (see ShopManager.8.cs). Each entry needs a Text
         /// for the breadcrumb label and a HoverText for the selection reset.
         /// </summary>
         public Transform[] CategoriesButton;
         /// <summary>
-        /// Indexed by Categories value. The TerminalTackle and Misc slots are never read here, but
+        /// Indexed by Categories value. The Basket and Favorites slots are never read here, but
         /// every other value passed to ShowCategoryAndSubCategory needs a panel at its index.
         /// </summary>
         public Transform[] SubCategoriesParent;
@@ -54,13 +54,6 @@ public partial class ShopManager : MonoBehaviour
         [HideInInspector] public GameObject currentItemShop = null; //NOTE: this is for the refresh content list
 
         public GameObject ShopQuickItemPagePrefab;
-        /// <summary>
-        /// The values double as array indices. Rods to Weights are 0 to 8, TerminalTackle is 11,
-        /// Misc is 12, Basket is 13 and Favorites is 14, so 9 and 10 are unused. CategoriesButton
-        /// and SubCategoriesParent are indexed by these numbers, and Unity stores the serialized
-        /// categories field by number, so renumbering shifts all three.
-        /// </summary>
-        [HideInInspector] public enum Categories { Rods, Reels, Lines, Floats, Leaders, Feeders, Hooks, Baits, Weights, TerminalTackle = 11, Misc = 12, Basket, Favorites };
         public Categories categories = Categories.Rods;
 
 
@@ -585,7 +578,7 @@ public partial class ShopManager : MonoBehaviour
                 // list stays as it is.
                 if (bottomBar && bottomBar.LoadingStuffPanel.activeSelf && index != (int)Categories.Rods) { return; }
 
-                if (index != (int)Categories.Misc && index != (int)Categories.TerminalTackle) //NOTE: there is no Misc or TerminalTackle subcategory so don't toggle when request
+                if (index != (int)Categories.Basket && index != (int)Categories.Favorites) //NOTE: there is no Basket or Favorites subcategory so don't toggle when request
                 {
                         if (currentSubCategoryPanel != null)
                         {

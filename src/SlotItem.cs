@@ -668,8 +668,8 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 }
             }
 
-            // Inline mode shows the picker content and rebuilds the sort dropdown.
-            if (FindObjectOfType<EquipmentManager>().viewMode == EquipmentManager.ViewMode.Inline)
+            // Normal (inline) mode shows the picker content and rebuilds the sort dropdown.
+            if (FindObjectOfType<EquipmentManager>().viewMode == EquipmentManager.ViewMode.Normal)
             {
                 FindObjectOfType<EquipmentManager>().ShowHidePopupContent(true, itemType, itemUniqueId);
                 FindObjectOfType<EquipmentManager>().itemsDisplayType = itemType;

@@ -65,6 +65,9 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public int acctualLessonIndex = 0;
 
+    /// <summary>Lessons that are completed from outside this class, by their index in lekcje.</summary>
+    public enum LessonType { Spawners_2 = 12 }
+
     public static TutorialManager Instance { get { return instance; } }
     /// <summary>
     /// True while a lesson check is pending, so Update starts at most one check per lesson.

@@ -25,6 +25,7 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
+        public float maxDistance { get; set; } = 500f;
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         /// <summary>True from the (delayed) start until the clip's length has passed at this pitch, or always when looping.</summary>

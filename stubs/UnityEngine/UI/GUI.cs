@@ -1,7 +1,23 @@
-// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUISkin, GUIStyle, GUIContent) used by OnGUI panels.
+// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUISkin, GUIStyle, GUIContent, Event, GUIUtility) used by OnGUI panels.
 // Nothing is drawn and no input comes in: a button is never pressed, a toggle and a slider give back the value passed in.
 namespace UnityEngine
 {
+    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+
+    /// <summary>The GUI event being processed: with no input, only layout events come.</summary>
+    public class Event
+    {
+        public static Event current { get; } = new Event();
+        public EventType type => EventType.Layout;
+        public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
+        public KeyCode keyCode => KeyCode.None;
+    }
+
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+
     public class GUIStyle
     {
         /// <summary>No font is loaded, so text takes no room.</summary>
