@@ -1,10 +1,15 @@
 // The first scene ("Prezencyjna"), built as the engine builds it from the scene file: each object is created
 // inactive, its components are filled from the game's data (Data/<Component>.json, as the inspector would),
-// and then the objects are switched on together, which wakes them.
+// the references between the scene's objects and assets are set, and then the objects are switched on
+// together, which wakes them.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using Firesplash.UnityAssets.SocketIO;
+using HeathenEngineering.SteamApi.PlayerServices;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class FirstScene
 {
@@ -21,7 +26,7 @@ public static class FirstScene
             Make("GameManagerHelper", typeof(GameManagerHelper)),
             Make("LanguageManager", typeof(LanguageManager)),
             Make("SaveDataManager", typeof(SaveDataManager), typeof(EasySaveSystemManager), typeof(SteamStorage)),
-            Make("ServerManager", typeof(ServerManager)),
+            Make("ServerManager", typeof(SocketIOCommunicator), typeof(ServerManager)),
             Make("TournamentManager", typeof(TournamentManager)),
             Make("DLCManager", typeof(DLCManager)),
             Make("MultiplayerManager", typeof(MultiplayerManager)),
@@ -29,7 +34,16 @@ public static class FirstScene
             Make("FishingLogs", typeof(FishingLogs)),
             Make("InputManager", typeof(InputManager)),
             Make("FPSCapper", typeof(FPSCapper)),
+            ProfileScreen(),
         };
+
+        // References the scene file holds between its objects and to its assets.
+        var server = objects.Find(o => o.name == "ServerManager");
+        server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
+        var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
+        Set(storage, "playerProfilesLiblary", Library("PLAYER_PROFILES"));
+        Set(storage, "EasySaveDataLibrary", Library("SettingsData", "PlayerData"));
+
         foreach (var go in objects) go.SetActive(true);
     }
 
@@ -45,4 +59,33 @@ public static class FirstScene
         }
         return go;
     }
+
+    // The profile screen's canvas: the cloud-saves button and a name label per profile slot.
+    static GameObject ProfileScreen()
+    {
+        var go = Make("ProfileCreation", typeof(Canvas), typeof(ProfileCreation));
+        var profiles = go.GetComponent<ProfileCreation>();
+        var button = new GameObject("GetCloudSaves", typeof(Button));
+        button.transform.SetParent(go.transform, false);
+        new GameObject("Text", typeof(Text)).transform.SetParent(button.transform, false);
+        profiles.getCloudeButton = button.GetComponent<Button>();
+        profiles.profileSlotNames = new Text[3];
+        for (int i = 0; i < profiles.profileSlotNames.Length; i++)
+        {
+            var slot = new GameObject("ProfileSlot" + i, typeof(Text));
+            slot.transform.SetParent(go.transform, false);
+            profiles.profileSlotNames[i] = slot.GetComponent<Text>();
+        }
+        return go;
+    }
+
+    static SteamDataLibrary Library(params string[] keys)
+    {
+        var library = ScriptableObject.CreateInstance<SteamDataLibrary>();
+        foreach (var key in keys) library.Library.Add(new SteamDataLibrary.Entry { Key = key });
+        return library;
+    }
+
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 }

@@ -9,9 +9,10 @@ using UnityEngine;
 
 namespace HeathenEngineering.Scriptable
 {
+    /// <summary>A library's string variable: empty until a value is set or loaded.</summary>
     public class DataVariable
     {
-        public object ObjectValue { get; set; }
+        public object ObjectValue { get; set; } = "";
     }
 }
 
