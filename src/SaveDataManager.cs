@@ -1552,6 +1552,11 @@ public sealed class SaveDataManager : Singleton<SaveDataManager>
         SettingsData = new SaveSettingsDataClass();
     }
 
+    private void Start()
+    {
+        CreatePlayerData();
+    }
+
     public void CreatePlayerData()
     {
         // Appends three empty profiles on each call without clearing existing ones, so calling it

@@ -364,6 +364,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         {
             //transform to save class format and save
             Singleton<SaveDataManager>.Instance.LoadPlayerDataFromSPrefs();
+            Singleton<EasySaveSystemManager>.Instance.SavePlayerData();
             //display loaded data
             EasySaveSystemManager.WriteSaveLog("LoadDataIfExists: ");
             int i = 0;
@@ -376,6 +377,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         if (!ES3.FileExists(Singleton<EasySaveSystemManager>.Instance.GetSettingsDataSaveDestination()))
         {
             Singleton<SaveDataManager>.Instance.LoadSettingsDataFromGameManager();
+            Singleton<EasySaveSystemManager>.Instance.SavePlayerSettings();
         }
     }
 
