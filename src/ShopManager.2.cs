@@ -853,6 +853,7 @@ public partial class ShopManager : MonoBehaviour
                         shopItem.itemDesc.text = GameManager.Instance.gamePackages[i].GetDescription("SHORT");
                         shopItem.category = categories;
                         shopItem.itemID = GameManager.Instance.gamePackages[i].id;
+                        shopItem.sortName = "PACKAGES";
                         shopItem.itemPriceValue = GameManager.Instance.gamePackages[i].GetPrice();
                         shopItem.levelText.text = LanguageManager.Instance.GetText("LEVEL") + ": <size=21>" + GameManager.Instance.gamePackages[i].Level.ToString() + "</size>";
                         shopItem.isCommingSoon = GameManager.Instance.gamePackages[i].isComimngSooon;

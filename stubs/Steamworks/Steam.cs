@@ -49,6 +49,9 @@ namespace Steamworks
         public static void AddDlc(AppId_t appID, string name, bool available, bool installed) =>
             dlcs.Add(new Dlc { id = appID, name = name, available = available, installed = installed });
 
+        /// <summary>For tests (not in Steamworks): takes a DLC a test added away again.</summary>
+        public static void RemoveDlc(AppId_t appID) => dlcs.RemoveAll(d => d.id == appID);
+
         /// <summary>For tests (not in Steamworks): chooses a beta branch, or none with null.</summary>
         public static void SetCurrentBetaName(string name) => betaName = name;
 
