@@ -9,7 +9,7 @@ public partial class ShopManager : MonoBehaviour
     /// filter. Each category adds items in batches of 10 per frame, then the list is sorted once
     /// all items exist. Basket and Homepage fill the list in one go without yielding.
     /// </summary>
-    private IEnumerator<object> ShowItemsCoroutine(string sortName)
+    public IEnumerator<object> ShowItemsCoroutine(string sortName)
     {
 
         // Clear the previous list before adding anything, or items from the last category or

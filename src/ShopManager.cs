@@ -592,7 +592,7 @@ public partial class ShopManager : MonoBehaviour
 
                                         // The subcategory selection was cleared above, so the
                                         // whole category is listed.
-                                        StartCoroutine(ShowItemsFromSort("ALL"));
+                                        StartCoroutine(ShowItemsCoroutine("ALL"));
                                         return;
                                 }
                                 else
@@ -615,7 +615,7 @@ public partial class ShopManager : MonoBehaviour
                 categories = (Categories)index;
                 currentSubCategory = null;
                 currentItemShop = null;
-                StartCoroutine(ShowItemsFromSort("ALL"));
+                StartCoroutine(ShowItemsCoroutine("ALL"));
         }
 
         /// <summary>
@@ -730,7 +730,7 @@ public partial class ShopManager : MonoBehaviour
                 categories = Categories.Basket;
                 currentSubCategory = null;
                 currentItemShop = null;
-                StartCoroutine(ShowItemsFromSort("ALL"));
+                StartCoroutine(ShowItemsCoroutine("ALL"));
         }
 
         public void GoToEquipment()

@@ -33,6 +33,6 @@ public class UpperLink : MonoBehaviour
         if (subCategory == "")
             FindObjectOfType<ShopManager>().ShowCategoryAndSubCategory(categoryIndex);
         else
-            StartCoroutine(FindObjectOfType<ShopManager>().ShowItemsFromSort(subCategory));
+            StartCoroutine(FindObjectOfType<ShopManager>().ShowItemsCoroutine(subCategory));
     }
 }

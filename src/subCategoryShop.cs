@@ -36,6 +36,6 @@ public class subCategoryShop : MonoBehaviour, IPointerClickHandler
         shopManager.currentSubCategory = gameObject;
         // The coroutine runs on this link, so Unity stops it if the link's GameObject is
         // deactivated.
-        StartCoroutine(shopManager.ShowItemsFromSort(sortingName));
+        StartCoroutine(shopManager.ShowItemsCoroutine(sortingName));
     }
 }

@@ -129,6 +129,19 @@ public class ShopTests
     // ---- The shop ----
 
     [Fact]
+    public void OpeningACategoryListsItsItems()
+    {
+        StartWithProfile();
+        var shop = OpenShop();
+
+        shop.ShowCategoryAndSubCategory((int)ShopManager.Categories.Rods);
+        FrameLoop.Run(5);
+
+        var listed = shop.ViewItemsContent.GetComponentsInChildren<ShopItem>().Select(c => c.itemID).OrderBy(id => id);
+        Assert.Equal(GameManager.Instance.gameRods.Where(r => r.isInShop).Select(r => r.id).OrderBy(id => id), listed);
+    }
+
+    [Fact]
     public void BuyingAnItemPaysItsSalePriceAndPutsItInTheInventory()
     {
         StartWithProfile();
