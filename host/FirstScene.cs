@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Firesplash.UnityAssets.SocketIO;
+using HeathenEngineering.SteamApi.Foundation;
 using HeathenEngineering.SteamApi.PlayerServices;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,6 +41,8 @@ public static class FirstScene
         // References the scene file holds between its objects and to its assets.
         var server = objects.Find(o => o.name == "ServerManager");
         server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
+        server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
+        objects.Find(o => o.name == "GameManager").GetComponent<GameManager>().MessagePopupPrefab = MessagePopupPrefab();
         var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
         Set(storage, "playerProfilesLiblary", Library("PLAYER_PROFILES"));
         Set(storage, "EasySaveDataLibrary", Library("SettingsData", "PlayerData"));
@@ -77,6 +80,18 @@ public static class FirstScene
             profiles.profileSlotNames[i] = slot.GetComponent<Text>();
         }
         return go;
+    }
+
+    // The message pop-up prefab (an asset, kept asleep as a template): a blank panel with its text.
+    static GameObject MessagePopupPrefab()
+    {
+        var prefab = new GameObject("MessagePopup", typeof(Animator), typeof(MessagePopup));
+        prefab.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(prefab);
+        var text = new GameObject("Text", typeof(Text));
+        text.transform.SetParent(prefab.transform, false);
+        prefab.GetComponent<MessagePopup>().msgText = text.GetComponent<Text>();
+        return prefab;
     }
 
     static SteamDataLibrary Library(params string[] keys)

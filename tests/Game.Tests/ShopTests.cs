@@ -18,10 +18,6 @@ public class ShopTests
         GameBoot.Start();
         GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
         Player.GameMode = GameManager.PlayerData.CPlayer.GameMode.Normal;
-        // The message pop-up prefab GameManager refers to (an asset the start does not build).
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        GameManager.Instance.MessagePopupPrefab = Wire(Child(prefabs.transform, "MessagePopup", typeof(MessagePopup)).GetComponent<MessagePopup>()).gameObject;
     }
 
     /// <summary>How many of a catalogue item the player holds.</summary>
