@@ -82,12 +82,15 @@ public static class FirstScene
         return go;
     }
 
-    // The message pop-up prefab (an asset, kept asleep as a template): a blank panel with its text.
+    // The message pop-up prefab: a blank panel with its text. Assets are kept under a sleeping holder, so the
+    // templates never wake while their copies do.
     static GameObject MessagePopupPrefab()
     {
+        var assets = new GameObject("Assets");
+        assets.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(assets);
         var prefab = new GameObject("MessagePopup", typeof(Animator), typeof(MessagePopup));
-        prefab.SetActive(false);
-        UnityEngine.Object.DontDestroyOnLoad(prefab);
+        prefab.transform.SetParent(assets.transform, false);
         var text = new GameObject("Text", typeof(Text));
         text.transform.SetParent(prefab.transform, false);
         prefab.GetComponent<MessagePopup>().msgText = text.GetComponent<Text>();
