@@ -200,7 +200,7 @@ public class TournamentScene : MonoBehaviour
         int curPlayerLevel = SaveDataManager.Instance.GetCurrentPlayerData().PlayerLevel;
         for (int i = 0; i < TournamentManager.Instance.tournaments.Count; i++)
         {
-            bool isAccessToTournament = true;
+            bool isAccessToTournament = false;
 
             // Level range is inclusive at both ends: x <= level <= y.
             if (TournamentManager.Instance.tournaments[i].levelRange.x <= curPlayerLevel && (TournamentManager.Instance.tournaments[i].levelRange.y > curPlayerLevel || TournamentManager.Instance.tournaments[i].levelRange.y == curPlayerLevel))

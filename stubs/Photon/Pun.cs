@@ -21,7 +21,16 @@ namespace Photon.Pun
         static readonly List<Room> rooms = new List<Room>();
         static bool connected;
 
-        static PhotonNetwork() => FrameLoop.FrameStarted += DispatchReplies;
+        static PhotonNetwork()
+        {
+            FrameLoop.FrameStarted += DispatchReplies;
+            // A fresh start of the player begins offline, with no rooms.
+            FrameLoop.Resetting += () =>
+            {
+                replies.Clear(); rooms.Clear(); connected = false; CurrentRoom = null; CloudRegion = null;
+                IsMessageQueueRunning = true; LocalPlayer.ActorNumber = -1;
+            };
+        }
 
         public static ServerSettings PhotonServerSettings { get; } = new ServerSettings();
         public static AuthenticationValues AuthValues { get; set; }

@@ -19,6 +19,8 @@ namespace UnityEngine
         internal static event Action FrameEnded;
         /// <summary>Raised at the start of each frame, before any script runs.</summary>
         internal static event Action FrameStarted;
+        /// <summary>Raised by Reset, so the libraries' own state starts afresh too.</summary>
+        internal static event Action Resetting;
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         internal static readonly List<ScriptableObject> scriptableObjects = new List<ScriptableObject>();
@@ -67,6 +69,7 @@ namespace UnityEngine
             foreach (var go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             gameObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); sceneQueue.Clear();
             scriptableObjects.Clear();
+            Resetting?.Invoke();
             fixedAccumulator = 0;
             Time.Reset();
             SceneManager.Reset();
