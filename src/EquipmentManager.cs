@@ -146,8 +146,9 @@ public class EquipmentManager : MonoBehaviour
         {
             Debug.Log("[EquipmentManager.cs] PlayerWeights is null.");
         }
-        // A missing or empty set list is replaced with a new list built from the template. This
-        // must happen before any code below indexes PlayerSlotsEquip.
+        // A missing or empty set list is replaced with copies of the template's sets, so no profile
+        // shares a set with the template or another profile. This must happen before any code
+        // below indexes PlayerSlotsEquip.
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip == null)
         {
             Debug.Log("[EquipmentManager.cs] PlayerSlotsEquip is null.");
@@ -156,13 +157,13 @@ public class EquipmentManager : MonoBehaviour
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip == null)
         {
             Debug.Log("[EquipmentManager.cs] PlayerSlotsEquip is null. Initializing with PlayerSlotsEquipTemplate.");
-            Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip = new List<GameManager.PlayerData.CSlots>(GameManager.Instance._playerData.PlayerSlotsEquipTemplate);
+            Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip = GameManager.Instance._playerData.PlayerSlotsEquipTemplate.ConvertAll(s => JsonUtility.FromJson<GameManager.PlayerData.CSlots>(JsonUtility.ToJson(s)));
         }
 
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip.Count == 0)
         {
             Debug.Log("[EquipmentManager.cs] PlayerSlotsEquip is empty. Initializing with PlayerSlotsEquipTemplate.");
-            Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip = new List<GameManager.PlayerData.CSlots>(GameManager.Instance._playerData.PlayerSlotsEquipTemplate);
+            Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip = GameManager.Instance._playerData.PlayerSlotsEquipTemplate.ConvertAll(s => JsonUtility.FromJson<GameManager.PlayerData.CSlots>(JsonUtility.ToJson(s)));
         }
 
 
