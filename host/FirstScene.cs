@@ -42,7 +42,7 @@ public static class FirstScene
         var server = objects.Find(o => o.name == "ServerManager");
         server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
         server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
-        objects.Find(o => o.name == "GameManager").GetComponent<GameManager>().MessagePopupPrefab = MessagePopupPrefab();
+        MessagePrefabs(objects.Find(o => o.name == "GameManager").GetComponent<GameManager>());
         var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
         Set(storage, "playerProfilesLiblary", Library("PLAYER_PROFILES"));
         Set(storage, "EasySaveDataLibrary", Library("SettingsData", "PlayerData"));
@@ -82,18 +82,28 @@ public static class FirstScene
         return go;
     }
 
-    // The message pop-up prefab: a blank panel with its text. Assets are kept under a sleeping holder, so the
-    // templates never wake while their copies do.
-    static GameObject MessagePopupPrefab()
+    // The message prefabs GameManager holds: the pop-up, and the question and scene-loading boxes: blank panels with
+    // their text. Assets are kept under a sleeping holder, so the templates never wake while their copies do.
+    static void MessagePrefabs(GameManager gameManager)
     {
         var assets = new GameObject("Assets");
         assets.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(assets);
-        var prefab = new GameObject("MessagePopup", typeof(Animator), typeof(MessagePopup));
+        gameManager.MessagePopupPrefab = Prefab<MessagePopup>(assets, (p, text) => p.msgText = text);
+        gameManager.MessageBoxesPrefab = new[]
+        {
+            Prefab<MessageBoxScript>(assets, (b, text) => b.messageText = text),
+            Prefab<MessageBoxScript>(assets, (b, text) => b.messageText = text),
+        };
+    }
+
+    static GameObject Prefab<T>(GameObject assets, Action<T, Text> setText) where T : Component
+    {
+        var prefab = new GameObject(typeof(T).Name, typeof(Animator), typeof(T));
         prefab.transform.SetParent(assets.transform, false);
         var text = new GameObject("Text", typeof(Text));
         text.transform.SetParent(prefab.transform, false);
-        prefab.GetComponent<MessagePopup>().msgText = text.GetComponent<Text>();
+        setText(prefab.GetComponent<T>(), text.GetComponent<Text>());
         return prefab;
     }
 

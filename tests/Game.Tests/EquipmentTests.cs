@@ -85,19 +85,11 @@ public class EquipmentTests
         return c.gameObject;
     }
 
-    // The message prefabs the first scene's GameManager holds.
-    static void MessagePrefabs()
-    {
-        GameManager.Instance.MessagePopupPrefab = Prefab<MessagePopup>(p => p.gameObject.AddComponent<Animator>());
-        GameManager.Instance.MessageBoxesPrefab = new[] { Prefab<MessageBoxScript>(), Prefab<MessageBoxScript>() };
-    }
-
     static string Message => UnityEngine.Object.FindObjectOfType<MessagePopup>()?.msgText.text;
 
     // The equipment screen's canvas: the set buttons, the set view and the item popup.
     static EquipmentManager OpenEquipment()
     {
-        MessagePrefabs();
         var root = new GameObject("Equipment");
         root.SetActive(false);
         root.AddComponent<Canvas>();
@@ -128,7 +120,6 @@ public class EquipmentTests
     // The settings screen's canvas: its pages, labels and controls, the sliders with the scene's ranges.
     static SettingsManager OpenSettings()
     {
-        MessagePrefabs();
         var root = new GameObject("Settings");
         root.SetActive(false);
         root.AddComponent<Canvas>();
