@@ -86,6 +86,66 @@ public class FishingTests
         return data;
     }
 
+
+    /// <summary>
+    /// The catch screen of a fishing scene: the HUD that opens the catch panel from its prefab (texts, stars,
+    /// net bar, record badge, sound; kept under an inactive root, as assets are outside the scene), the player's
+    /// parts it reaches (controller, camera, rod, avatar), and the converter of fish weight to length.
+    /// </summary>
+    static HudManager CatchScreen(Pond pond)
+    {
+        new GameObject("FishWeightToLength", typeof(UFS2.FishWeightToLength));
+        new GameObject("Chat", typeof(ChatBackendPUN));
+        var player = pond.Hub.m_PlayerMain;
+        FrameLoop.LoadSerialized(player, null);
+        player.firstPersonController = player.gameObject.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        player.m_Camera = player.gameObject.AddComponent<Camera>();
+        player.currentRod = pond.Rod;
+        player.fullBodyAvatar = player.gameObject.AddComponent<FullBodyAvatar>();
+        SetField(player.fullBodyAvatar, "animator", player.gameObject.AddComponent<Animator>());
+
+        var assets = new GameObject("Assets");
+        assets.SetActive(false);
+        var prefab = Child(assets, "FishCatchPanel", typeof(AudioSource), typeof(FishCatchPanel));
+        var panel = prefab.GetComponent<FishCatchPanel>();
+        foreach (var f in typeof(FishCatchPanel).GetFields())
+            if (f.FieldType == typeof(UnityEngine.UI.Text))
+                f.SetValue(panel, Child(prefab, f.Name, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>());
+        panel.netStars = Child(prefab, "Stars", typeof(FishNetStars)).GetComponent<FishNetStars>();
+        panel.netStars.starsImage = new UnityEngine.UI.Image[0];
+        panel.fishNetProgressBar = Child(prefab, "NetBar", typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+        panel.personalRecordImage = Child(prefab, "Record");
+        pond.Hub.fishCatchPanel = prefab;
+
+        var hud = Child(pond.Hub.m_Canvas.gameObject, "HUD", typeof(HudManager)).GetComponent<HudManager>();
+        hud.enabled = false; // its frame work (pointers, rod sections) is no part of the catch
+        SetField(hud, "playermain", player); // as its FixedUpdate takes it from the hub
+        pond.Hub.m_HudManager = hud;
+        return hud;
+    }
+
+    /// <summary>A selected profile, and a 2 kg perch landed: still the fish in fight, its catch panel not yet opened.</summary>
+    static (SaveDataManager.SavePlayerDataClass profile, Pond pond, HudManager hud) Landed()
+    {
+        GameBoot.Start();
+        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+        var pond = new Pond(Perch(), 2f);
+        var hud = CatchScreen(pond);
+        FrameLoop.Step();
+        pond.Fish.SetCurrentFishInFight(pond.Rod);
+        return (SaveDataManager.Instance.GetCurrentPlayerData(), pond, hud);
+    }
+
+    static GameObject Child(GameObject parent, string name, params System.Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    static void SetField(object target, string name, object value) =>
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+
     [Fact]
     public void FishGoesFromIdleThroughInterestAndAttackIntoFightAndCatch()
     {
@@ -146,5 +206,84 @@ public class FishingTests
             FishFightState.OnExit -= fightOut;
             FishCatchState.OnEnter -= caughtIn;
         }
+    }
+
+    [Fact]
+    public void CatchPanelShowsTheFishAndCountsTheCatch()
+    {
+        var (profile, _, hud) = Landed();
+        profile.PlayerFishNetExp = 19; // one short of net level 2
+
+        hud.ShowHideFishCatchPanel(true); // as the landing animation ends
+        FrameLoop.Run(5);
+
+        var panel = hud.fishCatchPanel;
+        var length = GameManager.Instance.gameFish[1].weightLengthCurve.Evaluate(2f);
+        Assert.InRange(length, 42f, 52f); // between the catalogue's 1.5 kg and 3 kg perch
+        Assert.Equal(length.ToString("F2") + " cm", panel.fishLengthText.text);
+        Assert.Equal("$ 12.00", panel.fishPriceText.text); // 2 kg x 6 coins
+        Assert.Equal("+ 1", panel.boostExpText.text); // the fish outweighs the gear (1 kg without reel and line) by 1 kg
+        Assert.Equal("9.00 EXP", panel.incomeExpKeepText.text); // 2 kg x 2 points x 2, + 1
+        Assert.Equal("14.00 XP", panel.incomeExpText.text); // released: 1.5 times, rounded up
+        Assert.Equal("19/20", panel.fishnetProgressText.text);
+        Assert.Equal("5kg", panel.fishnetLevelText.text);
+        Assert.Equal((0, 2), (profile.PlayerFishNetExp, profile.PlayerFishNetLevel)); // 19 + a quarter of 2 kg rounded up fills 20
+        Assert.True(panel.personalRecordImage.activeSelf);
+        Assert.Equal(2f, Assert.Single(profile.PlayerPersonalRecords).weight);
+        Assert.Equal((1, 2f), (profile.TotalFish, profile.TotalFishWeight));
+    }
+
+    [Fact]
+    public void KeptFishGoesIntoTheNetAndPaysItsExp()
+    {
+        var (profile, pond, hud) = Landed();
+        hud.ShowHideFishCatchPanel(true);
+        float exp = profile.PlayerExp;
+
+        hud.fishCatchPanel.KeepButton();
+        FrameLoop.Step();
+
+        var kept = Assert.Single(profile.PlayerFishNet);
+        Assert.Equal((GameManager.FishSpecies.Perch, 2f, 12f), (kept.species, kept.weight, kept.price));
+        Assert.Equal(8f, profile.PlayerExp - exp); // the base exp alone
+        Assert.False(pond.Fish); // the kept fish leaves the water
+        Assert.Null(FishEntity.CurrentFishInFight);
+        Assert.Null(hud.fishCatchPanel);
+    }
+
+    [Fact]
+    public void ReleasedFishPaysHalfMoreExpAndStaysOutOfTheNet()
+    {
+        var (profile, pond, hud) = Landed();
+        hud.ShowHideFishCatchPanel(true);
+        float exp = profile.PlayerExp;
+
+        hud.fishCatchPanel.ReleaseButton();
+        FrameLoop.Step();
+
+        Assert.Empty(profile.PlayerFishNet);
+        Assert.Equal(12f, profile.PlayerExp - exp);
+        Assert.False(pond.Fish);
+        Assert.Null(hud.fishCatchPanel);
+    }
+
+    [Fact]
+    public void FullNetRefusesTheFishUntilItsLevelHoldsMore()
+    {
+        var (profile, pond, hud) = Landed();
+        profile.PlayerFishNet.Add(new GameManager.PlayerData.CFishNet { species = GameManager.FishSpecies.Perch, weight = 4f });
+        hud.ShowHideFishCatchPanel(true);
+        float exp = profile.PlayerExp;
+
+        hud.fishCatchPanel.KeepButton(); // level 1 holds 5 kg
+        Assert.Single(profile.PlayerFishNet);
+        Assert.Equal("FISHNET_ISFULL", Assert.Single(GameManager.Instance.messageBoxStack).message_key);
+        Assert.Equal(exp, profile.PlayerExp);
+        Assert.True(hud.fishCatchPanel);
+        Assert.Equal(pond.Fish, FishEntity.CurrentFishInFight);
+
+        profile.PlayerFishNetLevel = 2; // 10 kg
+        hud.fishCatchPanel.KeepButton();
+        Assert.Equal(2, profile.PlayerFishNet.Count);
     }
 }
