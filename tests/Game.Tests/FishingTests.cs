@@ -70,6 +70,14 @@ public class FishingTests
         }
     }
 
+    /// <summary>A new profile in the first slot, selected: what the profile menu does.</summary>
+    static SaveDataManager.SavePlayerDataClass NewProfile()
+    {
+        SaveDataManager.Instance.ResetSpecifiedPlayerData(0);
+        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+        return SaveDataManager.Instance.GetCurrentPlayerData();
+    }
+
     /// <summary>A perch's data asset: its species' entries of the catalogue.</summary>
     static FishData Perch()
     {
@@ -128,12 +136,12 @@ public class FishingTests
     static (SaveDataManager.SavePlayerDataClass profile, Pond pond, HudManager hud) Landed()
     {
         GameBoot.Start();
-        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+        var profile = NewProfile();
         var pond = new Pond(Perch(), 2f);
         var hud = CatchScreen(pond);
         FrameLoop.Step();
         pond.Fish.SetCurrentFishInFight(pond.Rod);
-        return (SaveDataManager.Instance.GetCurrentPlayerData(), pond, hud);
+        return (profile, pond, hud);
     }
 
     static GameObject Child(GameObject parent, string name, params System.Type[] components)
@@ -285,5 +293,83 @@ public class FishingTests
         profile.PlayerFishNetLevel = 2; // 10 kg
         hud.fishCatchPanel.KeepButton();
         Assert.Equal(2, profile.PlayerFishNet.Count);
+    }
+
+    [Theory]
+    [InlineData(true, 1, 0, 2f, true)]   // a lure the perch takes
+    [InlineData(false, 0, 0, 2f, true)]  // a worm on a #16 hook, made for 0 to 3.5 kg
+    [InlineData(false, 0, 1, 1f, false)] // a worm on a #8 hook, made for 1.4 kg and more
+    [InlineData(false, 1, 0, 2f, false)] // a bait the perch does not take
+    public void FishTargetsTheTackleOnlyIfItTakesTheBaitAndTheHookHoldsIt(bool lure, int baitId, int hookId, float weight, bool taken)
+    {
+        GameBoot.Start();
+        var slot = NewProfile().PlayerSlotsEquip[0];
+        var pond = new Pond(Perch(), weight);
+        slot.bait.ID = baitId;
+        slot.hook.ID = hookId;
+        pond.Rod.indexOfslot = 0;
+        Transform tackle = pond.Lure.transform;
+        if (lure) pond.Rod.currentLure = pond.Lure;
+        else
+        {
+            var hook = Child(pond.Rod.gameObject, "Hook", typeof(FHook), typeof(FBait));
+            hook.GetComponent<FHook>().currentRod = pond.Rod;
+            pond.Rod.currentBait = hook.GetComponent<FBait>();
+            tackle = hook.transform;
+        }
+
+        pond.Fish.SetLureTarget(tackle);
+
+        Assert.Equal(taken ? tackle : null, pond.Fish.LureTarget);
+        Assert.Equal(taken ? pond.Rod : null, pond.Fish.rod);
+    }
+
+    [Fact]
+    public void PersonalRecordFollowsTheHeaviestCatchOfEachSpecies()
+    {
+        var (profile, _, _) = Landed();
+        var game = GameManager.Instance;
+
+        Assert.True(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 2f));
+        Assert.False(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 2f));
+        Assert.False(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 1.5f));
+        Assert.True(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 3f));
+        Assert.True(game.CheckFishReccord((int)GameManager.FishSpecies.BlackBullhead, 0.5f));
+
+        Assert.Equal(new[] { (GameManager.FishSpecies.Perch, 3f), (GameManager.FishSpecies.BlackBullhead, 0.5f) },
+            profile.PlayerPersonalRecords.ConvertAll(r => (r.fishSpecies, r.weight)));
+    }
+
+    [Fact]
+    public void StrongerSkillOfAPairAndTheTimeBoostRaiseFishPriceAndExp()
+    {
+        GameBoot.Start();
+        var profile = NewProfile();
+        foreach (var skill in new[] { GameManager.Skills.cash_boost_10p, GameManager.Skills.cash_boost_5p, GameManager.Skills.exp_boost_10p, GameManager.Skills.exp_boost_5p })
+            profile.PlayerSkills.Add(new GameManager.PlayerData.CSkills { skill = skill, isBuyed = true });
+        profile.TimeBoostCash = profile.TimeBoostExp = 60;
+
+        Assert.Equal(8.25f, GameManager.Instance.GetFishPrice((int)GameManager.FishSpecies.Perch, 1f)); // 6 x 1.1 x 1.25
+        Assert.Equal(6f, GameManager.Instance.GetFishExp((int)GameManager.FishSpecies.Perch, 1f)); // 4 x 1.1 x 1.25, rounded up
+    }
+
+    [Fact]
+    public void AquariumFishGrowsAndGetsHungryWithServerTime()
+    {
+        GameBoot.Start();
+        var profile = NewProfile();
+        var socket = ServerManager.Instance.socket.Instance;
+        socket.RaiseEvent("ON_GET_SERVER_TIME", "{\"time\": 1000000}");
+        FrameLoop.Run(6 * 60); // the time is taken each second, the aquariums are updated each 5 s
+        Assert.True(GameManager.Instance._playerData.AddFishToAquarium(GameManager.FishSpecies.Perch, 1f));
+        var fish = Assert.Single(profile.PlayerAquarium[0].fish);
+        float feed = fish.currentFeed;
+
+        socket.RaiseEvent("ON_GET_SERVER_TIME", "{\"time\": 1005000}");
+        FrameLoop.Run(6 * 60);
+
+        Assert.Equal(0.01f, fish.growthWeight, 4); // 1 kg x 5000 s x 0.000002
+        Assert.Equal(feed - 0.1f, fish.currentFeed, 4); // 5000 s x 0.00002
+        Assert.Equal(0.01f / 1.5f, fish.lifeTime, 4); // towards the aquarium's 1.5 kg of growth
     }
 }
