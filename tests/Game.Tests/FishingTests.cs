@@ -94,7 +94,6 @@ public class FishingTests
         return data;
     }
 
-
     /// <summary>
     /// The catch screen of a fishing scene: the HUD that opens the catch panel from its prefab (texts, stars,
     /// net bar, record badge, sound; kept under an inactive root, as assets are outside the scene), the player's
@@ -188,7 +187,8 @@ public class FishingTests
             FrameLoop.Step();
             Assert.Equal(FishState.MoveToWaypoint, fish.CurrentFishState);
 
-            // The lure is noticed; the fish attacks once 15 s have passed since it last left a lure.
+            // The lure is noticed; the fish attacks once 15 s have passed since it last dropped a target
+            // (on entering MoveToWaypoint).
             fish.LureTarget = pond.Lure.transform;
             fish.rod = pond.Rod;
             float noticed = Time.time;
