@@ -1,0 +1,375 @@
+using System.Collections.Generic;
+using IxveTor.UFS2;
+using RootMotion.FinalIK;
+using UFS2.Gameplay;
+using UFS2.ScriptableObjects;
+using UnityEngine;
+using Xunit;
+
+public class FishingTests
+{
+    /// <summary>
+    /// What a fishing scene holds for a fish: the water (surface at y 0), the scene hub with its player, a rod
+    /// whose line ends at a body, a lure cast under water, and one fish prefab (physics, scanner, AI, a model
+    /// with its animator, IK, tail and jaw) with its data.
+    /// </summary>
+    class Pond
+    {
+        public FScriptsHandler Hub;
+        public FRod Rod;
+        public FLure Lure;
+        public FishEntity Fish;
+
+        public Pond(FishData data, float weight)
+        {
+            new GameObject("Water") { tag = "Water" };
+            new GameObject("Canvas", typeof(Canvas));
+            new GameObject("Scene", typeof(SceneSettings));
+            Hub = new GameObject("Scripts").AddComponent<FScriptsHandler>();
+            Hub.enabled = false; // its scene-loading overlay is no part of fishing
+            Hub.m_PlayerMain = Inactive("Player").AddComponent<FPlayer>();
+            Hub.fishFightData = ScriptableObject.CreateInstance<FishFightData>();
+            Hub.waterFishSplash = new[] { new GameObject("Splash", typeof(AudioSource)) };
+
+            var rodGo = Inactive("Rod");
+            Rod = rodGo.AddComponent<FRod>();
+            Rod.fishingLine = rodGo.AddComponent<FFishingLine>();
+            Rod.fishingLine.currentLineHandler = rodGo.AddComponent<FLineHandler>();
+            Rod.fishingLine.currentLineHandler.EndLineRigidbody_2 = new GameObject("LineEnd").AddComponent<Rigidbody>();
+
+            var lureGo = new GameObject("Lure", typeof(Rigidbody), typeof(FWaterDisplacement));
+            lureGo.transform.position = new Vector3(0, -1, 10);
+            lureGo.GetComponent<Rigidbody>().isKinematic = true;
+            lureGo.AddComponent<ConfigurableJoint>().connectedBody = Rod.fishingLine.currentLineHandler.EndLineRigidbody;
+            Lure = lureGo.AddComponent<FLure>();
+            Lure.currentRod = Rod;
+            Lure.fishJoiner = new GameObject("Joiner", typeof(Rigidbody)).GetComponent<Rigidbody>();
+            Lure.fishJoiner.transform.SetParent(lureGo.transform);
+
+            var fishGo = new GameObject("Fish", typeof(Rigidbody), typeof(FishPhysics), typeof(FishScanner), typeof(LocalAvoidance));
+            var model = new GameObject("Model", typeof(Animator), typeof(CCDIK)).transform;
+            model.SetParent(fishGo.transform);
+            var tail = new GameObject("TailRag").transform;
+            tail.SetParent(model);
+            var jaw = new GameObject("Jaw").transform;
+            jaw.SetParent(model);
+            fishGo.GetComponent<LocalAvoidance>().TailRag = tail;
+            Fish = fishGo.AddComponent<FishEntity>();
+            Fish.JointAnchor = jaw;
+            Fish.InitializeData(data, weight);
+            var player = ScriptableObject.CreateInstance<Obvious.Soap.Vector3Variable>();
+            player.Value = new Vector3(0, 2, -50);
+            Fish.Player_CurrentPosition = player;
+        }
+
+        static GameObject Inactive(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+    }
+
+    /// <summary>A new profile in the first slot, selected: what the profile menu does.</summary>
+    static SaveDataManager.SavePlayerDataClass NewProfile()
+    {
+        SaveDataManager.Instance.ResetSpecifiedPlayerData(0);
+        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+        return SaveDataManager.Instance.GetCurrentPlayerData();
+    }
+
+    /// <summary>A perch's data asset: its species' entries of the catalogue.</summary>
+    static FishData Perch()
+    {
+        var data = ScriptableObject.CreateInstance<FishData>();
+        var perch = GameManager.Instance.gameFish[(int)GameManager.FishSpecies.Perch];
+        data.ID = (int)GameManager.FishSpecies.Perch;
+        data.Species = GameManager.FishSpecies.Perch;
+        data.WeightMax = perch.maxWeight;
+        data.MoveSpeed = 1;
+        data.MoveMaxSpeed = 3;
+        data.weightLengthCurve = perch.weightLengthCurve;
+        data.acceptFishBaits = perch.acceptFishBaits;
+        data.acceptFishLures = perch.acceptFishLures;
+        return data;
+    }
+
+    /// <summary>
+    /// The catch screen of a fishing scene: the HUD that opens the catch panel from its prefab (texts, stars,
+    /// net bar, record badge, sound; kept under an inactive root, as assets are outside the scene), the player's
+    /// parts it reaches (controller, camera, rod, avatar), and the converter of fish weight to length.
+    /// </summary>
+    static HudManager CatchScreen(Pond pond)
+    {
+        new GameObject("FishWeightToLength", typeof(UFS2.FishWeightToLength));
+        new GameObject("Chat", typeof(ChatBackendPUN));
+        var player = pond.Hub.m_PlayerMain;
+        FrameLoop.LoadSerialized(player, null);
+        player.firstPersonController = player.gameObject.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        player.m_Camera = player.gameObject.AddComponent<Camera>();
+        player.currentRod = pond.Rod;
+        player.fullBodyAvatar = player.gameObject.AddComponent<FullBodyAvatar>();
+        SetField(player.fullBodyAvatar, "animator", player.gameObject.AddComponent<Animator>());
+
+        var assets = new GameObject("Assets");
+        assets.SetActive(false);
+        var prefab = Child(assets, "FishCatchPanel", typeof(AudioSource), typeof(FishCatchPanel));
+        var panel = prefab.GetComponent<FishCatchPanel>();
+        foreach (var f in typeof(FishCatchPanel).GetFields())
+            if (f.FieldType == typeof(UnityEngine.UI.Text))
+                f.SetValue(panel, Child(prefab, f.Name, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>());
+        panel.netStars = Child(prefab, "Stars", typeof(FishNetStars)).GetComponent<FishNetStars>();
+        panel.netStars.starsImage = new UnityEngine.UI.Image[0];
+        panel.fishNetProgressBar = Child(prefab, "NetBar", typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+        panel.personalRecordImage = Child(prefab, "Record");
+        pond.Hub.fishCatchPanel = prefab;
+
+        var hud = Child(pond.Hub.m_Canvas.gameObject, "HUD", typeof(HudManager)).GetComponent<HudManager>();
+        hud.enabled = false; // its frame work (pointers, rod sections) is no part of the catch
+        SetField(hud, "playermain", player); // as its FixedUpdate takes it from the hub
+        pond.Hub.m_HudManager = hud;
+        return hud;
+    }
+
+    /// <summary>A selected profile, and a 2 kg perch landed: still the fish in fight, its catch panel not yet opened.</summary>
+    static (SaveDataManager.SavePlayerDataClass profile, Pond pond, HudManager hud) Landed()
+    {
+        GameBoot.Start();
+        var profile = NewProfile();
+        var pond = new Pond(Perch(), 2f);
+        var hud = CatchScreen(pond);
+        FrameLoop.Step();
+        pond.Fish.SetCurrentFishInFight(pond.Rod);
+        return (profile, pond, hud);
+    }
+
+    static GameObject Child(GameObject parent, string name, params System.Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    static void SetField(object target, string name, object value) =>
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+
+    [Fact]
+    public void FishGoesFromIdleThroughInterestAndAttackIntoFightAndCatch()
+    {
+        GameBoot.Start();
+        var pond = new Pond(Perch(), 1f);
+        var fish = pond.Fish;
+        var spot = new GameObject("Spot").transform;
+        spot.position = new Vector3(0, -2, 0);
+        var waypoint = new GameObject("Waypoint").transform;
+        waypoint.position = new Vector3(100, -2, 100);
+        var attractor = new GameObject("Attractor").transform;
+        attractor.position = new Vector3(0, -2, 1);
+        var area = new FishTargetArea { OverallPoints = new List<FishTarget> { new FishTarget { Transform = waypoint } } };
+
+        var log = new List<string>();
+        System.Action fightIn = () => log.Add("fight enter"), fightOut = () => log.Add("fight exit"), caughtIn = () => log.Add("catch enter");
+        FishFightState.OnEnter += fightIn;
+        FishFightState.OnExit += fightOut;
+        FishCatchState.OnEnter += caughtIn;
+        try
+        {
+            FrameLoop.Step();
+            Assert.True(fish.IsCulled);
+            Assert.Equal(FishState.Idle, fish.CurrentFishState);
+
+            fish.Draw(new FishTarget { Transform = spot, Area = area });
+            fish.TryAttract(attractor);
+            FrameLoop.Step();
+            Assert.Equal(FishState.Interest, fish.CurrentFishState);
+
+            fish.LostAttract();
+            FrameLoop.Step();
+            Assert.Equal(FishState.MoveToWaypoint, fish.CurrentFishState);
+
+            // The lure is noticed; the fish attacks once 15 s have passed since it last dropped a target
+            // (on entering MoveToWaypoint).
+            fish.LureTarget = pond.Lure.transform;
+            fish.rod = pond.Rod;
+            float noticed = Time.time;
+            while (fish.CurrentFishState == FishState.MoveToWaypoint && Time.time < noticed + 20) FrameLoop.Step();
+            Assert.Equal(FishState.Atack, fish.CurrentFishState);
+            Assert.InRange(Time.time - noticed, 15f, 15.1f);
+            Assert.Equal(fish, FishEntity.CurrentFishInAttack);
+
+            fish.IsInDistanceToLure = true;
+            FrameLoop.Step();
+            Assert.Equal(FishState.Fight, fish.CurrentFishState);
+            Assert.Equal(fish, FishEntity.CurrentFishInFight);
+            Assert.Null(FishEntity.CurrentFishInAttack); // the attack was exited
+
+            fish.IsCatched = true;
+            FrameLoop.Step();
+            Assert.Equal(FishState.Catched, fish.CurrentFishState);
+            Assert.Equal(new[] { "fight enter", "fight exit", "catch enter" }, log);
+        }
+        finally
+        {
+            FishFightState.OnEnter -= fightIn;
+            FishFightState.OnExit -= fightOut;
+            FishCatchState.OnEnter -= caughtIn;
+        }
+    }
+
+    [Fact]
+    public void CatchPanelShowsTheFishAndCountsTheCatch()
+    {
+        var (profile, _, hud) = Landed();
+        profile.PlayerFishNetExp = 19; // one short of net level 2
+
+        hud.ShowHideFishCatchPanel(true); // as the landing animation ends
+        FrameLoop.Run(5);
+
+        var panel = hud.fishCatchPanel;
+        var length = GameManager.Instance.gameFish[1].weightLengthCurve.Evaluate(2f);
+        Assert.InRange(length, 42f, 52f); // between the catalogue's 1.5 kg and 3 kg perch
+        Assert.Equal(length.ToString("F2") + " cm", panel.fishLengthText.text);
+        Assert.Equal("$ 12.00", panel.fishPriceText.text); // 2 kg x 6 coins
+        Assert.Equal("+ 1", panel.boostExpText.text); // the fish outweighs the gear (1 kg without reel and line) by 1 kg
+        Assert.Equal("9.00 EXP", panel.incomeExpKeepText.text); // 2 kg x 2 points x 2, + 1
+        Assert.Equal("14.00 XP", panel.incomeExpText.text); // released: 1.5 times, rounded up
+        Assert.Equal("19/20", panel.fishnetProgressText.text);
+        Assert.Equal("5kg", panel.fishnetLevelText.text);
+        Assert.Equal((0, 2), (profile.PlayerFishNetExp, profile.PlayerFishNetLevel)); // 19 + a quarter of 2 kg rounded up fills 20
+        Assert.True(panel.personalRecordImage.activeSelf);
+        Assert.Equal(2f, Assert.Single(profile.PlayerPersonalRecords).weight);
+        Assert.Equal((1, 2f), (profile.TotalFish, profile.TotalFishWeight));
+    }
+
+    [Fact]
+    public void KeptFishGoesIntoTheNetAndPaysItsExp()
+    {
+        var (profile, pond, hud) = Landed();
+        hud.ShowHideFishCatchPanel(true);
+        float exp = profile.PlayerExp;
+
+        hud.fishCatchPanel.KeepButton();
+        FrameLoop.Step();
+
+        var kept = Assert.Single(profile.PlayerFishNet);
+        Assert.Equal((GameManager.FishSpecies.Perch, 2f, 12f), (kept.species, kept.weight, kept.price));
+        Assert.Equal(8f, profile.PlayerExp - exp); // the base exp alone
+        Assert.False(pond.Fish); // the kept fish leaves the water
+        Assert.Null(FishEntity.CurrentFishInFight);
+        Assert.Null(hud.fishCatchPanel);
+    }
+
+    [Fact]
+    public void ReleasedFishPaysHalfMoreExpAndStaysOutOfTheNet()
+    {
+        var (profile, pond, hud) = Landed();
+        hud.ShowHideFishCatchPanel(true);
+        float exp = profile.PlayerExp;
+
+        hud.fishCatchPanel.ReleaseButton();
+        FrameLoop.Step();
+
+        Assert.Empty(profile.PlayerFishNet);
+        Assert.Equal(12f, profile.PlayerExp - exp);
+        Assert.False(pond.Fish);
+        Assert.Null(hud.fishCatchPanel);
+    }
+
+    [Fact]
+    public void FullNetRefusesTheFishUntilItsLevelHoldsMore()
+    {
+        var (profile, pond, hud) = Landed();
+        profile.PlayerFishNet.Add(new GameManager.PlayerData.CFishNet { species = GameManager.FishSpecies.Perch, weight = 4f });
+        hud.ShowHideFishCatchPanel(true);
+        float exp = profile.PlayerExp;
+
+        hud.fishCatchPanel.KeepButton(); // level 1 holds 5 kg
+        Assert.Single(profile.PlayerFishNet);
+        Assert.Equal("FISHNET_ISFULL", Assert.Single(GameManager.Instance.messageBoxStack).message_key);
+        Assert.Equal(exp, profile.PlayerExp);
+        Assert.True(hud.fishCatchPanel);
+        Assert.Equal(pond.Fish, FishEntity.CurrentFishInFight);
+
+        profile.PlayerFishNetLevel = 2; // 10 kg
+        hud.fishCatchPanel.KeepButton();
+        Assert.Equal(2, profile.PlayerFishNet.Count);
+    }
+
+    [Theory]
+    [InlineData(true, 1, 0, 2f, true)]   // a lure the perch takes
+    [InlineData(false, 0, 0, 2f, true)]  // a worm on a #16 hook, made for 0 to 3.5 kg
+    [InlineData(false, 0, 1, 1f, false)] // a worm on a #8 hook, made for 1.4 kg and more
+    [InlineData(false, 1, 0, 2f, false)] // a bait the perch does not take
+    public void FishTargetsTheTackleOnlyIfItTakesTheBaitAndTheHookHoldsIt(bool lure, int baitId, int hookId, float weight, bool taken)
+    {
+        GameBoot.Start();
+        var slot = NewProfile().PlayerSlotsEquip[0];
+        var pond = new Pond(Perch(), weight);
+        slot.bait.ID = baitId;
+        slot.hook.ID = hookId;
+        pond.Rod.indexOfslot = 0;
+        Transform tackle = pond.Lure.transform;
+        if (lure) pond.Rod.currentLure = pond.Lure;
+        else
+        {
+            var hook = Child(pond.Rod.gameObject, "Hook", typeof(FHook), typeof(FBait));
+            hook.GetComponent<FHook>().currentRod = pond.Rod;
+            pond.Rod.currentBait = hook.GetComponent<FBait>();
+            tackle = hook.transform;
+        }
+
+        pond.Fish.SetLureTarget(tackle);
+
+        Assert.Equal(taken ? tackle : null, pond.Fish.LureTarget);
+        Assert.Equal(taken ? pond.Rod : null, pond.Fish.rod);
+    }
+
+    [Fact]
+    public void PersonalRecordFollowsTheHeaviestCatchOfEachSpecies()
+    {
+        var (profile, _, _) = Landed();
+        var game = GameManager.Instance;
+
+        Assert.True(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 2f));
+        Assert.False(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 2f));
+        Assert.False(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 1.5f));
+        Assert.True(game.CheckFishReccord((int)GameManager.FishSpecies.Perch, 3f));
+        Assert.True(game.CheckFishReccord((int)GameManager.FishSpecies.BlackBullhead, 0.5f));
+
+        Assert.Equal(new[] { (GameManager.FishSpecies.Perch, 3f), (GameManager.FishSpecies.BlackBullhead, 0.5f) },
+            profile.PlayerPersonalRecords.ConvertAll(r => (r.fishSpecies, r.weight)));
+    }
+
+    [Fact]
+    public void StrongerSkillOfAPairAndTheTimeBoostRaiseFishPriceAndExp()
+    {
+        GameBoot.Start();
+        var profile = NewProfile();
+        foreach (var skill in new[] { GameManager.Skills.cash_boost_10p, GameManager.Skills.cash_boost_5p, GameManager.Skills.exp_boost_10p, GameManager.Skills.exp_boost_5p })
+            profile.PlayerSkills.Add(new GameManager.PlayerData.CSkills { skill = skill, isBuyed = true });
+        profile.TimeBoostCash = profile.TimeBoostExp = 60;
+
+        Assert.Equal(8.25f, GameManager.Instance.GetFishPrice((int)GameManager.FishSpecies.Perch, 1f)); // 6 x 1.1 x 1.25
+        Assert.Equal(6f, GameManager.Instance.GetFishExp((int)GameManager.FishSpecies.Perch, 1f)); // 4 x 1.1 x 1.25, rounded up
+    }
+
+    [Fact]
+    public void AquariumFishGrowsAndGetsHungryWithServerTime()
+    {
+        GameBoot.Start();
+        var profile = NewProfile();
+        var socket = ServerManager.Instance.socket.Instance;
+        socket.RaiseEvent("ON_GET_SERVER_TIME", "{\"time\": 1000000}");
+        FrameLoop.Run(6 * 60); // the time is taken each second, the aquariums are updated each 5 s
+        Assert.True(GameManager.Instance._playerData.AddFishToAquarium(GameManager.FishSpecies.Perch, 1f));
+        var fish = Assert.Single(profile.PlayerAquarium[0].fish);
+        float feed = fish.currentFeed;
+
+        socket.RaiseEvent("ON_GET_SERVER_TIME", "{\"time\": 1005000}");
+        FrameLoop.Run(6 * 60);
+
+        Assert.Equal(0.01f, fish.growthWeight, 4); // 1 kg x 5000 s x 0.000002
+        Assert.Equal(feed - 0.1f, fish.currentFeed, 4); // 5000 s x 0.00002
+        Assert.Equal(0.01f / 1.5f, fish.lifeTime, 4); // towards the aquarium's 1.5 kg of growth
+    }
+}
