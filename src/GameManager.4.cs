@@ -412,7 +412,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		public float ConvertWeightFishToLength(float weight)
 		{
-			return UFS2.FishWeightToLength.Instance.ConvertWeightFishToLength(speciesName, weight);
+			return FishWeightToLength.Instance.ConvertWeightFishToLength(speciesName, weight);
 		}
 		/// <summary>
 		/// Rebuilds the curve from weightLenghtValues, one key per pair, x as the key time and y as
@@ -433,9 +433,9 @@ public partial class GameManager : MonoBehaviour
 		/// </summary>
 		public Vector3 GetFishScale(float weight)
 		{
-			if (!UFS2.FishWeightToLength.Instance) return Vector3.one;
+			if (!FishWeightToLength.Instance) return Vector3.one;
 
-			float length = UFS2.FishWeightToLength.Instance.ConvertWeightFishToLength(speciesName, weight);
+			float length = FishWeightToLength.Instance.ConvertWeightFishToLength(speciesName, weight);
 
 			float scaleFactor = (length * 0.0185f);
 			return Vector3.one * scaleFactor;
