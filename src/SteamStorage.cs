@@ -494,7 +494,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         ES3.LoadInto<SaveDataManager.SaveSettingsDataClass>("SettingsData", Singleton<EasySaveSystemManager>.Instance.GetSettingsDataSaveDestination(), Singleton<SaveDataManager>.Instance.SettingsData);
         ES3Settings customSettings = new ES3Settings(ES3.EncryptionType.AES, "ENCRYPTION_PASSWORD_PLACEHOLDER");
         //Should be loaded encrypted
-        ES3.SaveRaw(playerBytes, Singleton<EasySaveSystemManager>.Instance.GetPlayerDataSaveDestination());
+        ES3.SaveRaw(playerBytes, Singleton<EasySaveSystemManager>.Instance.GetPlayerDataSaveDestination(), customSettings);
         try
         {
             // Tries AES first, then a plain load, as in the other readers.

@@ -65,8 +65,9 @@ public static class ES3
         else serializer.Populate(token.CreateReader(), obj);
     }
 
-    /// <summary>Writes the string as the whole file, unencrypted.</summary>
-    public static void SaveRaw(string str, string filePath) => WriteBytes(FullPath(filePath), Encoding.UTF8.GetBytes(str));
+    /// <summary>Writes the string as the whole file, encrypted when the settings use AES.</summary>
+    public static void SaveRaw(string str, string filePath, ES3Settings settings = null) =>
+        WriteBytes(FullPath(filePath), Encode(Encoding.UTF8.GetBytes(str), settings));
 
     /// <summary>The whole file as a string, decrypted first when the settings use AES.</summary>
     public static string LoadRawString(string filePath, ES3Settings settings = null) =>

@@ -78,7 +78,7 @@ namespace HeathenEngineering.SteamApi.PlayerServices
         /// <summary>The library's entries, as its asset defines them.</summary>
         public List<Entry> Library = new List<Entry>();
         /// <summary>The file last saved or loaded.</summary>
-        public SteamDataFile activeFile;
+        public SteamDataFile activeFile = new SteamDataFile();
 
         public void SaveAs(string fileName)
         {

@@ -66,7 +66,11 @@ public class SaveTests
         Assert.Equal("Angler", restored.PlayerName);
         Assert.Equal(1234, restored.PlayerCash);
         Assert.Equal("Angler", UnityEngine.Object.FindObjectOfType<ProfileCreation>().profileSlotNames[0].text);
-        Assert.True(File.Exists(Singleton<EasySaveSystemManager>.Instance.GetPlayerDataSaveDestination()));
+
+        // The restored file is written encrypted again, so the next save goes through.
+        restored.PlayerCash = 4321;
+        Singleton<SteamStorage>.Instance.SaveAllPlayerDataToCloude();
+        Assert.Contains("4321", File.ReadAllText(CloudFile));
     }
 
     [Fact]
