@@ -33,6 +33,7 @@ namespace Rewired
     {
         readonly Dictionary<string, ControllerMap> defaults = new Dictionary<string, ControllerMap>();
         internal readonly Dictionary<string, ControllerMap> saved = new Dictionary<string, ControllerMap>();
+        internal bool loaded;
 
         public KeyboardMap GetKeyboardMapInstance(int categoryId, int layoutId) => Copy(DefaultMap<KeyboardMap>(categoryId, layoutId));
         public MouseMap GetMouseMapInstance(int categoryId, int layoutId) => Copy(DefaultMap<MouseMap>(categoryId, layoutId));
@@ -49,6 +50,8 @@ namespace Rewired
 
         T SavedOrDefault<T>(int controllerId, int categoryId, int layoutId) where T : ControllerMap, new()
         {
+            // The user data store loads the player's saved maps when Rewired starts, before they are first read.
+            if (!loaded) { loaded = true; ReInput.userDataStore.Load(); }
             string key = typeof(T).Name + "/" + controllerId + "/" + categoryId + "/" + layoutId;
             if (!saved.TryGetValue(key, out var map)) saved[key] = map = Copy(DefaultMap<T>(categoryId, layoutId));
             return (T)map;

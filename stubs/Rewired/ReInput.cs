@@ -18,6 +18,13 @@ namespace Rewired
         {
             FrameLoop.FrameStarted += () => { foreach (var p in players.all.Values) p.BeginFrame(); };
             FrameLoop.FrameEnded += () => { foreach (var p in players.all.Values) p.EndFrame(); };
+            // A fresh start of the player: no buttons held, no pads, no handlers, the player's maps not yet loaded
+            // (the default maps are the game's editor data and stay).
+            FrameLoop.Resetting += () =>
+            {
+                players.all.Clear(); mapping.saved.Clear(); mapping.loaded = false;
+                ControllerConnectedEvent = null; ControllerDisconnectedEvent = null;
+            };
         }
 
         /// <summary>For tests (not in Rewired): plugs in a joystick; it is given to player 0 and the connected event is raised.</summary>
