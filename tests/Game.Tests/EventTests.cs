@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UFS2.Gameplay;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+using Xunit;
+using CRods = GameManager.PlayerData.CRods;
+using Slot = GameManager.PlayerData.CSlots;
+
+public class EventTests
+{
+    static SaveDataManager.SavePlayerDataClass Profile => SaveDataManager.Instance.GetCurrentPlayerData();
+
+    /// <summary>A fresh start with a new profile in the first slot, selected: what the profile menu does.</summary>
+    static void StartWithProfile()
+    {
+        GameBoot.Start();
+        SaveDataManager.Instance.ResetSpecifiedPlayerData(0);
+        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+    }
+
+    // ---- Scene content: a fishing scene's hub and player, the tutorial map, the event panels ----
+
+    static readonly Type[] UiTypes = { typeof(Text), typeof(Image), typeof(Button), typeof(Dropdown), typeof(Animator), typeof(AudioSource), typeof(Camera), typeof(Fading), typeof(RectTransform) };
+
+    /// <summary>Gives each empty inspector reference of a component (UI control, object) one of its own, under it.</summary>
+    static T Wire<T>(T component) where T : Component
+    {
+        for (var type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(component) is UnityEngine.Object set && set != null) continue;
+                if (Array.IndexOf(UiTypes, f.FieldType) >= 0) f.SetValue(component, Child(component, f.Name, f.FieldType).GetComponent(f.FieldType));
+                else if (f.FieldType == typeof(GameObject)) f.SetValue(component, Child(component, f.Name));
+                else if (f.FieldType == typeof(Transform)) f.SetValue(component, Child(component, f.Name).transform);
+            }
+        return component;
+    }
+
+    static GameObject Child(Component parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        foreach (var type in components) go.AddComponent(type);
+        return go;
+    }
+
+    /// <summary>Templates (prefabs) live under a sleeping holder, so only their copies wake.</summary>
+    static T Prefab<T>(params Type[] more) where T : Component
+    {
+        var assets = new GameObject("Assets");
+        assets.SetActive(false);
+        return Wire(Child(assets.transform, typeof(T).Name, more.Prepend(typeof(T)).ToArray()).GetComponent<T>());
+    }
+
+    static void SetField(object target, string name, object value) =>
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+
+    /// <summary>
+    /// What every fishing scene holds for these jobs: the canvas, the scene settings, the scripts' hub (its own
+    /// frame work, the loading overlay, is no part of them) and the player, asleep (moving and casting are other
+    /// jobs), with its controller, body and a rod whose line ends in a hook.
+    /// </summary>
+    static FPlayer FishingScene()
+    {
+        new GameObject("Canvas", typeof(Canvas));
+        new GameObject("Scene", typeof(SceneSettings));
+        var go = new GameObject("Player", typeof(CharacterController)) { tag = "Player", layer = LayerMask.NameToLayer("Player") };
+        go.SetActive(false);
+        var player = go.AddComponent<FPlayer>();
+        FrameLoop.LoadSerialized(player, null);
+        player.firstPersonController = go.AddComponent<FirstPersonController>();
+        player.fullBodyAvatar = go.AddComponent<FullBodyAvatar>();
+        SetField(player.fullBodyAvatar, "animator", go.AddComponent<Animator>());
+        var hub = new GameObject("Scripts").AddComponent<FScriptsHandler>();
+        hub.enabled = false;
+        hub.m_PlayerMain = player;
+
+        player.currentRod = Child(player, "Rod", typeof(FRod), typeof(FFishingLine), typeof(FLineHandler)).GetComponent<FRod>();
+        player.currentRod.fishingLine = player.currentRod.GetComponent<FFishingLine>();
+        var line = player.currentRod.fishingLine.currentLineHandler = player.currentRod.GetComponent<FLineHandler>();
+        line.EndLineRigidbody_1 = Child(player, "LineEnd1", typeof(Rigidbody)).GetComponent<Rigidbody>(); // float or lure
+        line.EndLineRigidbody_2 = Child(player, "LineEnd2", typeof(Rigidbody)).GetComponent<Rigidbody>(); // hook
+        player.currentRod.currentHook = Child(player, "Hook", typeof(FHook)).GetComponent<FHook>();
+        return player;
+    }
+
+    /// <summary>
+    /// The tutorial map: the fishing scene, its HUD, the tutorial manager with its thirteen lessons, the tutorial
+    /// gear (two sets) and its pop-ups, the trigger of the first lesson, and the location map with one spawner.
+    /// </summary>
+    class TutorialMap
+    {
+        public FPlayer Player = FishingScene();
+        public HudManager Hud;
+        public TutorialManager Tutorial;
+        public TutorialTrigger Trigger;
+
+        public TutorialMap()
+        {
+            var canvas = FScriptsHandler.Instance.m_Canvas;
+            Hud = Child(canvas, "HUD", typeof(HudManager)).GetComponent<HudManager>();
+            Hud.enabled = false; // its frame work (pointers, rod sections) is no part of the tutorial
+            SetField(Hud, "playermain", Player); // as its FixedUpdate takes it from the hub
+            FScriptsHandler.Instance.m_HudManager = Hud;
+
+            var go = new GameObject("TutorialManager");
+            go.SetActive(false);
+            Tutorial = go.AddComponent<TutorialManager>();
+            FrameLoop.LoadSerialized(Tutorial, null);
+            for (int i = 0; i < 13; i++)
+                Tutorial.lekcje.Add(new TutorialManager.Steps { titleTranslateKey = "LESSON_" + i, contentTranslateKey = "LESSON_" + i + "_TEXT" });
+            Tutorial.PlayerRods.Add(new CRods { ID = 0, amount = 2 });
+            Tutorial.PlayerSlotsEquip.AddRange(new[] { new Slot { rod = new CRods { ID = 0 } }, new Slot { rod = new CRods { ID = 0 } } });
+            Tutorial.TutorialPopUp = Prefab<TutorialPopUpItem>().gameObject;
+            Tutorial.EndTutorialPopUp = Prefab<TutorialPopUpItem>(typeof(WelcomeEndTutorialPopUpItem)).gameObject;
+            go.SetActive(true);
+
+            Trigger = new GameObject("TutorialTrigger", typeof(BoxCollider), typeof(TutorialTrigger)).GetComponent<TutorialTrigger>();
+        }
+
+        /// <summary>The location map, opened over the scene (its additive scene): its spawner button and fade.</summary>
+        public LocationMap OpenMap()
+        {
+            var go = new GameObject("LocationMap", typeof(Canvas));
+            go.SetActive(false);
+            var map = Wire(go.AddComponent<LocationMap>());
+            SetField(map, "timeDay", ScriptableObject.CreateInstance<_Data.Variabales.DayWeather.ScriptableTimeDayVariable>());
+            SetField(map, "weather", ScriptableObject.CreateInstance<ScriptableEnumWeatherType>());
+            map.mapData = new[] { new LocationMap.LocationMapData
+            {
+                MapContent = Child(map, "MapContent"), MapMarkersContent = Child(map, "Markers"),
+                Spawners = new[] { Child(map, "Spawner").transform },
+            } };
+            map.mapData[0].Spawners[0].position = new Vector3(50, 0, 50);
+            go.SetActive(true);
+            return map;
+        }
+
+        /// <summary>The catch panel, opened by the HUD for a landed fish (the catch itself is the fishing job's).</summary>
+        public FishCatchPanel OpenCatchPanel()
+        {
+            var panel = Wire(Child(FScriptsHandler.Instance.m_Canvas, "FishCatchPanel", typeof(FishCatchPanel)).GetComponent<FishCatchPanel>());
+            Hud.fishCatchPanel = GameManager.Instance.fishCatchPanel = panel;
+            return panel;
+        }
+    }
+
+    /// <summary>
+    /// The player closes the open tutorial pop-up (its close key), then does what the lesson asks; gives the lesson
+    /// reached and the seconds it took.
+    /// </summary>
+    static (int, float) Complete(TutorialManager tutorial, Action doLesson)
+    {
+        if (tutorial.currentTutorialPopUp)
+        {
+            GameManager.Instance.player.PressButton("jumping");
+            FrameLoop.Step();
+        }
+        int lesson = tutorial.acctualLessonIndex;
+        float start = Time.time;
+        doLesson();
+        while (tutorial.acctualLessonIndex == lesson && Time.time < start + 5) FrameLoop.Step();
+        Assert.True(tutorial.lekcje[lesson].isComplete);
+        return (tutorial.acctualLessonIndex, (float)Math.Round(Time.time - start, 1));
+    }
+
+    [Fact]
+    public void TheTutorialLeadsThroughItsLessonsInOrderAndEndsWithTheEndPopUp()
+    {
+        StartWithProfile();
+        var map = new TutorialMap();
+        var (tutorial, player, rod) = (map.Tutorial, map.Player, map.Player.currentRod);
+        var line = rod.fishingLine.currentLineHandler;
+        var hook = rod.currentHook.transform;
+        var fish = new GameObject("Fish", typeof(FishEntity)).GetComponent<FishEntity>();
+        fish.gameObject.SetActive(false);
+        FrameLoop.Run(20); // the first pop-up comes 0.3 s after the start
+
+        Assert.True(tutorial.currentTutorialPopUp);
+        Assert.True(player.firstPersonController.frezzePosition);
+        FishCatchPanel panel = null;
+        var steps = new List<(int, float)>
+        {
+            Complete(tutorial, () => map.Trigger.OnTriggerEnter(player.GetComponent<Collider>())), // walk to the jetty
+            Complete(tutorial, () => Profile.PlayerSlotsEquip[1].rod.status = CRods.Status.InHand), // take the float rod
+            Complete(tutorial, () => { hook.position = new Vector3(0, -1, 10); line.PhisicsLineOut = 10; }), // cast
+            Complete(tutorial, () => { hook.position = new Vector3(0, 1, 1); line.PhisicsLineOut = 0; }), // reel in
+            Complete(tutorial, () => { hook.position = new Vector3(0, -1, 10); line.PhisicsLineOut = 10; }), // cast again
+            Complete(tutorial, () => fish.SetCurrentFishInFight(rod)), // a bite: the fish in the fight completes lesson 6 too
+            Complete(tutorial, () => { fish.ResetCurrentFishInFight(); panel = map.OpenCatchPanel(); }), // landed
+        };
+        Assert.False(panel.keepBtn.interactable); // lesson 8 is to release
+        panel.ReleaseButton();
+        steps.Add(Complete(tutorial, () => Profile.PlayerSlotsEquip[0].rod.status = CRods.Status.InHand)); // the spinning rod
+        steps.Add(Complete(tutorial, () => { rod.currentLure = Child(player, "Lure", typeof(FLure)).GetComponent<FLure>(); rod.currentLure.transform.position = new Vector3(0, -1, 10); }));
+        steps.Add(Complete(tutorial, () => panel = map.OpenCatchPanel())); // landed
+        Assert.False(panel.releaseBtn.interactable); // lesson 11 is to keep
+        steps.Add(Complete(tutorial, () => panel.KeepButton()));
+        line.PhisicsLineOut = 0; // reeled in: the map refuses to teleport with line out
+        var locationMap = map.OpenMap();
+        steps.Add(Complete(tutorial, () =>
+        {
+            locationMap.GoToSpawnerButton(0);
+            FrameLoop.Step(); // the question is shown
+            UnityEngine.Object.FindObjectOfType<MessageBoxScript>().YesButton();
+        }));
+
+        Assert.Equal(new[] { (1, 0f), (2, 2f), (3, 2f), (4, 2f), (5, 2f), (7, 0f), (8, 0f), (9, 2f), (10, 2f), (11, 0f), (12, 2f), (13, 0f) }, steps);
+        Assert.Equal(new Vector3(50, 0, 50), player.transform.position);
+        FrameLoop.Run(60);
+        Assert.Null(tutorial.currentTutorialPopUp); // the end pop-up comes 2 s after the last lesson
+        FrameLoop.Run(70);
+        Assert.NotNull(tutorial.currentTutorialPopUp.GetComponent<WelcomeEndTutorialPopUpItem>());
+        Assert.False(map.Hud.gameObject.activeSelf);
+        Assert.True(player.firstPersonController.frezzePosition);
+    }
+
+    [Fact]
+    public void ALessonCountsOnlyWhileItIsTheCurrentOneAndItsPopUpWaitsForNoOther()
+    {
+        StartWithProfile();
+        var map = new TutorialMap();
+        var tutorial = map.Tutorial;
+        var player = map.Player.GetComponent<Collider>();
+        FrameLoop.Run(20);
+        var firstPopUp = tutorial.currentTutorialPopUp;
+
+        Profile.PlayerSlotsEquip[1].rod.status = CRods.Status.InHand; // lesson 1's task, done first
+        FrameLoop.Run(180);
+        Assert.Equal(0, tutorial.acctualLessonIndex);
+
+        map.Trigger.OnTriggerEnter(player);
+        map.Trigger.OnTriggerEnter(player); // the trigger counts once
+        Assert.Equal(1, tutorial.acctualLessonIndex);
+        Assert.Same(firstPopUp, tutorial.currentTutorialPopUp); // lesson 1's pop-up is dropped while lesson 0's is open
+
+        FrameLoop.Run(130); // the rod in hand now completes lesson 1
+        Assert.Equal(2, tutorial.acctualLessonIndex);
+        tutorial.CheckLessonPopUp(5);
+        Assert.Equal(2, tutorial.acctualLessonIndex);
+    }
+
+    [Fact]
+    public void TheTutorialLendsItsGearAndGivesThePlayersOwnBackWhenItEnds()
+    {
+        StartWithProfile();
+        Profile.PlayerRods.Add(new CRods { ID = 5, amount = 1 }); // the player's own rod
+        var (rods, slots) = (Profile.PlayerRods.ToList(), Profile.PlayerSlotsEquip.ToList());
+        Assert.NotEmpty(slots);
+        var map = new TutorialMap();
+        FrameLoop.Step();
+        Assert.Same(map.Tutorial.PlayerRods, Profile.PlayerRods);
+        Assert.Equal(map.Tutorial.PlayerSlotsEquip, Profile.PlayerSlotsEquip);
+
+        UnityEngine.Object.Destroy(map.Tutorial.gameObject); // the tutorial map is left
+        FrameLoop.Step();
+
+        Assert.Equal(rods, Profile.PlayerRods);
+        Assert.Equal(slots, Profile.PlayerSlotsEquip);
+    }
+}
