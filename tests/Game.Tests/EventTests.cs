@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 using CRods = GameManager.PlayerData.CRods;
+using ItemType = GameManager.ItemType;
 using Slot = GameManager.PlayerData.CSlots;
 
 public class EventTests
@@ -149,6 +150,94 @@ public class EventTests
         }
     }
 
+    /// <summary>The engine's trigger message (the stand-in raises none): the player's collider enters the object's trigger.</summary>
+    static void Enter(Component trigger, FPlayer player) =>
+        trigger.GetType().GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Invoke(trigger, new object[] { player.GetComponent<Collider>() });
+
+    static T[] Children<T>(Component parent, string name, int count) where T : Component =>
+        Enumerable.Range(0, count).Select(i => Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
+
+    /// <summary>
+    /// The Christmas map's event panel (on the canvas, with its progress bar, prize and sock icons, and its pop-ups:
+    /// the tree prizes bait, decoration, rod, reel; the sock prize a float and baits) and the tree with its four
+    /// decorations.
+    /// </summary>
+    class ChristmasMap
+    {
+        public ChristmasEventManager Event;
+        public Image Bar;
+        public Image[] PrizeIcons, SockIcons;
+        public Sprite Reached = new Sprite(), Sock = new Sprite();
+        public GameObject[] Decorations;
+
+        public ChristmasMap(params int[] prizeFishTotal)
+        {
+            var go = Child(FScriptsHandler.Instance.m_Canvas, "ChristmasEvent", typeof(Animator));
+            go.SetActive(false);
+            Event = go.AddComponent<ChristmasEventManager>();
+            var prize = Prefab<ChristmasPrize>();
+            SetField(prize, "prizeTypeImage", Children<RectTransform>(prize, "Type", 5));
+            SetField(prize, "decorationValueText", Children<Text>(prize, "Decoration", 4));
+            SetField(prize, "prizeItemType", new[] { ItemType.Bait, ItemType.Bait, ItemType.Rod, ItemType.Reel });
+            SetField(prize, "prizeGameId", new[] { 2, 0, 3, 4 });
+            var sockPrize = Prefab<ChristmasSockPrize>();
+            SetField(sockPrize, "prizeItemType", new[] { ItemType.Float, ItemType.Bait });
+            SetField(sockPrize, "prizeGameId", new[] { 1, 3 });
+            SetField(Event, "prizesPrefab", prize.gameObject);
+            SetField(Event, "SockPrizesPrefab", sockPrize.gameObject);
+            SetField(Event, "SockAnimatePrefab", Prefab<ChristmasSockAnimate>().gameObject);
+            SetField(Event, "WelcomePrefab", Prefab<WelcomePopUp>().gameObject);
+            SetField(Event, "prizesSprite", new[] { new Sprite(), Reached });
+            SetField(Event, "prizesImage", PrizeIcons = Children<Image>(Event, "Prize", 4));
+            SetField(Event, "socksImage", SockIcons = Children<Image>(Event, "Sock", 5));
+            SetField(Event, "sockSprite", Sock);
+            SetField(Event, "prizeFishTotal", prizeFishTotal);
+            Bar = (Image)Wire(Event).GetType().GetField("progressBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Event);
+            go.SetActive(true);
+
+            var tree = new GameObject("ChristmasTree");
+            tree.SetActive(false);
+            Decorations = Enumerable.Range(0, 4).Select(i => Child(tree.transform, "Decoration" + i)).ToArray();
+            foreach (var d in Decorations) d.SetActive(false);
+            SetField(tree.AddComponent<ChristmasTree>(), "treePrizes", Decorations);
+            tree.SetActive(true);
+        }
+
+        /// <summary>A sock hidden on the map, with its "press E" prompt.</summary>
+        public ChristmasSockObject HideSock(int index)
+        {
+            var sock = new GameObject("Sock" + index, typeof(BoxCollider)).AddComponent<ChristmasSockObject>();
+            SetField(sock, "sockIndex", index);
+            SetField(sock, "sockGetShowKeyPrefab", Prefab<Text>().gameObject);
+            return sock;
+        }
+    }
+
+    /// <summary>
+    /// The Halloween map's quest panel (on the canvas, with its progress bar and prize icons) and its prize pop-up:
+    /// a rod, a line, a reel at 10, 25 and 50 zombie bass.
+    /// </summary>
+    static (HalloweenQuestManager, Image bar, Image[] icons, Sprite reached) HalloweenMap()
+    {
+        var go = Child(FScriptsHandler.Instance.m_Canvas, "HalloweenQuest", typeof(Animator));
+        go.SetActive(false);
+        var quest = go.AddComponent<HalloweenQuestManager>();
+        var prize = Prefab<HalloweenPrize>(typeof(Image));
+        SetField(prize, "prizeTypeSprite", new[] { new Sprite(), new Sprite(), new Sprite() });
+        SetField(prize, "prizeItemType", new[] { ItemType.Rod, ItemType.Line, ItemType.Reel });
+        SetField(prize, "prizeGameId", new[] { 7, 1, 5 });
+        var (icons, reached) = (Children<Image>(quest, "Prize", 3), new Sprite());
+        SetField(quest, "prizesPrefab", prize.gameObject);
+        SetField(quest, "prizesSprite", new[] { new Sprite(), reached });
+        SetField(quest, "prizesImage", icons);
+        SetField(quest, "prizeFishTotal", new[] { 10, 25, 50 });
+        var bar = Child(quest, "Bar", typeof(Image)).GetComponent<Image>();
+        SetField(quest, "progressBar", bar);
+        go.SetActive(true);
+        return (quest, bar, icons, reached);
+    }
+
     /// <summary>
     /// The player closes the open tutorial pop-up (its close key), then does what the lesson asks; gives the lesson
     /// reached and the seconds it took.
@@ -261,5 +350,86 @@ public class EventTests
 
         Assert.Equal(rods, Profile.PlayerRods);
         Assert.Equal(slots, Profile.PlayerSlotsEquip);
+    }
+
+    [Fact]
+    public void CarpCaughtAtChristmasFillTheBarAndAThresholdGivesItsPrizeAndDecoratesTheTree()
+    {
+        StartWithProfile();
+        FishingScene();
+        Profile.ChristmasData.christmasFish = 9;
+        var map = new ChristmasMap(10, 20, 35, 50);
+        FrameLoop.Run(10);
+        Assert.Equal(0.18f, map.Bar.fillAmount, 3);
+
+        map.Event.CheckChristmasFish(GameManager.FishSpecies.Perch); // as a catch is reported
+        Assert.Equal(9, Profile.ChristmasData.christmasFish);
+        map.Event.CheckChristmasFish(GameManager.FishSpecies.CarpMirror);
+        FrameLoop.Run(2);
+
+        Assert.Equal((10, 0), (Profile.ChristmasData.christmasFish, Profile.ChristmasData.lastGetPrizeIndex));
+        Assert.Equal(0.2f, map.Bar.fillAmount, 3);
+        Assert.Equal(new[] { true, false, false, false }, map.PrizeIcons.Select(i => i.sprite == map.Reached));
+        Assert.Equal(2, Assert.Single(Profile.PlayerBaits).ID);
+        Assert.Equal(new[] { true, false, false, false }, map.Decorations.Select(d => d.activeSelf));
+    }
+
+    [Fact]
+    public void TheFifthSockFoundGivesTheSockPrizeAndASockFoundBeforeIsGone()
+    {
+        StartWithProfile();
+        var player = FishingScene();
+        Profile.ChristmasData.sockCollectId.AddRange(new[] { 0, 1, 2, 3 });
+        var map = new ChristmasMap(10, 20, 35, 50);
+        var (found, last) = (map.HideSock(2), map.HideSock(4));
+        FrameLoop.Run(10);
+        Assert.False(found);
+
+        Enter(last, player); // its prompt shows
+        Input.SetKey(KeyCode.E, true);
+        FrameLoop.Step();
+        Input.SetKey(KeyCode.E, false);
+        FrameLoop.Run(80); // the icons are refreshed 1.3 s later
+
+        Assert.False(last);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Profile.ChristmasData.sockCollectId);
+        Assert.Equal(1, Assert.Single(Profile.PlayerFloats).ID);
+        var baits = Assert.Single(Profile.PlayerBaits);
+        Assert.Equal((3, 50), (baits.ID, baits.amount));
+        Assert.All(map.SockIcons, i => Assert.Same(map.Sock, i.sprite));
+        Assert.True(Steamworks.SteamUserStats.GetAchievement("FIND_ALL_SOCKS", out bool achieved) && achieved);
+    }
+
+    [Fact]
+    public void ZombieBassCaughtAtHalloweenFillTheBarAndAThresholdGivesItsPrize()
+    {
+        StartWithProfile();
+        FishingScene();
+        Profile.TotalZombiesFish = 9;
+        var (quest, bar, icons, reached) = HalloweenMap();
+        FrameLoop.Step();
+
+        quest.CheckHalloweenFish(GameManager.FishSpecies.Perch); // as the catch panel's keep reports it
+        Assert.Equal(9, Profile.TotalZombiesFish);
+        quest.CheckHalloweenFish(GameManager.FishSpecies.ZombieBass);
+        FrameLoop.Step();
+
+        Assert.Equal(10, Profile.TotalZombiesFish);
+        Assert.Equal(0.2f, bar.fillAmount, 3);
+        Assert.Equal(new[] { true, false, false }, icons.Select(i => i.sprite == reached));
+        var rod = Assert.Single(Profile.PlayerRods);
+        Assert.Equal((7, 100), (rod.ID, rod.wear));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<HalloweenPrize>());
+    }
+
+    [Fact]
+    public void AFinishedHalloweenQuestLeavesTheMap()
+    {
+        StartWithProfile();
+        FishingScene();
+        Profile.TotalZombiesFish = 50;
+        var (quest, _, _, _) = HalloweenMap();
+        FrameLoop.Step();
+        Assert.False(quest);
     }
 }
