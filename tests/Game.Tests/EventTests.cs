@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UFS2.Gameplay;
@@ -238,6 +239,29 @@ public class EventTests
         return (quest, bar, icons, reached);
     }
 
+    /// <summary>The home's fish net tab: the list, and its row prefab (icon, texts, stars, aquarium and trophy buttons).</summary>
+    static FishNetView FishNetScreen()
+    {
+        var row = Prefab<FishNetItem>(typeof(Image), typeof(Animator));
+        row.fishNetStars = Child(row, "Stars", typeof(Animator), typeof(FishNetStars)).GetComponent<FishNetStars>();
+        row.fishNetStars.starsImage = new Image[0];
+        row.backgrounds = new[] { new Sprite(), new Sprite() };
+        foreach (var button in new[] { row.addAquariumButton, row.addTrophyButton })
+        {
+            button.gameObject.AddComponent<Image>();
+            button.gameObject.AddComponent<Hover>();
+        }
+        new GameObject("FishWeightToLength", typeof(UFS2.FishWeightToLength)); // the rows show the fish's length
+        var go = Child(new GameObject("Canvas", typeof(Canvas)).transform, "FishNet");
+        go.SetActive(false);
+        var view = go.AddComponent<FishNetView>();
+        view.fishNetItemPrefab = row.gameObject;
+        Wire(view);
+        go.SetActive(true);
+        FrameLoop.Step();
+        return view;
+    }
+
     /// <summary>
     /// The player closes the open tutorial pop-up (its close key), then does what the lesson asks; gives the lesson
     /// reached and the seconds it took.
@@ -431,5 +455,46 @@ public class EventTests
         var (quest, _, _, _) = HalloweenMap();
         FrameLoop.Step();
         Assert.False(quest);
+    }
+
+    [Fact]
+    public void TheTrophyWallKeepsTheHeaviestFishOfASpeciesTakenFromTheNet()
+    {
+        StartWithProfile();
+        foreach (var weight in new[] { 1.5f, 1f, 2f })
+            GameManager.Instance._playerData.AddFishToFishNet(GameManager.FishSpecies.Perch, weight, 5f);
+        var rows = FishNetScreen().GetComponentsInChildren<FishNetItem>();
+
+        foreach (var row in rows) row.AddToTrophy();
+
+        var trophy = Assert.Single(Profile.PlayerTrophy);
+        Assert.Equal((GameManager.FishSpecies.Perch, 2f), (trophy.fishSpecies, trophy.fishWeight));
+        Assert.Equal(1f, Assert.Single(Profile.PlayerFishNet).weight); // the lighter fish stays in the net
+        var view = UnityEngine.Object.FindObjectOfType<FishNetView>();
+        view.BuildFishList();
+        FrameLoop.Step();
+        Assert.False(view.GetComponentInChildren<FishNetItem>().addTrophyButton.interactable);
+    }
+
+    [Fact]
+    public void TheFishingLogWritesEachNewPersonalRecordAndItsEndWhenTheGameCloses()
+    {
+        StartWithProfile();
+        FishingScene();
+        var path = Path.Combine(Application.persistentDataPath, "catch.log");
+
+        GameManager.Instance.CheckFishReccord((int)GameManager.FishSpecies.Perch, 2f); // as the catch panel checks a catch
+        GameManager.Instance.CheckFishReccord((int)GameManager.FishSpecies.Perch, 1f);
+        GameManager.Instance.CheckFishReccord((int)GameManager.FishSpecies.Perch, 2.5f);
+
+        var log = File.ReadAllText(path);
+        Assert.StartsWith("====== GAME FISHING LOG FILE ======\r\n------- Personal Best Information -------\r\nSpecimen: Perch\r\n" +
+            "Current Biggest Caught: 0.00 KG\r\nCurrent Catch Weight: 2.00 KG\r\n", log);
+        Assert.Equal(2, log.Split("Personal Best").Length - 1);
+        Assert.Contains("Current Catch Weight: 2.50 KG", log);
+
+        UnityEngine.Object.Destroy(FishingLogs.Instance.gameObject); // the game closes
+        FrameLoop.Step();
+        Assert.EndsWith("====== END OF LOG ENTRY ======" + Environment.NewLine, File.ReadAllText(path));
     }
 }
