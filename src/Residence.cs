@@ -20,6 +20,7 @@ public class Residence : Singleton<Residence>
     {
         playerResidence = FindObjectOfType<PlayerResidence>();
         audioSource = GetComponent<AudioSource>();
+        allAudioSources.AddRange(FindObjectsOfType<AudioSource>());
         AffectSoundVolume();
     }
 

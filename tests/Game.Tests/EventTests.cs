@@ -263,6 +263,31 @@ public class EventTests
     }
 
     /// <summary>
+    /// The residence: its music, the first aquarium (with its bubbling sound, a sound under the sound manager, and
+    /// its feeding spot), and the player's side of it with its info panel and feed prefab.
+    /// </summary>
+    static (Residence, PlayerResidence, Aquarium) ResidenceScene()
+    {
+        var player = FishingScene();
+        var residence = new GameObject("Residence", typeof(AudioSource)).AddComponent<Residence>();
+        var aquarium = new GameObject("Aquarium", typeof(BoxCollider), typeof(AudioSource));
+        aquarium.SetActive(false);
+        var tank = Wire(aquarium.AddComponent<Aquarium>());
+        tank.fishContainer = Child(tank, "Fish").transform;
+        tank.feedingSpot = Child(tank, "FeedingSpot").transform;
+        tank.transform.position = new Vector3(0, 0, 3); // in front of the player
+        residence.residenceAquariums = new[] { tank };
+        Child(new GameObject("SoundManager", typeof(DarkTonic.MasterAudio.MasterAudio)).transform, "Sound", typeof(AudioSource));
+        var side = new GameObject("PlayerResidence");
+        side.SetActive(false);
+        var playerResidence = Wire(side.AddComponent<PlayerResidence>());
+        playerResidence.feedingPrefab = Prefab<AquariumFeedBait>(typeof(Rigidbody)).gameObject;
+        aquarium.SetActive(true);
+        side.SetActive(true);
+        return (residence, playerResidence, tank);
+    }
+
+    /// <summary>
     /// The player closes the open tutorial pop-up (its close key), then does what the lesson asks; gives the lesson
     /// reached and the seconds it took.
     /// </summary>
@@ -496,5 +521,39 @@ public class EventTests
         UnityEngine.Object.Destroy(FishingLogs.Instance.gameObject); // the game closes
         FrameLoop.Step();
         Assert.EndsWith("====== END OF LOG ENTRY ======" + Environment.NewLine, File.ReadAllText(path));
+    }
+
+    [Fact]
+    public void TheResidencePlaysItsMusicAndEffectsAtTheSettingsVolumes()
+    {
+        StartWithProfile();
+        SaveDataManager.Instance.SettingsData.MusicVolume = 0.6f;
+        SaveDataManager.Instance.SettingsData.FXVolume = 0.4f;
+        var (residence, _, aquarium) = ResidenceScene();
+        FrameLoop.Step();
+
+        Assert.Equal(0.06f, residence.GetComponent<AudioSource>().volume, 3); // a tenth of the setting, as the scene hub does
+        Assert.Equal(0.04f, aquarium.GetComponent<AudioSource>().volume, 3);
+        Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<DarkTonic.MasterAudio.MasterAudio>().GetComponentInChildren<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void AtAnAquariumThePlayerSeesItsFishCountAndFeedsIt()
+    {
+        StartWithProfile();
+        var (_, playerResidence, aquarium) = ResidenceScene();
+        FrameLoop.Step();
+
+        aquarium.GetType().GetMethod("OnTriggerStay", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(aquarium, new object[] { FScriptsHandler.Instance.m_PlayerMain.GetComponent<Collider>() });
+        Input.SetKey(KeyCode.Mouse1, true);
+        FrameLoop.Step();
+        Input.SetKey(KeyCode.Mouse1, false);
+
+        Assert.True(playerResidence.infoPanel.activeSelf);
+        Assert.Equal(LanguageManager.Instance.GetText("RESIDENCE_AQUARIUM") + " 1", playerResidence.infoPanelLabel.text);
+        Assert.EndsWith(": 0 / " + Profile.PlayerAquarium[0].maxCapacity, playerResidence.infoPanelText.text);
+        var food = Assert.Single(aquarium.feedList);
+        Assert.Same(aquarium.fishContainer, food.transform.parent);
     }
 }
