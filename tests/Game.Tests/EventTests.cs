@@ -161,8 +161,8 @@ public class EventTests
 
     /// <summary>
     /// The Christmas map's event panel (on the canvas, with its progress bar, prize and sock icons, and its pop-ups:
-    /// the tree prizes bait, decoration, rod, reel; the sock prize a float and baits) and the tree with its four
-    /// decorations.
+    /// the tree prizes bait, decoration, rod, reel at 10, 20, 35 and 50 carp; the sock prize a float and baits) and
+    /// the tree with its four decorations.
     /// </summary>
     class ChristmasMap
     {
@@ -172,7 +172,7 @@ public class EventTests
         public Sprite Reached = new Sprite(), Sock = new Sprite();
         public GameObject[] Decorations;
 
-        public ChristmasMap(params int[] prizeFishTotal)
+        public ChristmasMap()
         {
             var go = Child(FScriptsHandler.Instance.m_Canvas, "ChristmasEvent", typeof(Animator));
             go.SetActive(false);
@@ -193,7 +193,7 @@ public class EventTests
             SetField(Event, "prizesImage", PrizeIcons = Children<Image>(Event, "Prize", 4));
             SetField(Event, "socksImage", SockIcons = Children<Image>(Event, "Sock", 5));
             SetField(Event, "sockSprite", Sock);
-            SetField(Event, "prizeFishTotal", prizeFishTotal);
+            SetField(Event, "prizeFishTotal", new[] { 10, 20, 35, 50 });
             Bar = (Image)Wire(Event).GetType().GetField("progressBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Event);
             go.SetActive(true);
 
@@ -314,8 +314,7 @@ public class EventTests
         var (tutorial, player, rod) = (map.Tutorial, map.Player, map.Player.currentRod);
         var line = rod.fishingLine.currentLineHandler;
         var hook = rod.currentHook.transform;
-        var fish = new GameObject("Fish", typeof(FishEntity)).GetComponent<FishEntity>();
-        fish.gameObject.SetActive(false);
+        var fish = Child(player, "Fish", typeof(FishEntity)).GetComponent<FishEntity>();
         FrameLoop.Run(20); // the first pop-up comes 0.3 s after the start
 
         Assert.True(tutorial.currentTutorialPopUp);
@@ -323,7 +322,7 @@ public class EventTests
         FishCatchPanel panel = null;
         var steps = new List<(int, float)>
         {
-            Complete(tutorial, () => map.Trigger.OnTriggerEnter(player.GetComponent<Collider>())), // walk to the jetty
+            Complete(tutorial, () => Enter(map.Trigger, player)), // walk to the jetty
             Complete(tutorial, () => Profile.PlayerSlotsEquip[1].rod.status = CRods.Status.InHand), // take the float rod
             Complete(tutorial, () => { hook.position = new Vector3(0, -1, 10); line.PhisicsLineOut = 10; }), // cast
             Complete(tutorial, () => { hook.position = new Vector3(0, 1, 1); line.PhisicsLineOut = 0; }), // reel in
@@ -363,7 +362,6 @@ public class EventTests
         StartWithProfile();
         var map = new TutorialMap();
         var tutorial = map.Tutorial;
-        var player = map.Player.GetComponent<Collider>();
         FrameLoop.Run(20);
         var firstPopUp = tutorial.currentTutorialPopUp;
 
@@ -371,8 +369,8 @@ public class EventTests
         FrameLoop.Run(180);
         Assert.Equal(0, tutorial.acctualLessonIndex);
 
-        map.Trigger.OnTriggerEnter(player);
-        map.Trigger.OnTriggerEnter(player); // the trigger counts once
+        Enter(map.Trigger, map.Player);
+        Enter(map.Trigger, map.Player); // the trigger counts once
         Assert.Equal(1, tutorial.acctualLessonIndex);
         Assert.Same(firstPopUp, tutorial.currentTutorialPopUp); // lesson 1's pop-up is dropped while lesson 0's is open
 
@@ -407,11 +405,11 @@ public class EventTests
         StartWithProfile();
         FishingScene();
         Profile.ChristmasData.christmasFish = 9;
-        var map = new ChristmasMap(10, 20, 35, 50);
+        var map = new ChristmasMap();
         FrameLoop.Run(10);
         Assert.Equal(0.18f, map.Bar.fillAmount, 3);
 
-        map.Event.CheckChristmasFish(GameManager.FishSpecies.Perch); // as a catch is reported
+        map.Event.CheckChristmasFish(GameManager.FishSpecies.Perch); // a catch counted (in this code only its dev key calls it)
         Assert.Equal(9, Profile.ChristmasData.christmasFish);
         map.Event.CheckChristmasFish(GameManager.FishSpecies.CarpMirror);
         FrameLoop.Run(2);
@@ -429,7 +427,7 @@ public class EventTests
         StartWithProfile();
         var player = FishingScene();
         Profile.ChristmasData.sockCollectId.AddRange(new[] { 0, 1, 2, 3 });
-        var map = new ChristmasMap(10, 20, 35, 50);
+        var map = new ChristmasMap();
         var (found, last) = (map.HideSock(2), map.HideSock(4));
         FrameLoop.Run(10);
         Assert.False(found);
@@ -555,5 +553,75 @@ public class EventTests
         Assert.EndsWith(": 0 / " + Profile.PlayerAquarium[0].maxCapacity, playerResidence.infoPanelText.text);
         var food = Assert.Single(aquarium.feedList);
         Assert.Same(aquarium.fishContainer, food.transform.parent);
+    }
+
+    [Theory]
+    [InlineData("no rod", 0)]
+    [InlineData("lure in the air", 1)]
+    [InlineData("lure", 2)]
+    [InlineData("hook under the camera", 5)] // the underwater camera is on
+    [InlineData("fish", 3)]
+    [InlineData("fish landed", 4)]
+    public void QuickHelpShowsTheHelpForTheStageOfTheCast(string stage, int shown)
+    {
+        StartWithProfile();
+        var player = FishingScene();
+        new GameObject("Water") { tag = "Water" }; // the surface at y 0
+        var help = new GameObject("QuickHelp");
+        help.SetActive(false);
+        var quickHelp = Wire(help.AddComponent<QuickHelp>());
+        FrameLoop.LoadSerialized(quickHelp.contentText.gameObject.AddComponent<LocalizationUIText>(), null);
+        help.SetActive(true);
+        var rod = player.currentRod;
+        if (stage == "no rod") player.currentRod = null;
+        if (stage.StartsWith("lure"))
+        {
+            rod.currentLure = Child(player, "Lure", typeof(FLure)).GetComponent<FLure>();
+            rod.currentLure.transform.position = new Vector3(0, stage == "lure" ? -1 : 1, 10);
+        }
+        if (stage.StartsWith("hook")) player.underWaterCamera = new GameObject("UnderwaterCamera");
+        if (stage.StartsWith("fish")) rod.currentFish = Child(player, "Fish", typeof(FFish)).GetComponent<FFish>();
+        if (stage == "fish landed") rod.currentFish.isGetFish = true;
+
+        GameManager.Instance.player.PressButton("quickHelpKey");
+        FrameLoop.Run(2);
+        Assert.True(quickHelp.content.activeSelf);
+        Assert.Equal("QUICK_HELP_STAGE_" + shown, quickHelp.contentText.GetComponent<LocalizationUIText>().key);
+
+        GameManager.Instance.player.PressButton("quickHelpKey");
+        FrameLoop.Run(2);
+        Assert.False(quickHelp.content.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("tackle out of the water", 1)]
+    [InlineData("no tackle", 6)]
+    [InlineData("tackle cast", 2)] // in the water, with more than 5 m of line out
+    [InlineData("fish taking", 3)]
+    [InlineData("fish reeled in", 4)] // a fish on, no line out
+    [InlineData("fish landed", 5)]
+    public void TheHelpHintFollowsTheRodLineAndFish(string stage, int shown)
+    {
+        StartWithProfile();
+        var player = FishingScene();
+        var go = new GameObject("HelpNotifications", typeof(Image));
+        go.SetActive(false);
+        var hint = Wire(go.AddComponent<HelpNotifications>());
+        hint.contentStageLanguageKey = new[] { "JANUARY", "FEBRUARY", "MARCH", "APRIL", "MAY", "JUNE", "JULY" };
+        go.SetActive(true);
+        var rod = player.currentRod;
+        var tackle = rod.LureHookWaterDisplacement = Child(player, "Tackle", typeof(FWaterDisplacement)).GetComponent<FWaterDisplacement>();
+        if (stage == "no tackle") rod.LureHookWaterDisplacement = null;
+        tackle.IsInWater = stage != "tackle out of the water";
+        rod.fishingLine.currentLineHandler.PhisicsLineOut = stage == "fish reeled in" ? 0 : 10;
+        var fish = Child(player, "Fish", typeof(FFish)).GetComponent<FFish>();
+        if (stage == "fish taking") rod.takeFish = fish;
+        if (stage is "fish reeled in" or "fish landed") rod.currentFish = fish;
+        fish.isGetFish = stage == "fish landed";
+
+        FrameLoop.Run(2);
+
+        Assert.Equal(LanguageManager.Instance.GetText(hint.contentStageLanguageKey[shown]), hint.textContent.text);
+        Assert.True(hint.textContent.enabled);
     }
 }
