@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's colliders and CharacterController: their values and world bounds (the box around
-// the shape as its transform places it). Collision messages are not raised; trigger messages are (Triggers.cs).
+// the shape as its transform places it). Triggers and collision messages are not raised.
 using System.Collections.Generic;
 
 namespace UnityEngine
