@@ -170,6 +170,18 @@ public class InputTests
         return boat;
     }
 
+    /// <summary>
+    /// What the engine raises for a trigger and a collider whose boxes begin ("Enter"), go on ("Stay") or stop ("Exit")
+    /// overlapping: the trigger's handler, called where that happens in the test (checked against the boxes).
+    /// </summary>
+    static void Touch(string message, Component trigger, Component other)
+    {
+        Bounds a = trigger.GetComponent<Collider>().bounds, b = other.GetComponent<Collider>().bounds;
+        Assert.Equal(message != "Exit", a.Contains(Vector3.Min(Vector3.Max(a.center, b.min), b.max)));
+        foreach (var script in trigger.GetComponents<MonoBehaviour>())
+            script.GetType().GetMethod("OnTrigger" + message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(script, new object[] { other.GetComponent<Collider>() });
+    }
+
     /// <summary>The player boards the boat from the shore.</summary>
     static (FPlayer player, Boat boat) Aboard(float? oarDepth = null)
     {
@@ -177,6 +189,8 @@ public class InputTests
         var player = Spot();
         var boat = Dock(oarDepth);
         FrameLoop.Run(2);
+        Touch("Stay", boat, player); // the player is in the boat's range, the boat in its dock's
+        Touch("Enter", boat.currentParking, boat);
         Hold("isEnterLeaveBoat");
         return (player, boat);
     }
@@ -185,6 +199,7 @@ public class InputTests
     static void TakeHelm()
     {
         Walk(1, 12);
+        Touch("Enter", Object.FindObjectOfType<SteerBoatScript>(), FScriptsHandler.Instance.m_PlayerMain);
         Hold("isStartStopSteringBoat");
     }
 
@@ -386,6 +401,7 @@ public class InputTests
         Assert.Equal(1, boat.currentSitPointIndex);
         float z = boat.transform.position.z;
         Walk(1, 180);
+        Touch("Exit", boat.currentParking, boat);
 
         Assert.True(boat.transform.position.z > z + 4);
         Assert.Equal(1f, boat.boatEngine.currentTorquePercent); // the throttle stays where the stick left it
@@ -399,8 +415,10 @@ public class InputTests
         var (player, boat) = Aboard();
         TakeHelm();
         Walk(1, 180);
+        Touch("Exit", boat.currentParking, boat);
         Hold("isStartStopSteringBoat"); // up from the helm, and back to the middle of the deck
         Walk(-1, 30);
+        Touch("Exit", Object.FindObjectOfType<SteerBoatScript>(), player);
         Hold("isRestartPositionBoat");
 
         Assert.Equal(new Vector3(0, 0, 3), boat.transform.position);
@@ -414,6 +432,7 @@ public class InputTests
     {
         var (player, boat) = Aboard();
         Walk(-1, 24);
+        Touch("Enter", Object.FindObjectOfType<LeaveBoatScript>(), player);
         Hold("isEnterLeaveBoat");
 
         Assert.Null(boat.currentPlayerCharacter);
@@ -434,6 +453,7 @@ public class InputTests
         player.currentRod = rod.AddComponent<FRod>();
         player.currentRod.indexOfslot = 0;
         FrameLoop.Run(2);
+        Touch("Stay", boat, player);
         Hold("isEnterLeaveBoat");
 
         Assert.Null(boat.currentPlayerCharacter);
