@@ -276,6 +276,7 @@ public class InputManager : Singleton<InputManager>
         ReInput.userDataStore.Save(); // save the default maps and any changes
         ReInput.userDataStore.SavePlayerData(0); // save the player data
         ReInput.userDataStore.Load();
+        StartControllerPopUpWork();
     }
 
     void recheckMouseDeltaPosition()

@@ -336,7 +336,6 @@ public class InputTests
         prefab.messageText = Add<Text>(prefab.transform, "Text");
         Set(InputManager.Instance, "gamepadPopup", prefab.gameObject);
         var pad = ReInput.ConnectJoystick();
-        InputManager.Instance.StartControllerPopUpWork();
         Assert.Equal("Gamepad connected!", Object.FindObjectOfType<GamepadPopup>().messageText.text);
 
         ReInput.DisconnectJoystick(pad);
