@@ -42,7 +42,10 @@ public static class FirstScene
         var server = objects.Find(o => o.name == "ServerManager");
         server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
         server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
-        MessagePrefabs(objects.Find(o => o.name == "GameManager").GetComponent<GameManager>());
+        var assets = Assets();
+        MessagePrefabs(assets, objects.Find(o => o.name == "GameManager").GetComponent<GameManager>());
+        Set(objects.Find(o => o.name == "InputManager").GetComponent<InputManager>(), "gamepadPopup",
+            Prefab<GamepadPopup>(assets, (p, text) => p.messageText = text));
         var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
         Set(storage, "playerProfilesLiblary", Library("PLAYER_PROFILES"));
         Set(storage, "EasySaveDataLibrary", Library("SettingsData", "PlayerData"));
@@ -82,13 +85,19 @@ public static class FirstScene
         return go;
     }
 
-    // The message prefabs GameManager holds: the pop-up, and the question and scene-loading boxes: blank panels with
-    // their text. Assets are kept under a sleeping holder, so the templates never wake while their copies do.
-    static void MessagePrefabs(GameManager gameManager)
+    // Assets (prefabs) are kept under a sleeping holder, so the templates never wake while their copies do.
+    static GameObject Assets()
     {
         var assets = new GameObject("Assets");
         assets.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(assets);
+        return assets;
+    }
+
+    // The message prefabs GameManager holds: the pop-up, and the question and scene-loading boxes: blank panels with
+    // their text.
+    static void MessagePrefabs(GameObject assets, GameManager gameManager)
+    {
         gameManager.MessagePopupPrefab = Prefab<MessagePopup>(assets, (p, text) => p.msgText = text);
         gameManager.MessageBoxesPrefab = new[]
         {

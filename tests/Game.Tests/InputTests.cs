@@ -330,11 +330,6 @@ public class InputTests
     public void APadPluggedInOrOutShowsOnePopupAndTheGameCanShakeIt()
     {
         GameBoot.Start();
-        var assets = new GameObject("Assets");
-        assets.SetActive(false);
-        var prefab = Child(assets.transform, "GamepadPopup").AddComponent<GamepadPopup>();
-        prefab.messageText = Add<Text>(prefab.transform, "Text");
-        Set(InputManager.Instance, "gamepadPopup", prefab.gameObject);
         var pad = ReInput.ConnectJoystick();
         Assert.Equal("Gamepad connected!", Object.FindObjectOfType<GamepadPopup>().messageText.text);
 
