@@ -44,6 +44,7 @@ public static class FirstScene
         server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
         var assets = Assets();
         MessagePrefabs(assets, objects.Find(o => o.name == "GameManager").GetComponent<GameManager>());
+        objects.Find(o => o.name == "GameManager").GetComponent<GameManager>().sceneLoaderPrefab = SceneLoaderPrefab(assets);
         Set(objects.Find(o => o.name == "InputManager").GetComponent<InputManager>(), "gamepadPopup",
             Prefab<GamepadPopup>(assets, (p, text) => p.messageText = text));
         var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
@@ -106,10 +107,42 @@ public static class FirstScene
         };
     }
 
+    // The loading screen GameManager.LoadScene spawns: its panels blank, one blank background, the tips from the data.
+    static GameObject SceneLoaderPrefab(GameObject assets)
+    {
+        var prefab = Asset(assets, "SceneLoader", typeof(Animator), typeof(SceneLoader));
+        var loader = prefab.GetComponent<SceneLoader>();
+        loader.animator = prefab.GetComponent<Animator>();
+        loader.backgroundImage = Blank<Image>(prefab, "Background");
+        loader.backgroundSprites = new[] { new Sprite() };
+        Set(loader, "MapLogo", Blank<Image>(prefab, "MapLogo"));
+        Set(loader, "TipTitle", Blank<Text>(prefab, "TipTitle"));
+        Set(loader, "TipText", Blank<Text>(prefab, "TipText"));
+        foreach (var panel in new[] { "SpaceText", "ReelGameObject", "UfsLogo", "ReelHideGameObject", "LineGameObject" })
+            Set(loader, panel, Blank<Transform>(prefab, panel).gameObject);
+        FrameLoop.LoadSerialized(loader, File.ReadAllText(Path.Combine(DataFolder, "SceneLoader.json")));
+        return prefab;
+    }
+
+    static T Blank<T>(GameObject parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    // A template under the sleeping holder: placed there before its components are added, so they never wake.
+    static GameObject Asset(GameObject assets, string name, params Type[] components)
+    {
+        var prefab = new GameObject(name);
+        prefab.transform.SetParent(assets.transform, false);
+        foreach (var type in components) prefab.AddComponent(type);
+        return prefab;
+    }
+
     static GameObject Prefab<T>(GameObject assets, Action<T, Text> setText) where T : Component
     {
-        var prefab = new GameObject(typeof(T).Name, typeof(Animator), typeof(T));
-        prefab.transform.SetParent(assets.transform, false);
+        var prefab = Asset(assets, typeof(T).Name, typeof(Animator), typeof(T));
         var text = new GameObject("Text", typeof(Text));
         text.transform.SetParent(prefab.transform, false);
         setText(prefab.GetComponent<T>(), text.GetComponent<Text>());

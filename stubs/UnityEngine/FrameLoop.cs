@@ -198,6 +198,12 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
         }
 
+        /// <summary>Sends a message to every awake script, as the engine does after a level load.</summary>
+        internal static void SendToAll(string message)
+        {
+            foreach (var b in behaviours.ToArray()) if (b.awoken && !b.isDestroyed) Send(b, message);
+        }
+
         // Coroutines -----------------------------------------------------------------------------------------
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

@@ -133,6 +133,7 @@ namespace UnityEngine.SceneManagement
                 activeSceneChanged?.Invoke(new Scene(old), new Scene(scene));
             }
             sceneLoaded?.Invoke(new Scene(scene), mode);
+            if (mode == LoadSceneMode.Single) FrameLoop.SendToAll("OnLevelWasLoaded");
         }
     }
 }
