@@ -305,8 +305,6 @@ namespace UnityEngine
             return FrameLoop.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) => FrameLoop.AllGameObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => FrameLoop.AllGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
     }
 

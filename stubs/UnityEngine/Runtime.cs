@@ -19,8 +19,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-        internal static float levelLoadTime;
         public static float fixedTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -39,7 +37,7 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            scaledDelta = unscaledDelta = 0; time = unscaledTime = realtimeSinceStartup = fixedTime = levelLoadTime = 0;
+            scaledDelta = unscaledDelta = 0; time = unscaledTime = realtimeSinceStartup = fixedTime = 0;
             timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }
@@ -57,12 +55,10 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception e) => Write(LogType.Exception, e);
         public static void LogException(Exception e, Object context) => Write(LogType.Exception, e);
         public static void DrawRay(Vector3 start, Vector3 dir) { }
@@ -133,7 +129,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     /// <summary>The game's Resources folders: no assets ship with the scripts, so nothing is found.</summary>
@@ -143,7 +138,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => null;
         public static Object Load(string path, Type systemTypeInstance) => null;
         public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }
 
     /// <summary>The engine's JSON: public and [SerializeField] fields only, as JsonUtility does; handed on to Newtonsoft.Json.</summary>

@@ -2,7 +2,6 @@
 // Scenes have no content of their own here: a load clears the objects of the scenes it replaces.
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -26,7 +25,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => data?.buildIndex ?? -1;
         public bool isLoaded => data != null && data.loaded;
         public int handle => data?.handle ?? 0;
-        public int rootCount => data?.roots.Count ?? 0;
         public bool IsValid() => data != null;
         public GameObject[] GetRootGameObjects() => data?.roots.Where(g => !g.isDestroyed).ToArray() ?? new GameObject[0];
         public static bool operator ==(Scene a, Scene b) => a.data == b.data;
@@ -42,9 +40,6 @@ namespace UnityEngine.SceneManagement
         internal static SceneData dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
         internal static SceneData activeSceneData = NewScene("Untitled");
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         static SceneData NewScene(string name)
         {
@@ -60,18 +55,8 @@ namespace UnityEngine.SceneManagement
             activeSceneData = NewScene("Untitled");
         }
 
-        public static int sceneCount => scenes.Count;
         public static Scene GetActiveScene() => new Scene(activeSceneData);
-        public static Scene GetSceneAt(int index) => new Scene(scenes[index]);
         public static Scene GetSceneByName(string name) => new Scene(scenes.FirstOrDefault(s => s.name == name));
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            var old = activeSceneData;
-            activeSceneData = scene.data;
-            activeSceneChanged?.Invoke(new Scene(old), scene);
-            return true;
-        }
 
         internal static void OpenFirstScene(string name) => DoLoad(name, LoadSceneMode.Single);
 
@@ -117,7 +102,6 @@ namespace UnityEngine.SceneManagement
             s.loaded = false;
             scenes.Remove(s);
             if (activeSceneData == s && scenes.Count > 0) activeSceneData = scenes[0];
-            sceneUnloaded?.Invoke(new Scene(s));
         }
 
         static void DoLoad(string name, LoadSceneMode mode)
@@ -127,13 +111,9 @@ namespace UnityEngine.SceneManagement
             var scene = NewScene(name);
             if (mode == LoadSceneMode.Single)
             {
-                var old = activeSceneData;
                 activeSceneData = scene;
-                Time.levelLoadTime = Time.time;
-                activeSceneChanged?.Invoke(new Scene(old), new Scene(scene));
+                FrameLoop.SendToAll("OnLevelWasLoaded");
             }
-            sceneLoaded?.Invoke(new Scene(scene), mode);
-            if (mode == LoadSceneMode.Single) FrameLoop.SendToAll("OnLevelWasLoaded");
         }
     }
 }
