@@ -29,7 +29,7 @@ public class ES3Settings
 /// </summary>
 public static class ES3
 {
-    public enum EncryptionType { None, AES }
+    public enum EncryptionType { AES = 1 }
 
     const int SaltSize = 16, NonceSize = 12, TagSize = 16, KeySize = 32, Iterations = 10000;
 

@@ -61,9 +61,9 @@ namespace Photon.Realtime
         public bool IsInRoom => !string.IsNullOrEmpty(Room);
     }
 
-    public enum DisconnectCause { None, DisconnectByClientLogic }
+    public enum DisconnectCause { DisconnectByClientLogic = 1 }
 
-    public enum ReceiverGroup { Others, All, MasterClient }
+    public enum ReceiverGroup { Others = 0, MasterClient = 2 }
 
     public class RaiseEventOptions
     {

@@ -7,22 +7,18 @@ namespace Steamworks
     /// <summary>The signed-in user has a fixed id that is no real account (account number 0) and a fixed name.</summary>
     public static class SteamUser
     {
-        static CSteamID steamId = new CSteamID(76561197960265728UL);
-        internal static string personaName = "Player";
+        static readonly CSteamID steamId = new CSteamID(76561197960265728UL);
+        internal static readonly string personaName = "Player";
 
         public static CSteamID GetSteamID() => steamId;
-
-        /// <summary>For tests (not in Steamworks): signs in as another user.</summary>
-        public static void SignIn(CSteamID id, string name) { steamId = id; personaName = name; }
     }
 
-    /// <summary>Unpaid: the app has no DLC and none is owned or installed, and no beta branch is chosen, unless a test says so.</summary>
+    /// <summary>Unpaid: the app has no DLC and none is owned or installed unless a test adds one; no beta branch is chosen.</summary>
     public static class SteamApps
     {
         class Dlc { public AppId_t id; public string name; public bool available, installed; }
 
         static readonly List<Dlc> dlcs = new List<Dlc>();
-        static string betaName;
 
         public static int GetDLCCount() => dlcs.Count;
 
@@ -41,8 +37,8 @@ namespace Steamworks
         /// <summary>False outside any beta branch.</summary>
         public static bool GetCurrentBetaName(out string pchName, int cchNameBufferSize)
         {
-            pchName = betaName == null ? "" : Truncate(betaName, cchNameBufferSize);
-            return betaName != null;
+            pchName = "";
+            return false;
         }
 
         /// <summary>For tests (not in Steamworks): adds a DLC of the app, owned and installed or not.</summary>
@@ -51,9 +47,6 @@ namespace Steamworks
 
         /// <summary>For tests (not in Steamworks): takes a DLC a test added away again.</summary>
         public static void RemoveDlc(AppId_t appID) => dlcs.RemoveAll(d => d.id == appID);
-
-        /// <summary>For tests (not in Steamworks): chooses a beta branch, or none with null.</summary>
-        public static void SetCurrentBetaName(string name) => betaName = name;
 
         // The buffer holds the text and its closing zero.
         static string Truncate(string text, int bufferSize) => text.Length < bufferSize ? text : text.Substring(0, Math.Max(0, bufferSize - 1));
@@ -80,64 +73,35 @@ namespace Steamworks
         public static bool StoreStats() => true;
     }
 
-    /// <summary>No friends and no avatars unless a test adds them.</summary>
+    /// <summary>No friends and no avatars.</summary>
     public static class SteamFriends
     {
-        class Friend { public CSteamID id; public string name; public FriendGameInfo_t? game; }
-
-        static readonly List<Friend> friends = new List<Friend>();
-        static readonly Dictionary<CSteamID, int> avatars = new Dictionary<CSteamID, int>();
-
-        public static int GetFriendCount(EFriendFlags iFriendFlags) => friends.Count;
-        public static CSteamID GetFriendByIndex(int iFriend, EFriendFlags iFriendFlags) =>
-            iFriend >= 0 && iFriend < friends.Count ? friends[iFriend].id : default;
-        public static bool HasFriend(CSteamID steamIDFriend, EFriendFlags iFriendFlags) => Find(steamIDFriend) != null;
-        /// <summary>A friend's name, or the signed-in user's own; "" for anyone else.</summary>
+        public static int GetFriendCount(EFriendFlags iFriendFlags) => 0;
+        public static CSteamID GetFriendByIndex(int iFriend, EFriendFlags iFriendFlags) => default;
+        public static bool HasFriend(CSteamID steamIDFriend, EFriendFlags iFriendFlags) => false;
+        /// <summary>The signed-in user's own name; "" for anyone else.</summary>
         public static string GetFriendPersonaName(CSteamID steamIDFriend) =>
-            Find(steamIDFriend)?.name ?? (steamIDFriend.m_SteamID == SteamUser.GetSteamID().m_SteamID ? SteamUser.personaName : "");
+            steamIDFriend.m_SteamID == SteamUser.GetSteamID().m_SteamID ? SteamUser.personaName : "";
 
         public static bool GetFriendGamePlayed(CSteamID steamIDFriend, out FriendGameInfo_t pFriendGameInfo)
         {
-            var game = Find(steamIDFriend)?.game;
-            pFriendGameInfo = game ?? default;
-            return game.HasValue;
+            pFriendGameInfo = default;
+            return false;
         }
 
         /// <summary>The image handle of the user's large avatar, 0 when the user has none.</summary>
-        public static int GetLargeFriendAvatar(CSteamID steamIDFriend) => avatars.TryGetValue(steamIDFriend, out var image) ? image : 0;
-
-        /// <summary>For tests (not in Steamworks): adds a friend, playing the given game or none.</summary>
-        public static void AddFriend(CSteamID id, string personaName, FriendGameInfo_t? gamePlayed = null) =>
-            friends.Add(new Friend { id = id, name = personaName, game = gamePlayed });
-
-        /// <summary>For tests (not in Steamworks): gives a user (a friend or the signed-in user) an RGBA avatar.</summary>
-        public static void SetAvatar(CSteamID id, uint width, uint height, byte[] rgba) => avatars[id] = SteamUtils.AddImage(width, height, rgba);
-
-        static Friend Find(CSteamID id) => friends.Find(f => f.id.m_SteamID == id.m_SteamID);
+        public static int GetLargeFriendAvatar(CSteamID steamIDFriend) => 0;
     }
 
+    /// <summary>No image exists: every image handle is invalid.</summary>
     public static class SteamUtils
     {
-        static readonly List<(uint width, uint height, byte[] rgba)> images = new List<(uint, uint, byte[])>();
-
-        // Handles start at 1: 0 means no image.
-        internal static int AddImage(uint width, uint height, byte[] rgba) { images.Add((width, height, rgba)); return images.Count; }
-
         public static bool GetImageSize(int iImage, out uint pnWidth, out uint pnHeight)
         {
-            bool valid = iImage >= 1 && iImage <= images.Count;
-            pnWidth = valid ? images[iImage - 1].width : 0;
-            pnHeight = valid ? images[iImage - 1].height : 0;
-            return valid;
+            pnWidth = pnHeight = 0;
+            return false;
         }
 
-        public static bool GetImageRGBA(int iImage, byte[] pubDest, int nDestBufferSize)
-        {
-            if (iImage < 1 || iImage > images.Count) return false;
-            var rgba = images[iImage - 1].rgba;
-            if (nDestBufferSize < rgba.Length || pubDest.Length < rgba.Length) return false;
-            Array.Copy(rgba, pubDest, rgba.Length);
-            return true;
-        }
+        public static bool GetImageRGBA(int iImage, byte[] pubDest, int nDestBufferSize) => false;
     }
 }

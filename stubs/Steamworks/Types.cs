@@ -26,7 +26,6 @@ namespace Steamworks
     public struct CGameID
     {
         readonly ulong m_GameID;
-        public CGameID(AppId_t appId) { m_GameID = appId.m_AppId; }
         /// <summary>The low 24 bits of the game id.</summary>
         public AppId_t AppID() => new AppId_t((uint)(m_GameID & 0xFFFFFF));
     }

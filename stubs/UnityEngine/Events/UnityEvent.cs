@@ -17,7 +17,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        public UnityEvent() { }
         public void AddListener(UnityAction call) => Add(call);
         public void Invoke() { foreach (UnityAction c in Snapshot()) c(); }
     }
@@ -25,15 +24,12 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public UnityEvent() { }
-        public void AddListener(UnityAction<T0> call) => Add(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in Snapshot()) c(arg0); }
     }
 
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
-        public UnityEvent() { }
         public void AddListener(UnityAction<T0, T1> call) => Add(call);
         public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> c in Snapshot()) c(arg0, arg1); }
     }

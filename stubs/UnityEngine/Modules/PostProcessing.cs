@@ -35,7 +35,7 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public partial class PostProcessLayer : MonoBehaviour
     {
-        public enum Antialiasing { None, FastApproximateAntialiasing, SubpixelMorphologicalAntialiasing, TemporalAntialiasing }
+        public enum Antialiasing { }
         public Antialiasing antialiasingMode { get; set; }
     }
 }

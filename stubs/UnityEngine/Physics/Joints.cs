@@ -4,7 +4,7 @@
 namespace UnityEngine
 {
     public enum ConfigurableJointMotion { Locked, Limited, Free }
-    public enum JointProjectionMode { None, PositionAndRotation }
+    public enum JointProjectionMode { PositionAndRotation = 1 }
 
     public partial struct SoftJointLimit
     {

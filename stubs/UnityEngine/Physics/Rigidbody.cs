@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum CollisionDetectionMode { Discrete = 0, ContinuousDynamic = 2 }
+    public enum CollisionDetectionMode { ContinuousDynamic = 2 }
 
     [System.Flags]
     public enum RigidbodyConstraints

@@ -2,7 +2,7 @@
 // Nothing is drawn and no input comes in: a button is never pressed, a toggle and a slider give back the value passed in.
 namespace UnityEngine
 {
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+    public enum EventType { KeyDown = 4, KeyUp = 5, Layout = 8 }
 
     /// <summary>The GUI event being processed: with no input, only layout events come.</summary>
     public class Event
