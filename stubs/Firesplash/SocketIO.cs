@@ -39,7 +39,7 @@ namespace Firesplash.UnityAssets.SocketIO
 
         public SIOStatus Status { get; private set; } = SIOStatus.DISCONNECTED;
         /// <summary>Given by a server on connect; there is none, so it stays null.</summary>
-        public string SocketID { get; private set; }
+        public string SocketID { get; }
         /// <summary>Every Emit, in order.</summary>
         public List<EmittedEvent> Emitted { get; } = new List<EmittedEvent>();
 

@@ -21,7 +21,7 @@ namespace Photon.Realtime
         public int MaxPlayers { get; internal set; }
         public int PlayerCount => players.Count;
         public Hashtable CustomProperties { get; } = new Hashtable();
-        public bool RemovedFromList { get; internal set; }
+        public bool RemovedFromList { get; }
     }
 
     public class Room : RoomInfo
@@ -57,7 +57,7 @@ namespace Photon.Realtime
     public class FriendInfo
     {
         public string UserId { get; internal set; }
-        public string Room { get; internal set; }
+        public string Room { get; }
         public bool IsInRoom => !string.IsNullOrEmpty(Room);
     }
 

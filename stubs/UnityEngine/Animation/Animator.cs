@@ -15,7 +15,7 @@ namespace UnityEngine
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         readonly Dictionary<int, int> layerStates = new Dictionary<int, int>();
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; }
         public Avatar avatar { get; set; }
         public bool applyRootMotion { get; set; }
         public AnimatorCullingMode cullingMode { get; set; }
@@ -71,7 +71,7 @@ namespace UnityEngine
 
     public partial struct AnimatorClipInfo
     {
-        public AnimationClip clip { get; internal set; }
+        public AnimationClip clip { get; }
     }
 
     public partial class AnimationClip : Object { }

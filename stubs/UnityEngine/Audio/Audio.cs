@@ -6,7 +6,7 @@ namespace UnityEngine
     public partial class AudioClip : Object
     {
         /// <summary>Length in seconds; clips come from assets, which the stand-in does not load.</summary>
-        public float length { get; internal set; }
+        public float length { get; }
     }
 
     public partial class AudioListener : Behaviour
@@ -26,7 +26,7 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public float maxDistance { get; set; } = 500f;
-        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
+        public Audio.AudioMixerGroup outputAudioMixerGroup { get; }
 
         /// <summary>True from the (delayed) start until the clip's length has passed at this pitch, or always when looping.</summary>
         public bool isPlaying

@@ -30,7 +30,7 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public partial class PostProcessVolume : MonoBehaviour
     {
-        public PostProcessProfile profile { get; set; }
+        public PostProcessProfile profile { get; }
     }
 
     public partial class PostProcessLayer : MonoBehaviour

@@ -78,12 +78,12 @@ namespace UnityEngine
     /// <summary>What a CharacterController touched; the stand-in raises no OnControllerColliderHit.</summary>
     public partial class ControllerColliderHit
     {
-        public Transform transform { get; internal set; }
+        public Transform transform { get; }
     }
 
     /// <summary>A contact reported to OnCollisionEnter/Exit; the stand-in raises none.</summary>
     public partial class Collision
     {
-        public GameObject gameObject { get; internal set; }
+        public GameObject gameObject { get; }
     }
 }

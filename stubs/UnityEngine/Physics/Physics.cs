@@ -8,7 +8,7 @@ namespace UnityEngine
     public static partial class Physics
     {
         internal const int DefaultRaycastLayers = ~(1 << 2);
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             CastAgainst(origin, direction, 0f, maxDistance, layerMask, null, true, out hitInfo);

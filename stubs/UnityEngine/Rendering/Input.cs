@@ -9,8 +9,8 @@ namespace UnityEngine
 
     public partial struct Touch
     {
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     public static partial class Input

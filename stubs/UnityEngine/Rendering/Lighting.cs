@@ -19,8 +19,8 @@ namespace UnityEngine
 
     public partial class WindZone : Component
     {
-        public float windMain { get; set; } = 1f;
-        public float windTurbulence { get; set; } = 1f;
+        public float windMain { get; } = 1f;
+        public float windTurbulence { get; } = 1f;
     }
 
     public static partial class RenderSettings

@@ -23,7 +23,6 @@ namespace UnityEngine
                 if (!ownCopies) { shared = shared.Select(m => m == null ? null : new Material(m)).ToArray(); ownCopies = true; }
                 return shared.ToArray();
             }
-            set { shared = value?.ToArray() ?? new Material[0]; ownCopies = true; }
         }
         public Material material
         {
@@ -62,7 +61,6 @@ namespace UnityEngine
         public Mesh mesh
         {
             get { if (!ownCopy && shared != null) { shared = Instantiate(shared); ownCopy = true; } return shared; }
-            set { shared = value; ownCopy = true; }
         }
     }
 
