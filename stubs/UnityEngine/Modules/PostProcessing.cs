@@ -30,12 +30,12 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public partial class PostProcessVolume : MonoBehaviour
     {
-        public PostProcessProfile profile { get; set; }
+        public PostProcessProfile profile { get; }
     }
 
     public partial class PostProcessLayer : MonoBehaviour
     {
-        public enum Antialiasing { None, FastApproximateAntialiasing, SubpixelMorphologicalAntialiasing, TemporalAntialiasing }
+        public enum Antialiasing { }
         public Antialiasing antialiasingMode { get; set; }
     }
 }
