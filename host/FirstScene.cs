@@ -43,8 +43,9 @@ public static class FirstScene
         server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
         server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
         var assets = Assets();
-        MessagePrefabs(assets, objects.Find(o => o.name == "GameManager").GetComponent<GameManager>());
-        objects.Find(o => o.name == "GameManager").GetComponent<GameManager>().sceneLoaderPrefab = SceneLoaderPrefab(assets);
+        var gameManager = objects.Find(o => o.name == "GameManager").GetComponent<GameManager>();
+        MessagePrefabs(assets, gameManager);
+        gameManager.sceneLoaderPrefab = SceneLoaderPrefab(assets);
         Set(objects.Find(o => o.name == "InputManager").GetComponent<InputManager>(), "gamepadPopup",
             Prefab<GamepadPopup>(assets, (p, text) => p.messageText = text));
         var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
