@@ -1,5 +1,6 @@
 // Stand-in for I2 Localization (I2.Loc): languages and term translations, read from the game's data file
-// Data/Localization.json next to the program (languages in order, and terms as [key, language, text]).
+// Data/Localization.json next to the program (languages in order, and terms as [key, language, text]); the chosen
+// language is kept in PlayerPrefs, as the library does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,12 +15,29 @@ namespace I2.Loc
         static List<(string name, string code)> languages;
         static Dictionary<string, Dictionary<string, string>> terms;
         static string currentLanguage;
+        const string SavedLanguageKey = "I2 Language";
 
-        /// <summary>The language in use: at start the system language when the data has it, else the first language.</summary>
+        static LocalizationManager() => FrameLoop.Resetting += () => currentLanguage = null;
+
+        /// <summary>The language in use, kept in PlayerPrefs when set: at start the saved one, else the system
+        /// language when the data has it, else the first language.</summary>
         public static string CurrentLanguage
         {
-            get { Load(); return currentLanguage; }
-            set { Load(); if (languages.Any(l => l.name == value)) currentLanguage = value; }
+            get { Load(); return currentLanguage ??= StartLanguage(); }
+            set
+            {
+                Load();
+                if (!languages.Any(l => l.name == value)) return;
+                currentLanguage = value;
+                PlayerPrefs.SetString(SavedLanguageKey, value);
+            }
+        }
+
+        static string StartLanguage()
+        {
+            var saved = PlayerPrefs.GetString(SavedLanguageKey, "");
+            var system = Application.systemLanguage.ToString();
+            return languages.Any(l => l.name == saved) ? saved : languages.Any(l => l.name == system) ? system : languages.FirstOrDefault().name;
         }
 
         public static string CurrentLanguageCode => CurrentLanguage == null ? "" : languages.First(l => l.name == currentLanguage).code;
@@ -39,7 +57,7 @@ namespace I2.Loc
         {
             Load();
             if (Term == null || !terms.TryGetValue(Term, out var texts)) return null;
-            if (currentLanguage != null && texts.TryGetValue(currentLanguage, out var text)) return text;
+            if (CurrentLanguage != null && texts.TryGetValue(currentLanguage, out var text)) return text;
             var code = CurrentLanguageCode.Split('-')[0];
             var fallback = languages.OrderBy(l => l.code.Split('-')[0] == code ? 0 : 1).FirstOrDefault(l => texts.ContainsKey(l.name));
             return fallback.name == null ? null : texts[fallback.name];
@@ -60,8 +78,6 @@ namespace I2.Loc
                 if (!terms.TryGetValue(key, out var texts)) terms[key] = texts = new Dictionary<string, string>();
                 if (!string.IsNullOrEmpty(text)) texts[language] = text;
             }
-            var system = Application.systemLanguage.ToString();
-            currentLanguage = languages.Any(l => l.name == system) ? system : languages.FirstOrDefault().name;
         }
     }
 }
