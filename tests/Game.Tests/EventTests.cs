@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
+using static SceneContent;
 using CRods = GameManager.PlayerData.CRods;
 using ItemType = GameManager.ItemType;
 using Slot = GameManager.PlayerData.CSlots;
@@ -25,30 +26,6 @@ public class EventTests
     }
 
     // ---- Scene content: a fishing scene's hub and player, the tutorial map, the event panels ----
-
-    static readonly Type[] UiTypes = { typeof(Text), typeof(Image), typeof(Button), typeof(Dropdown), typeof(Animator), typeof(AudioSource), typeof(Camera), typeof(Fading), typeof(RectTransform) };
-
-    /// <summary>Gives each empty inspector reference of a component (UI control, object) one of its own, under it.</summary>
-    static T Wire<T>(T component) where T : Component
-    {
-        for (var type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(component) is UnityEngine.Object set && set != null) continue;
-                if (Array.IndexOf(UiTypes, f.FieldType) >= 0) f.SetValue(component, Child(component, f.Name, f.FieldType).GetComponent(f.FieldType));
-                else if (f.FieldType == typeof(GameObject)) f.SetValue(component, Child(component, f.Name));
-                else if (f.FieldType == typeof(Transform)) f.SetValue(component, Child(component, f.Name).transform);
-            }
-        return component;
-    }
-
-    static GameObject Child(Component parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        foreach (var type in components) go.AddComponent(type);
-        return go;
-    }
 
     /// <summary>Templates (prefabs) live under a sleeping holder, so only their copies wake.</summary>
     static T Prefab<T>(params Type[] more) where T : Component
