@@ -75,7 +75,7 @@ public class BasketItem : MonoBehaviour
 
     /// <summary>
     /// The price comes from the saved entry's GetPrize. The buy button is disabled and the price
-    /// coloured when the price exceeds the player's cash or the save is sandbox.
+    /// coloured when the price exceeds the player's cash, unless the save is sandbox.
     /// </summary>
     public void updatePrice()
     {
@@ -86,7 +86,7 @@ public class BasketItem : MonoBehaviour
                 float thisprice = Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerShopBasket.basketItems[i].GetPrize();
                 itemPrice.text = "$ " + thisprice;
                 price = thisprice;
-                if (thisprice > Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerCash || Singleton<SaveDataManager>.Instance.IsCurrentlySandbox())
+                if (thisprice > Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerCash && !Singleton<SaveDataManager>.Instance.IsCurrentlySandbox())
                 {
                     buyButton.interactable = false;
                     itemPrice.color = overPriceColor;
@@ -152,13 +152,13 @@ public class BasketItem : MonoBehaviour
         shopManager.ShowShopItem(category, itemID, sortName);
     }
     /// <summary>
-    /// Buys the current amount at the price last set by updatePrice, then removes the entry from
-    /// the basket.
+    /// Buys the current amount at the unit price of the line total last set by updatePrice, then
+    /// removes the entry from the basket.
     /// </summary>
     public void BuyItemOneByButton()
     {
         GameManager.Instance.PlayOnClickSound();
-        shopManager.BuyItem(category, itemID, amount, price, "ALL");
+        shopManager.BuyItem(category, itemID, amount, price / amount, sortName);
         RemoveItem();
         Debug.Log("Buy: " + amount + " by " + price);
         GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("BUY_ONE_DONE"), shopManager.transform, true, true);

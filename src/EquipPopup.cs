@@ -1487,10 +1487,10 @@ public static event System.Action OnItemRepairGlobal;
 
         int index = GameManager.Instance._playerData.GetPlayerItemIndexByUniqueId(GameManager.ItemType.Accesories, uniqueIdItem);
 
-        // For an accessory already in use, only equipButtonBait is hidden here.
+        // An accessory already in use hides the equip button.
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerAccessories[index].isUse)
         {
-            equipButtonBait.SetActive(false);
+            equipButton.SetActive(false);
         }
         else
         {

@@ -1776,8 +1776,8 @@ public class EquipmentManager : MonoBehaviour
                 // bring match Hook type when search
                 if (searchInputField.text.StartsWith("#") && searchInputField.text.Length >= 2)
                 {
-                    // A query starting with "#" and at least two characters long runs the same
-                    // name match once more.
+                    // A query starting with "#" and at least two characters long also lists the
+                    // hooks whose size text contains it, as the shop's size search does.
                     List<GameManager.PlayerData.CHooks> realChookRealtime = new List<GameManager.PlayerData.CHooks>();
 
                     for (int i = 0; i < Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerHooks.Count; i++)
@@ -1790,7 +1790,7 @@ public class EquipmentManager : MonoBehaviour
 
                     for (int index = 0; index < realChookRealtime.Count; index++)
                     {
-                        if (GameManager.Instance.GetGameItemName(GameManager.ItemType.Hook, realChookRealtime[index].ID).ToUpper().Contains(searchInputField.text.ToUpper()))
+                        if (GameManager.Instance.gameHooks[GameManager.Instance._playerData.GetGameItemIndexByItemId(GameManager.ItemType.Hook, realChookRealtime[index].ID)].GetSizetext().Contains(searchInputField.text.ToUpper()))
                         {
                             SlotItem slotItem = Instantiate(slotItemPrefab, popupItems).GetComponent<SlotItem>();
                             slotItem.currentSlotIndex = currentSlotIndex;

@@ -230,13 +230,14 @@ public partial class GameManager : MonoBehaviour
             }
 
             /// <summary>
-            /// An item already in the basket, matched by category and itemID, only has its amount
-            /// raised by one; the price and sortname passed now are ignored for it. A new item
-            /// starts at amount 1.
+            /// An item already in the basket, matched by category and itemID (and sortname on the
+            /// Homepage, where packages and sets share the category), only has its amount raised by
+            /// one; the price and sortname passed now are ignored for it. A new item starts at
+            /// amount 1.
             /// </summary>
             public void AddToBasket(ShopManager.Categories itemCategory, int itemID, float itemPrice, string sortname = "ALL")
             {
-                int n = CheckIsInBasket(itemCategory, itemID);
+                int n = CheckIsInBasket(itemCategory, itemID, sortname);
 
                 if (n > -1)
                 {
@@ -258,14 +259,14 @@ public partial class GameManager : MonoBehaviour
             }
 
             /// <summary>
-            /// Returns the index of the first entry matching both category and itemID, or -1 when
-            /// none does.
+            /// Returns the index of the first entry matching both category and itemID (and sortname
+            /// on the Homepage), or -1 when none does.
             /// </summary>
-            private int CheckIsInBasket(ShopManager.Categories itemCategory, int itemID)
+            private int CheckIsInBasket(ShopManager.Categories itemCategory, int itemID, string sortname)
             {
                 for (int i = 0; i < basketItems.Count; i++)
                 {
-                    if (basketItems[i].category == itemCategory && basketItems[i].itemID == itemID)
+                    if (basketItems[i].category == itemCategory && basketItems[i].itemID == itemID && (itemCategory != ShopManager.Categories.Homepage || basketItems[i].sortname == sortname))
                     {
                         return i;
                     }

@@ -63,9 +63,9 @@ public class ShopItem : MonoBehaviour, IPointerClickHandler
         if (itemID == -1)
             return;
 
-        // Boat cards skip the level lookup and the stat text. They use whatever levelReq is
-        // already in the field.
-        if (category == ShopManager.Categories.Boats)
+        // Boat, package and set cards skip the level lookup and the stat text. They use whatever
+        // levelReq is already in the field.
+        if (category == ShopManager.Categories.Boats || category == ShopManager.Categories.Homepage)
         {
             if (itemPriceValue == 0)
             {

@@ -412,6 +412,7 @@ public partial class ShopManager : MonoBehaviour
                 shopItem.itemDesc.text = GameManager.Instance.gameWeights[i].GetDescription("SHORT");
                 shopItem.category = Categories.Weights;
                 shopItem.itemID = GameManager.Instance.gameWeights[i].id;
+                shopItem.itemPriceValue = GameManager.Instance.gameWeights[i].GetPrice();
                 shopItem.levelText.text = LanguageManager.Instance.GetText("LEVEL") + ": <size=21>" + GameManager.Instance.gameWeights[i].Level.ToString() + "</size>";
                 Sprite logoBrandImage = GameManager.Instance.gameWeights[i].GetLogoBrandImage();
 

@@ -291,7 +291,7 @@ public partial class ShopManager : MonoBehaviour
 									BuyItem(
 										CastItemTypeToShopCategory(GameManager.Instance.gamePackages[k].itemsPackage[i].itemType),
 										GameManager.Instance.gamePackages[k].itemsPackage[i].itemId,
-										GameManager.Instance.gamePackages[k].itemsPackage[i].itemAmount, 0);
+										GameManager.Instance.gamePackages[k].itemsPackage[i].itemAmount * amount, 0);
 
 								}
 
@@ -322,7 +322,7 @@ public partial class ShopManager : MonoBehaviour
 									BuyItem(
 										CastItemTypeToShopCategory(GameManager.Instance.gameSets[k].itemsPackage[i].itemType),
 										GameManager.Instance.gameSets[k].itemsPackage[i].itemId,
-										GameManager.Instance.gameSets[k].itemsPackage[i].itemAmount, 0);
+										GameManager.Instance.gameSets[k].itemsPackage[i].itemAmount * amount, 0);
 
 
 								}
@@ -750,7 +750,7 @@ public partial class ShopManager : MonoBehaviour
 								priceTemp = GameManager.Instance.gamePackages[k].GetPrice();
 
 								if (GameManager.Instance._playerData
-									.AddSubPlayerCashValue((-(priceTemp * (float)1))) == false)
+									.AddSubPlayerCashValue((-(priceTemp * (float)d.basketItems[i].amount))) == false)
 								{
 									return;
 								}
@@ -759,7 +759,7 @@ public partial class ShopManager : MonoBehaviour
 									{
 										BuyItem(CastItemTypeToShopCategory(GameManager.Instance.gamePackages[k].itemsPackage[j].itemType),
 											GameManager.Instance.gamePackages[k].itemsPackage[j].itemId,
-											GameManager.Instance.gamePackages[k].itemsPackage[j].itemAmount, 0);
+											GameManager.Instance.gamePackages[k].itemsPackage[j].itemAmount * d.basketItems[i].amount, 0);
 									}
 
 
@@ -777,7 +777,7 @@ public partial class ShopManager : MonoBehaviour
 									priceTemp = GameManager.Instance.gameSets[k].GetPrice();
 
 									if (GameManager.Instance._playerData
-										.AddSubPlayerCashValue(-(priceTemp * (float)1)) == false)
+										.AddSubPlayerCashValue(-(priceTemp * (float)d.basketItems[i].amount)) == false)
 									{
 										return;
 									}
@@ -787,7 +787,7 @@ public partial class ShopManager : MonoBehaviour
 									{
 										BuyItem(CastItemTypeToShopCategory(GameManager.Instance.gameSets[k].itemsPackage[j].itemType),
 											GameManager.Instance.gameSets[k].itemsPackage[j].itemId,
-											GameManager.Instance.gameSets[k].itemsPackage[j].itemAmount, 0);
+											GameManager.Instance.gameSets[k].itemsPackage[j].itemAmount * d.basketItems[i].amount, 0);
 
 
 									}

@@ -276,6 +276,27 @@ public class EquipmentTests
         Assert.Equal(19, Profile.PlayerBaits.Single(b => b.ID == 0).amount);
     }
 
+    [Fact]
+    public void HooksAreFoundBySizeInTheSearch()
+    {
+        BootWithProfile();
+        int small = Give(ItemType.Hook, 0), big = Give(ItemType.Hook, 1); // #16 and #8
+        var em = OpenEquipment();
+        Rig(em, (ItemType.Rod, Give(ItemType.Rod, 0)), (ItemType.Reel, Give(ItemType.Reel, 0)), (ItemType.Line, Give(ItemType.Line, 0)),
+            (ItemType.Float, Give(ItemType.Float, 0)), (ItemType.Weight, Give(ItemType.Weight, 0)));
+        SetView(em).Last().ShowInPopup(); // the hook
+
+        int[] Found(string text)
+        {
+            em.searchInputField.text = text;
+            em.searchRealtime();
+            FrameLoop.Step();
+            return em.popupItems.GetComponentsInChildren<SlotItem>().Select(s => s.itemUniqueId).ToArray();
+        }
+        Assert.Equal(new[] { small }, Found("#16"));
+        Assert.Equal(new[] { big }, Found("#8"));
+    }
+
     [Theory]
     [InlineData(0, false)]
     [InlineData(1, true)]

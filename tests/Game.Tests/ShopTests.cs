@@ -57,7 +57,8 @@ public class ShopTests
         shop.ShopPackagePagePrefab = Wire(Child(prefabs.transform, "PackagePage", typeof(ShopPackagePage)).GetComponent<ShopPackagePage>()).gameObject;
         shop.ShopQuickItemPagePrefab = Wire(quickPage).gameObject;
         shop.UpperLinkPrefab = Wire(Child(prefabs.transform, "UpperLink", typeof(UpperLink)).GetComponent<UpperLink>()).gameObject;
-        shop.CategoriesButton = Enumerable.Range(0, 15).Select(i => Child(shop, "Category" + i, typeof(Text)).transform).ToArray();
+        shop.BasketItemPrefab = Wire(Child(prefabs.transform, "BasketItem", typeof(BasketItem)).GetComponent<BasketItem>()).gameObject;
+        shop.CategoriesButton = Enumerable.Range(0, 15).Select(i => Child(shop, "Category" + i, typeof(Text), typeof(HoverText)).transform).ToArray();
         var header = Child(shop, "PlayerHeader");
         header.SetActive(false); // the player header (another screen's job) stays asleep: the shop hides it at Start outside play
         shop.playerHeader = header.AddComponent<PlayerHeader>();
@@ -210,6 +211,41 @@ public class ShopTests
         Assert.Equal(1, Owned(ItemType.Reel, 0));
         Assert.Empty(Player.PlayerShopBasket.basketItems);
         Assert.False(shop.myBasketInfo.BuyAllButton.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BasketRowsAndBuyAllPayForTheAmountsOfGearAndPackages()
+    {
+        StartWithProfile();
+        Player.PlayerCash = 500f;
+        var shop = OpenShop();
+        var pack = HomepageCards(shop, "PACKAGES")[0]; // Lure pack 1: 45
+        pack.AddToBasket();
+        pack.AddToBasket();
+        var waggler = Search(shop, "Waggler 1"); // 5
+        for (int i = 0; i < 3; i++) waggler.AddToBasket();
+        HomepageCards(shop, "SETS")[0].AddToBasket(); // Float set 1: 80, the same id as the pack
+        shop.ShowBasket();
+        FrameLoop.Step();
+        var rows = shop.ViewItemsContent.GetComponentsInChildren<BasketItem>();
+        Assert.Equal(new[] { ("$ 90", 2), ("$ 15", 3), ("$ 80", 1) }, rows.Select(r => (r.itemPrice.text, r.amount)));
+        Assert.Equal(("2", "1"), (shop.myBasketInfo.amountFishingPackages.text, shop.myBasketInfo.amountFishingSets.text));
+
+        rows[1].BuyItemOneByButton();
+        Assert.Equal((485f, 3), (Player.PlayerCash, Owned(ItemType.Float, 0)));
+        rows[0].BuyItemOneByButton();
+        Assert.Equal((395f, 4, 2), (Player.PlayerCash, Owned(ItemType.Bait, 1), Owned(ItemType.Bait, 2)));
+
+        rows[2].AddSubAmount(1); // the set row's +: two sets
+        FrameLoop.Step();
+        pack = HomepageCards(shop, "PACKAGES")[0];
+        pack.AddToBasket();
+        pack.AddToBasket();
+        shop.BuyAllFromBasket();
+
+        Assert.Equal(395f - 2 * 80 - 2 * 45, Player.PlayerCash);
+        Assert.Equal((2, 5, 8, 4), (Owned(ItemType.Rod, 0), Owned(ItemType.Float, 0), Owned(ItemType.Bait, 1), Owned(ItemType.Bait, 2)));
+        Assert.Empty(Player.PlayerShopBasket.basketItems);
     }
 
     [Fact]
