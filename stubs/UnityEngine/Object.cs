@@ -264,11 +264,11 @@ namespace UnityEngine
             CollectChildren(this, includeInactive, list);
             return list.ToArray();
         }
+        // As the engine: the object called on is searched whether active or not; includeInactive is about its children.
         static void CollectChildren<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
             list.AddRange(go.GetComponents<T>());
-            foreach (Transform c in go.transform) CollectChildren(c.gameObject, includeInactive, list);
+            foreach (Transform c in go.transform) if (includeInactive || c.gameObject.activeSelf) CollectChildren(c.gameObject, includeInactive, list);
         }
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive)
