@@ -525,7 +525,7 @@ public class MultiplayerAddectiveScene : Singleton<MultiplayerAddectiveScene>
         if (GameManager.Instance == null)
             return;
 
-        GameManager.Instance.ShowMessagePopup(msgText, GetComponent<Canvas>().transform);
+        GameManager.Instance.ShowMessagePopup(msgText, GetComponent<Canvas>().transform, true, true);
     }
 
     IEnumerator EnterLocationCoroutine()

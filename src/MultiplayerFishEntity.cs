@@ -46,7 +46,7 @@ public class MultiplayerFishEntity : MonoBehaviourPun, IPunObservable
 
     private void FishSpawner_OnDespawnFish(FishEntity fishEntity)
     {
-        if (!photonView.IsMine) return;
+        if (!photonView.IsMine || networkedFish.fishEntity != fishEntity) return;
 
         fishDespawnedByPlayer = true;
     }
