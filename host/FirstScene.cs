@@ -42,9 +42,13 @@ public static class FirstScene
         var server = objects.Find(o => o.name == "ServerManager");
         server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
         server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
+        var multiplayer = objects.Find(o => o.name == "MultiplayerManager").GetComponent<MultiplayerManager>();
+        Set(multiplayer, "dayTime", ScriptableObject.CreateInstance<_Data.Variabales.DayWeather.ScriptableTimeDayVariable>());
+        Set(multiplayer, "weather", ScriptableObject.CreateInstance<ScriptableEnumWeatherType>());
         var assets = Assets();
         var gameManager = objects.Find(o => o.name == "GameManager").GetComponent<GameManager>();
         MessagePrefabs(assets, gameManager);
+        gameManager.LevelPopUpPrefab = LevelUpPrefab(assets);
         gameManager.sceneLoaderPrefab = SceneLoaderPrefab(assets);
         Set(objects.Find(o => o.name == "InputManager").GetComponent<InputManager>(), "gamepadPopup",
             Prefab<GamepadPopup>(assets, (p, text) => p.messageText = text));
@@ -122,6 +126,21 @@ public static class FirstScene
         foreach (var panel in new[] { "SpaceText", "ReelGameObject", "UfsLogo", "ReelHideGameObject", "LineGameObject" })
             Set(loader, panel, Blank<Transform>(prefab, panel).gameObject);
         FrameLoop.LoadSerialized(loader, File.ReadAllText(Path.Combine(DataFolder, "SceneLoader.json")));
+        return prefab;
+    }
+
+    // The level-up pop-up GameManager shows: a blank panel, its texts, progress bar and (hidden) icons blank children.
+    static GameObject LevelUpPrefab(GameObject assets)
+    {
+        var prefab = Asset(assets, "LevelUpPanel", typeof(Animator), typeof(LevelUpPanel));
+        var panel = prefab.GetComponent<LevelUpPanel>();
+        foreach (var field in typeof(LevelUpPanel).GetFields())
+            if (field.FieldType == typeof(Text)) field.SetValue(panel, Blank<Text>(prefab, field.Name));
+        panel.progressBar = Blank<Image>(prefab, "progressBar");
+        panel.NewMapIcon = Blank<Transform>(prefab, "NewMapIcon").gameObject;
+        panel.addSkillPointObject = Blank<Transform>(prefab, "addSkillPointObject").gameObject;
+        panel.NewMapIcon.SetActive(false);
+        panel.addSkillPointObject.SetActive(false);
         return prefab;
     }
 
