@@ -23,7 +23,7 @@ public static class FirstScene
         {
             Make("MasterCodeLogging", typeof(MasterCodeLogging)),
             Make("SteamManager", typeof(SteamManager)),
-            Make("GameManager", typeof(GameManager)),
+            Make("GameManager", typeof(GameManager), typeof(InputManager)),
             Make("GameManagerHelper", typeof(GameManagerHelper)),
             Make("LanguageManager", typeof(LanguageManager)),
             Make("SaveDataManager", typeof(SaveDataManager), typeof(EasySaveSystemManager), typeof(SteamStorage)),
@@ -33,7 +33,6 @@ public static class FirstScene
             Make("MultiplayerManager", typeof(MultiplayerManager)),
             Make("AudioEventController", typeof(AudioEventController)),
             Make("FishingLogs", typeof(FishingLogs)),
-            Make("InputManager", typeof(InputManager)),
             Make("FPSCapper", typeof(FPSCapper)),
             ProfileScreen(),
         };
@@ -46,7 +45,7 @@ public static class FirstScene
         var gameManager = objects.Find(o => o.name == "GameManager").GetComponent<GameManager>();
         MessagePrefabs(assets, gameManager);
         gameManager.sceneLoaderPrefab = SceneLoaderPrefab(assets);
-        Set(objects.Find(o => o.name == "InputManager").GetComponent<InputManager>(), "gamepadPopup",
+        Set(gameManager.GetComponent<InputManager>(), "gamepadPopup",
             Prefab<GamepadPopup>(assets, (p, text) => p.messageText = text));
         var storage = objects.Find(o => o.name == "SaveDataManager").GetComponent<SteamStorage>();
         Set(storage, "playerProfilesLiblary", Library("PLAYER_PROFILES"));

@@ -26,7 +26,7 @@ public class FlyBird : MonoBehaviour
     {
         transform.Translate(Vector3.forward * Time.deltaTime * currSpeed);
 
-        Vector3 _direction = (transform.position - dstPoint);
+        Vector3 _direction = (dstPoint - transform.position);
         // Skipped because LookRotation needs a non-zero direction.
         if (_direction == Vector3.zero)
             return;

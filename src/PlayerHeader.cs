@@ -39,7 +39,8 @@ public class PlayerHeader : MonoBehaviour
     /// <summary>
     /// Shoulder-key pages in cycle order: 0 EscapeMenu, 1 Skills, 2 Quests, 3 FishRecords, 4
     /// Rankings, 5 Fishpedia, 6 Help. Each static Show method writes its own number here to
-    /// mainmenuContentIndex, so a reorder must change those numbers too.
+    /// mainmenuContentIndex, so a reorder must change those numbers too. In sandbox Rankings is taken
+    /// out, and Fishpedia and Help write 4 and 5.
     /// </summary>
     List<ShowContent> ShowContentArray;
 
@@ -652,7 +653,7 @@ public class PlayerHeader : MonoBehaviour
                 GameManager.Instance.LoadAddectiveScene("Help");
             }
         }
-        mainmenuContentIndex = 6;
+        mainmenuContentIndex = Singleton<SaveDataManager>.Instance.IsCurrentlySandbox() ? 5 : 6;
     }
     public void ShowCharacterCustomize()
     {
@@ -715,7 +716,7 @@ public class PlayerHeader : MonoBehaviour
             }
         }
 
-        mainmenuContentIndex = 5;
+        mainmenuContentIndex = Singleton<SaveDataManager>.Instance.IsCurrentlySandbox() ? 4 : 5;
     }
 
     [SerializeField] public GameObject tokensUI;

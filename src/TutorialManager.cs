@@ -84,12 +84,11 @@ public class TutorialManager : MonoBehaviour
 
 
     /// <summary>
-    /// DontDestroyOnLoad is applied before the singleton check, and any second manager is destroyed
-    /// right after.
+    /// The manager belongs to the tutorial map: leaving the map destroys it, and its OnDestroy gives
+    /// the player's own gear back. Any second manager is destroyed right after the singleton check.
     /// </summary>
     private void Awake()
     {
-        DontDestroyOnLoad(this);
         if (instance == null)
         {
             instance = this;

@@ -14,10 +14,14 @@ public class UnderwaterLight : MonoBehaviour
 
     void OnEnable()
     {
+        GameCameraController.OnEnterInToWater += GameCameraControllerOnOnEnterInToWater;
+        GameCameraController.OnExitFromWater += GameCameraControllerOnOnExitFromWater;
     }
 
     void OnDisable()
     {
+        GameCameraController.OnEnterInToWater -= GameCameraControllerOnOnEnterInToWater;
+        GameCameraController.OnExitFromWater -= GameCameraControllerOnOnExitFromWater;
     }
 
     private void GameCameraControllerOnOnExitFromWater()

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop: component lifecycle (Awake, OnEnable, Start, FixedUpdate, Update,
-// LateUpdate, OnDisable, OnDestroy), coroutines, Invoke, deferred Destroy and scene loads, advanced a frame at a time.
+// LateUpdate, OnGUI once per key event of the frame or once for layout, OnDisable, OnDestroy), coroutines, Invoke,
+// deferred Destroy and scene loads, advanced a frame at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,6 +59,8 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             foreach (var b in Live()) Send(b, "LateUpdate");
+            foreach (var e in Input.GuiEvents()) { Event.current = e; foreach (var b in Live()) Send(b, "OnGUI"); }
+            Event.current = new Event();
             RunCoroutines(true);
             ProcessDestroys();
             FrameEnded?.Invoke();

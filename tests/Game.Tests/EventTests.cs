@@ -284,9 +284,11 @@ public class EventTests
     }
 
     [Fact]
-    public void TheTutorialLeadsThroughItsLessonsInOrderAndEndsWithTheEndPopUp()
+    public void TheTutorialLeadsThroughItsLessonsInOrderAndEndsWithTheEndPopUpBackToTheMenuWithThePlayersOwnGear()
     {
         StartWithProfile();
+        Profile.PlayerRods.Add(new CRods { ID = 5, amount = 1 }); // the player's own rod
+        var rods = Profile.PlayerRods.ToList();
         var map = new TutorialMap();
         var (tutorial, player, rod) = (map.Tutorial, map.Player, map.Player.currentRod);
         var line = rod.fishingLine.currentLineHandler;
@@ -331,6 +333,12 @@ public class EventTests
         Assert.NotNull(tutorial.currentTutorialPopUp.GetComponent<WelcomeEndTutorialPopUpItem>());
         Assert.False(map.Hud.gameObject.activeSelf);
         Assert.True(player.firstPersonController.frezzePosition);
+
+        tutorial.currentTutorialPopUp.GetComponent<WelcomeEndTutorialPopUpItem>().BackToMenu();
+        FrameLoop.Run(120);
+        Assert.Equal("Startowa", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.False(TutorialManager.Instance);
+        Assert.Equal(rods, Profile.PlayerRods);
     }
 
     [Fact]

@@ -227,6 +227,52 @@ public class InputTests
     }
 
     [Fact]
+    public void AfterTheMenuAndAMapAreLoadedEscapeOpensTheEscapeMenu()
+    {
+        GameBoot.Start();
+        GameManager.Instance.LoadScene("Startowa");
+        FrameLoop.Run(120);
+        var map = GameManager.Instance.gameLocations[0].sceneName;
+        GameManager.Instance.LoadScene(map); // its loading screen stays on, waiting for the fish this map lacks
+        FrameLoop.Run(5);
+        Assert.Equal(map, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Spot();
+        var quickMenu = new GameObject("QuickMenu").AddComponent<QuickMenu>();
+        quickMenu.enabled = false; // its tabs are no part of this job; only its closed container is looked at
+        quickMenu.mainContainer = Child(quickMenu.transform, "MainContainer");
+        quickMenu.mainContainer.SetActive(false);
+
+        Pad.PressButton("exitKey");
+        FrameLoop.Run(3);
+        Assert.Equal("EscapeMenu", GameManager.Instance.addectiveSceneLoaded);
+    }
+
+    [Fact]
+    public void InSandboxTheHeaderKeysCycleThroughEveryPageButTheRankings()
+    {
+        GameBoot.Start();
+        SaveDataManager.Instance.ResetSpecifiedPlayerData(0);
+        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+        SaveDataManager.Instance.GetCurrentPlayerData().GameMode = GameManager.PlayerData.CPlayer.GameMode.Sandbox;
+        var canvas = new GameObject("Canvas", typeof(Canvas));
+        canvas.SetActive(false);
+        var header = SceneContent.Wire(Child(canvas.transform, "PlayerHeader", typeof(PlayerHeader)).GetComponent<PlayerHeader>());
+        header.optionsHoverBtn = Enumerable.Range(0, 9).Select(i =>
+            SceneContent.Wire(Child(header.transform, "Option" + i, typeof(Image), typeof(HeaderOptionsBarHover)).GetComponent<HeaderOptionsBarHover>())).ToArray();
+        canvas.SetActive(true);
+        FrameLoop.Step();
+
+        string Page(string key)
+        {
+            Pad.PressButton(key);
+            FrameLoop.Run(3);
+            return GameManager.Instance.addectiveSceneLoaded;
+        }
+        Assert.Equal(new[] { "SkillTree", "Quests", "PersonalRecords", "FishPedia", "Help", "EscapeMenu" }, Enumerable.Range(0, 6).Select(_ => Page("E")));
+        Assert.Equal(new[] { "Help", "FishPedia" }, new[] { Page("Q"), Page("Q") });
+    }
+
+    [Fact]
     public void TheControllerTypeFollowsTheDeviceMovedLast()
     {
         GameBoot.Start();

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's legacy Input: keys and mouse buttons (KeyCode.Mouse0...), read from a state that a
 // caller sets through SetKey below. A key stays held until released; "went down" and "went up" are cleared at the end
-// of every frame. No virtual button is pressed, every axis is at rest, the mouse stays at the origin and no touch comes.
+// of every frame, and so are the GUI key events they make (mouse buttons make none). No virtual button is pressed, every axis is at rest, the mouse stays at the origin and no touch comes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,18 +16,27 @@ namespace UnityEngine
     public static partial class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly List<Event> keyEvents = new List<Event>();
 
         static Input()
         {
-            FrameLoop.FrameEnded += () => { down.Clear(); up.Clear(); };
+            FrameLoop.FrameEnded += () => { down.Clear(); up.Clear(); keyEvents.Clear(); };
         }
 
         /// <summary>Presses or releases a key or mouse button (KeyCode.Mouse0 for the left button).</summary>
         public static void SetKey(KeyCode key, bool pressed)
         {
-            if (pressed) { if (held.Add(key)) down.Add(key); }
-            else if (held.Remove(key)) up.Add(key);
+            if (pressed) { if (held.Add(key)) { down.Add(key); KeyEvent(EventType.KeyDown, key); } }
+            else if (held.Remove(key)) { up.Add(key); KeyEvent(EventType.KeyUp, key); }
         }
+
+        static void KeyEvent(EventType type, KeyCode key)
+        {
+            if (key < KeyCode.Mouse0 || key > KeyCode.Mouse6) keyEvents.Add(new Event { type = type, keyCode = key });
+        }
+
+        /// <summary>The events OnGUI is sent this frame: the key events in the order they came, or one layout event.</summary>
+        internal static Event[] GuiEvents() => keyEvents.Count > 0 ? keyEvents.ToArray() : new[] { new Event() };
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);

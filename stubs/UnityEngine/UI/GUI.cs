@@ -1,16 +1,17 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI, GUISkin, GUIStyle, GUIContent, Event, GUIUtility) used by OnGUI panels.
-// Nothing is drawn and no input comes in: a button is never pressed, a toggle and a slider give back the value passed in.
+// Nothing is drawn: a button is never pressed, a toggle and a slider give back the value passed in. The only input is the
+// keys of the frame (Input.SetKey), handed to OnGUI as key events.
 namespace UnityEngine
 {
     public enum EventType { KeyDown = 4, KeyUp = 5, Layout = 8 }
 
-    /// <summary>The GUI event being processed: with no input, only layout events come.</summary>
+    /// <summary>The GUI event being processed: a key that went down or up this frame, else a layout event.</summary>
     public class Event
     {
-        public static Event current { get; } = new Event();
-        public EventType type => EventType.Layout;
+        public static Event current { get; internal set; } = new Event();
+        public EventType type { get; internal set; } = EventType.Layout;
         public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
-        public KeyCode keyCode => KeyCode.None;
+        public KeyCode keyCode { get; internal set; }
     }
 
     public static class GUIUtility
