@@ -22,6 +22,7 @@ public class InputManager : Singleton<InputManager>
     public static extern bool GetCursorPos(out POINT lpPoint);
 
     public List<Keys> keysbind;
+    [System.Serializable]
     public class Keys
     {
         public string DesciptionLangKey;

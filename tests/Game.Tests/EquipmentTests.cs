@@ -138,6 +138,19 @@ public class EquipmentTests
         return sm;
     }
 
+    // The settings' key page: its row container and the row prefab (label, capture prompt, conflict marker, key caps).
+    static KeyBindManager OpenKeyPage()
+    {
+        var root = new GameObject("KeyBinds");
+        root.SetActive(false);
+        var page = root.AddComponent<KeyBindManager>();
+        page.slotPrefab = Prefab<KeyBindListItem>(row => row.KeyPrefabs = new[] { Prefab<KeyBindItem>(), Prefab<KeyBindItem>(), Prefab<KeyBindItem>() });
+        Wire(page);
+        root.SetActive(true);
+        FrameLoop.Step();
+        return page;
+    }
+
     // The fishing scene's part that holds the sets: its canvas, the player (not woken: its character isn't
     // here), the inventory, the scene hub and the quick menu with a button per set on its first tab.
     static QuickMenu FishingScene(int sets)
@@ -397,6 +410,33 @@ public class EquipmentTests
 
         Assert.Equal((false, 50f), (Settings.IsMouseYInverted, Settings.FOVValue));
         Assert.Equal(LanguageManager.Instance.GetText("SETTINGS_OFF"), sm.displayInvertMouseText.text);
+    }
+
+    [Fact]
+    public void AKeyIsCapturedOnItsRowAndRestoringTheDefaultsBringsEveryKeyBack()
+    {
+        GameBoot.Start();
+        var page = OpenKeyPage();
+        var keys = page.inputManager.keysbind;
+        KeyBindListItem[] Rows() => page.containerSlot.GetComponentsInChildren<KeyBindListItem>();
+        string Cap(KeyBindListItem row) => row.containerForKeyItem.GetComponentInChildren<KeyBindItem>().keyText.text;
+        void Press(KeyCode key) { Input.SetKey(key, true); FrameLoop.Step(); Input.SetKey(key, false); FrameLoop.Step(); }
+        var rows = Rows();
+        Assert.Equal(51, rows.Length); // one per key InputManager declares
+        Assert.Equal(("Move forward", "W"), (rows[0].DescText.text, Cap(rows[0])));
+
+        rows[0].OnClickSetKey(); // the row's button
+        rows[1].OnClickSetKey(); // a second row can't capture meanwhile
+        Press(KeyCode.Escape); // neither Escape nor Return is taken
+        Press(KeyCode.Return);
+        Press(KeyCode.UpArrow);
+        Assert.Equal((KeyCode.UpArrow, KeyCode.S), (keys[0].key, keys[1].key));
+        Assert.Equal("UP", Cap(rows[0]));
+
+        page.RestoreDefualt();
+        FrameLoop.Step();
+        Assert.All(keys, k => Assert.Equal(k.defaultkey, k.key));
+        Assert.Equal("W", Cap(Rows()[0]));
     }
 
     [Fact]
