@@ -3,11 +3,21 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 
-// Writes the profiles and settings of SaveDataManager to their Easy Save files and keeps the save log
+// Loads the profiles and settings of SaveDataManager from their Easy Save files at the start, writes them there and keeps the save log
 public sealed class EasySaveSystemManager : Singleton<EasySaveSystemManager>
 {
     private const string PlayerDataKey = "PlayerData";
     private const string SettingsDataKey = "SettingsData";
+
+    // Fills the slots SaveDataManager made, each file read with the settings it was saved with, before SteamStorage looks for them
+    private void Start()
+    {
+        if (ES3.FileExists(GetPlayerDataSaveDestination()))
+            ES3.LoadInto(PlayerDataKey, GetPlayerDataSaveDestination(), Singleton<SaveDataManager>.Instance.PlayerData, new ES3Settings(ES3.EncryptionType.AES, "ENCRYPTION_PASSWORD_PLACEHOLDER"));
+        if (ES3.FileExists(GetSettingsDataSaveDestination()))
+            ES3.LoadInto(SettingsDataKey, GetSettingsDataSaveDestination(), Singleton<SaveDataManager>.Instance.SettingsData);
+        FindObjectOfType<ProfileCreation>().ShowProfileSlots();
+    }
 
     // Appends a timestamped line to the save log
     public static void WriteSaveLog(string message)

@@ -206,11 +206,12 @@ public partial class GameManager : MonoBehaviour
             private const int PLAYER_CASH = 200;
 
             /// <summary>
-            /// Resets this CPlayer's own fields. The collection clears further down act on the save
-            /// data at clickedProfileIndex instead, so the two must refer to the same profile.
+            /// Resets this CPlayer's own fields and the save data's slot at clickedProfileIndex, so
+            /// the two must refer to the same profile.
             /// </summary>
             public void ResetProfile(int clickedProfileIndex)
             {
+                Singleton<SaveDataManager>.Instance.ResetSpecifiedPlayerData(clickedProfileIndex);
                 tutPopHide = false;
 
                 isEnabled = false;

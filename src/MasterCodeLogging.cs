@@ -10,11 +10,10 @@ public class MasterCodeLogging : MonoBehaviour
     private string filename = "";
 
     /// <summary>
-    /// Evaluated once when the component is created, so every written line carries this same
-    /// prefix.
+    /// Evaluated on each read, so every written line carries the time it was written.
     /// </summary>
-    private string output = "[" + DateTime.Now.Hour.ToString("00") + ":" + DateTime.Now.Minute.ToString("00") + ":" +
-                            DateTime.Now.Second.ToString("00") + "." + DateTime.Now.Millisecond.ToString("00") + "]  >     ";
+    private string output => "[" + DateTime.Now.Hour.ToString("00") + ":" + DateTime.Now.Minute.ToString("00") + ":" +
+                            DateTime.Now.Second.ToString("00") + "." + DateTime.Now.Millisecond.ToString("000") + "]  >     ";
 
     public void OnEnable()
     {

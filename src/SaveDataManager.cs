@@ -1500,10 +1500,9 @@ public sealed class SaveDataManager : Singleton<SaveDataManager>
 
             PlayerLicenses = new List<CLicences>();
 
-            // Unlike the other lists, this is the list object held by _playerData itself, not a
-            // copy, so every profile built here shares it with GameManager until
-            // LoadPlayerDataFromSPrefs assigns a copy.
-            PlayerBoostTokens = GameManager.Instance._playerData.PlayerBoostTokens;
+            // Each profile gets its own copy of _playerData's tokens, so using a token in one
+            // profile leaves the others' tokens as they are.
+            PlayerBoostTokens = JsonHelper.FromJson<BoostToken>(JsonHelper.ToJson(GameManager.Instance._playerData.PlayerBoostTokens.ToArray())).ToList();
         }
     }
 
@@ -1540,8 +1539,8 @@ public sealed class SaveDataManager : Singleton<SaveDataManager>
     public void ResetSpecifiedPlayerData(int index)
     {
         // There is no bounds check; the index must already exist in PlayerData. The entry gets a
-        // fresh profile with the constructor defaults, including the boost token list shared with
-        // GameManager.
+        // fresh profile with the constructor defaults, including its own copy of GameManager's
+        // boost tokens.
         PlayerData[index] = new SavePlayerDataClass();
     }
 
@@ -1637,7 +1636,8 @@ public sealed class SaveDataManager : Singleton<SaveDataManager>
 
             // These run after the reflection copy, so they replace any same-named field it set.
             // Each profile gets its own new list, so adding or removing items in one profile's
-            // list does not change another profile's list or GameManager's.
+            // list does not change another profile's list or GameManager's. Aquariums and tokens,
+            // which are changed in place, are copied item by item as well.
             PlayerData[i].PlayerRods = new List<CRods>(GameManager.Instance._playerData.PlayerRods);
             PlayerData[i].PlayerReels = new List<CReels>(GameManager.Instance._playerData.PlayerReels);
             PlayerData[i].PlayerLines = new List<CLines>(GameManager.Instance._playerData.PlayerLines);
@@ -1653,7 +1653,7 @@ public sealed class SaveDataManager : Singleton<SaveDataManager>
             // The basket is never copied; every loaded profile starts with an empty one.
             PlayerData[i].PlayerShopBasket = new CBasket();
             PlayerData[i].PlayerFishNet = new List<CFishNet>(GameManager.Instance._playerData.PlayerFishNet);
-            PlayerData[i].PlayerAquarium = new List<CAquarium>(GameManager.Instance._playerData.PlayerAquarium);
+            PlayerData[i].PlayerAquarium = JsonHelper.FromJson<CAquarium>(JsonHelper.ToJson(GameManager.Instance._playerData.PlayerAquarium.ToArray())).ToList();
             PlayerData[i].PlayerTrophy = new List<CTrophy>(GameManager.Instance._playerData.PlayerTrophy);
             PlayerData[i].PlayerQuest = new List<CQuest>(GameManager.Instance._playerData.PlayerQuest);
             PlayerData[i].PlayerWeeklyQuest = new List<CQuest>(GameManager.Instance._playerData.PlayerWeeklyQuest);
@@ -1661,7 +1661,7 @@ public sealed class SaveDataManager : Singleton<SaveDataManager>
             PlayerData[i].PlayerSkills = new List<CSkills>(GameManager.Instance._playerData.PlayerSkills);
             PlayerData[i].PlayerPersonalRecords = new List<CPersonalRecords>(GameManager.Instance._playerData.PlayerPersonalRecords);
             PlayerData[i].PlayerLicenses = new List<CLicences>(GameManager.Instance._playerData.PlayerLicences);
-            PlayerData[i].PlayerBoostTokens = new List<BoostToken>(GameManager.Instance._playerData.PlayerBoostTokens);
+            PlayerData[i].PlayerBoostTokens = JsonHelper.FromJson<BoostToken>(JsonHelper.ToJson(GameManager.Instance._playerData.PlayerBoostTokens.ToArray())).ToList();
         }
 
         // Restores the profile that was selected before the loop; without it the last profile

@@ -500,6 +500,15 @@ public class SettingsManager : MonoBehaviour
             }
         }
 
+        // Apply also stores these fields of other pages, so they are loaded here as their pages load
+        // them; the frame cap is the saved one, as SetMaxFps turns an index into a cap.
+        currentCursorSensitivity = Singleton<SaveDataManager>.Instance.SettingsData.GamepadCursorSensitivityValue;
+        currentBlurUnderwater = Singleton<SaveDataManager>.Instance.SettingsData.BlurUnderwaterSetting;
+        currentWaterPlanarMode = PlayerPrefs.GetInt(_WaterPlanarModeKey, 1);
+        currentWaterSSRMode = PlayerPrefs.GetInt(_WaterSSRModeKey, 1);
+        currentShadowOnWater = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].shadowOnWater ? 1 : 0;
+        targetMaxFPS = Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex >= 1 ? GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex] : -1;
+
         // The menu opens on the graphics page, which also fills the resolution list used by Apply.
         ShowContent(1);
     }
@@ -711,7 +720,8 @@ public class SettingsManager : MonoBehaviour
         currentVehicleSoundsVolume = Singleton<SaveDataManager>.Instance.SettingsData.VehicleVolume;
         SetSliderAndText(VehicleVolume, VehicleVolumeText, currentVehicleSoundsVolume);
 
-        // Residence music is read only when its label exists in this menu.
+        currentResidenceMusicMode = Singleton<SaveDataManager>.Instance.SettingsData.IsResidenceMusicEnabled ? 1 : 0;
+        // Residence music is shown only when its label exists in this menu.
         if (displayResidenceMusicText)
         {
             residenceMusic = Singleton<SaveDataManager>.Instance.SettingsData.IsResidenceMusicEnabled ? ResidenceMusic.On : ResidenceMusic.Off;
@@ -1152,15 +1162,7 @@ public class SettingsManager : MonoBehaviour
         }
 
         float dB = Mathf.Log10(Mathf.Clamp(Singleton<SaveDataManager>.Instance.SettingsData.FXVolume, 0.0001f, 1f)) * 20f;
-        // The FX level is written to the MasterVolume of six mixers. It overwrites whatever the
-        // enviro, UI, vehicle, water and weather setters last set on those mixers, so on each of
-        // them the last slider moved decides the level.
-        enviroMixer?.SetFloat("MasterVolume", dB);
         FXMixer?.SetFloat("MasterVolume", dB);
-        UIMixer?.SetFloat("MasterVolume", dB);
-        vehicleMixer?.SetFloat("MasterVolume", dB);
-        waterMixer?.SetFloat("MasterVolume", dB);
-        weatherMixer?.SetFloat("MasterVolume", dB);
 
         FScriptsHandler.Instance?.AffectSoundVolume();
         FindObjectOfType<Residence>()?.AffectSoundVolume();

@@ -74,6 +74,9 @@ public sealed class SteamStorage : Singleton<SteamStorage>
                     SPrefs.SetString(keyName, variable);
             }
             GameManager.Instance._playerData.LoadPlayerProfiles();
+            // The old format goes into the save slots and is saved, as LoadDataIfExists does.
+            Singleton<SaveDataManager>.Instance.LoadPlayerDataFromSPrefs();
+            Singleton<EasySaveSystemManager>.Instance.SavePlayerData();
             isLoadedProfiles = true;
             // Cleared so this copy runs once per download.
             waitingForDownloadFile = false;
@@ -241,7 +244,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         //ES3
         if (ES3.FileExists(Singleton<EasySaveSystemManager>.Instance.GetPlayerDataSaveDestination()))
         {
-            // With a local ES3 save present, nothing more is loaded here.
+            // A local ES3 save was loaded by EasySaveSystemManager at the start.
             EasySaveSystemManager.WriteSaveLog("Should be loaded from local files");
         }
         else if (SPrefs.HasKey("PLAYER_PROFILES"))

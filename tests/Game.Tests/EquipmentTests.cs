@@ -383,6 +383,36 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void ApplyKeepsTheSavedSettingsOfThePagesNotOpened()
+    {
+        BootWithProfile();
+        Settings.GamepadCursorSensitivityValue = 3.5f; // controls page
+        Settings.BlurUnderwaterSetting = 0.7f;         // water page, with the two water keys and shadow on water
+        PlayerPrefs.SetInt(SettingsManager._WaterPlanarModeKey, 3);
+        PlayerPrefs.SetInt(SettingsManager._WaterSSRModeKey, 2);
+        GameManager.Instance._playerData.Player[0].shadowOnWater = true;
+        Settings.IsVSyncEnabled = false;
+        Settings.MaxFpsIndex = 5;                      // 120 fps
+        var sm = OpenSettings();
+
+        sm.ShowContent(4);
+        sm.SetFishCursorMode(1);
+        sm.ShowContent(1);
+        sm.SetQualityMode(1);
+        sm.SetBlurMode(1);
+        sm.ShowContent(2);
+        sm.musicVolume.value = 0.3f;
+        sm.SetMusicVolume();
+        sm.ApplySettings();
+
+        Assert.Equal((3.5f, 0.7f), (Settings.GamepadCursorSensitivityValue, Settings.BlurUnderwaterSetting));
+        Assert.Equal((3, 2), (PlayerPrefs.GetInt(SettingsManager._WaterPlanarModeKey), PlayerPrefs.GetInt(SettingsManager._WaterSSRModeKey)));
+        Assert.True(GameManager.Instance._playerData.Player[0].shadowOnWater);
+        Assert.Equal((5, 120), (Settings.MaxFpsIndex, Application.targetFrameRate));
+        Assert.True(Settings.IsResidenceMusicEnabled);
+    }
+
+    [Fact]
     public void ResettingTheSettingsToDefaultsShowsTheDefaultsOnThePage()
     {
         BootWithProfile();

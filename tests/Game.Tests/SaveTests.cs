@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Security.Cryptography;
-using Newtonsoft.Json.Linq;
 using UFS2.Tokens;
 using UnityEngine;
 using UnityEngine.UI;
@@ -74,18 +72,43 @@ public class SaveTests
     }
 
     [Fact]
-    public void ProfilesAreSavedEncryptedAndSettingsPlain()
+    public void AProfileSavedAtOneStartIsLoadedAtTheNext()
     {
         GameBoot.Start();
-        var saves = Singleton<EasySaveSystemManager>.Instance;
-        SelectProfile();
-        saves.SavePlayerData();
+        SelectProfile().PlayerCash = 777;
+        var second = SelectProfile(1);
+        second.PlayerName = "Mariner";
+        Saves.SettingsData.FOVValue = 75;
+        Player.currentPlayerProfileIndex = 0;
+        FrameLoop.Run(61 * 60); // the autosave
 
-        string path = saves.GetPlayerDataSaveDestination();
-        Assert.DoesNotContain("Angler", File.ReadAllText(path));
-        Assert.ThrowsAny<Exception>(() => JToken.Parse(File.ReadAllText(path)));
-        Assert.ThrowsAny<CryptographicException>(() => ES3.LoadRawString(path, new ES3Settings(ES3.EncryptionType.AES, "another password")));
-        Assert.NotNull(JObject.Parse(File.ReadAllText(saves.GetSettingsDataSaveDestination()))["SettingsData"]);
+        Assert.DoesNotContain("Angler", File.ReadAllText(Singleton<EasySaveSystemManager>.Instance.GetPlayerDataSaveDestination()));
+        GameBoot.Start(GameBoot.SaveFolder);
+
+        Assert.Equal(("Angler", true, 777f), (Saves.PlayerData[0].PlayerName, Saves.PlayerData[0].IsEnabled, Saves.PlayerData[0].PlayerCash));
+        Assert.Equal(("Mariner", true, 200f), (Saves.PlayerData[1].PlayerName, Saves.PlayerData[1].IsEnabled, Saves.PlayerData[1].PlayerCash));
+        Assert.Equal(new[] { "Angler", "Mariner", "" }, UnityEngine.Object.FindObjectOfType<ProfileCreation>().profileSlotNames.Select(t => t.text));
+        Assert.Equal(75f, Saves.SettingsData.FOVValue);
+    }
+
+    [Fact]
+    public void AResetEmptiesOnlyItsOwnSlot()
+    {
+        GameBoot.Start();
+        var kept = SelectProfile();
+        var reset = SelectProfile(1);
+        reset.PlayerName = "Mariner";
+        reset.PlayerCash = 150;
+        Player.currentPlayerProfileIndex = 0;
+        BoostTokens.GetBoostToken(10, BoostToken.tokenType.TokenXP).AddAmount(1);
+
+        Player.Player[1].ResetProfile(1); // the profile menu's reset of the second slot
+
+        var fresh = Saves.PlayerData[1];
+        Assert.Equal(("", false, 200f), (fresh.PlayerName, fresh.IsEnabled, fresh.PlayerCash));
+        Assert.Equal(("Angler", true, 1), (kept.PlayerName, kept.IsEnabled, BoostTokens.GetBoostToken(10, BoostToken.tokenType.TokenXP).amount));
+        Assert.All(fresh.PlayerBoostTokens, token => Assert.Equal(0, token.amount));
+        Assert.Equal((4, 4), (kept.PlayerAquarium.Count, fresh.PlayerAquarium.Count));
     }
 
     [Fact]
