@@ -45,6 +45,7 @@ public static class FirstScene
         var assets = Assets();
         var gameManager = objects.Find(o => o.name == "GameManager").GetComponent<GameManager>();
         MessagePrefabs(assets, gameManager);
+        gameManager.rentierRewardPopUp = RentierPopUp(assets);
         gameManager.sceneLoaderPrefab = SceneLoaderPrefab(assets);
         Set(objects.Find(o => o.name == "InputManager").GetComponent<InputManager>(), "gamepadPopup",
             Prefab<GamepadPopup>(assets, (p, text) => p.messageText = text));
@@ -106,6 +107,17 @@ public static class FirstScene
             Prefab<MessageBoxScript>(assets, (b, text) => b.messageText = text),
             Prefab<MessageBoxScript>(assets, (b, text) => b.messageText = text),
         };
+    }
+
+    // The rentier reward pop-up GameManager offers in the menu: a blank panel with a line (a blank image holding its
+    // text) per reward part.
+    static GameObject RentierPopUp(GameObject assets)
+    {
+        var item = Asset(assets, "RentierPopUp", typeof(RentierItem)).GetComponent<RentierItem>();
+        item.moneyText = Blank<Text>(Blank<Image>(item.gameObject, "Money").gameObject, "Text");
+        item.expText = Blank<Text>(Blank<Image>(item.gameObject, "Exp").gameObject, "Text");
+        item.questPointText = Blank<Text>(Blank<Image>(item.gameObject, "QuestPoints").gameObject, "Text");
+        return item.gameObject;
     }
 
     // The loading screen GameManager.LoadScene spawns: its panels blank, one blank background, the tips from the data.

@@ -94,7 +94,7 @@ public class AquariumFishItem : MonoBehaviour
 
     public void SellFish()
     {
-        float fishPrice = GameManager.Instance.GetFishPrice((int)fishSpecies, fishWeight);
+        float fishPrice = GameManager.Instance.GetFishPrice((int)fishSpecies, fishWeight + growthWeight);
         GameManager.Instance._playerData.AddSubPlayerCashValue(fishPrice);
         // DestroyFishItem only fires the Destroy animation trigger. The fish is removed in
         // DestroyEvent.

@@ -80,6 +80,7 @@ public class FishCatchPanel : MonoBehaviour
         }
 
         halloweenQuest = FindObjectOfType<HalloweenQuestManager>();
+        christmasQuest = FindObjectOfType<ChristmasEventManager>();
 
         audioSource = GetComponent<AudioSource>();
         boostCashText.gameObject.SetActive(false);
@@ -257,7 +258,7 @@ public class FishCatchPanel : MonoBehaviour
                 {
                     audioSource.Play();
                 }
-                if (boostCashTime > Time.time)
+                if (boostCashTime > 0)
                 {
                     counterStage = CounterStage.BoostCash;
                 }
@@ -298,7 +299,7 @@ public class FishCatchPanel : MonoBehaviour
                 }
                 // Equipment exp alone is enough to show the exp boost line, even when no timed exp
                 // boost is running.
-                if (boostExpTime > Time.time || GameManager.Instance.GetFishExpFromEquipment(id, weight) > 0)
+                if (boostExpTime > 0 || GameManager.Instance.GetFishExpFromEquipment(id, weight) > 0)
                 {
                     counterStage = CounterStage.BoostExp;
                 }
@@ -315,7 +316,7 @@ public class FishCatchPanel : MonoBehaviour
                     // exp, rounded up. For example, 10 exp with the boost and 3 from equipment
                     // gives 2.5 + 3 = 5.5, shown as "+ 6", for a total of 16.
                     float addBust = 0;
-                    if (boostExpTime > Time.time)
+                    if (boostExpTime > 0)
                     {
                         addBust = currentExpValue * .25f;
                     }
@@ -377,7 +378,8 @@ public class FishCatchPanel : MonoBehaviour
 
     /// <summary>
     /// If the keep net refuses the fish, a message box opens, the panel stays open, and no exp or
-    /// quest credit is given. Keeping pays the base exp only, with no boost and no 1.5 factor.
+    /// quest credit is given. Keeping pays the exp and the equipment bonus the panel shows, with
+    /// no 1.5 factor.
     /// </summary>
     public void KeepButton()
     {
@@ -393,7 +395,7 @@ public class FishCatchPanel : MonoBehaviour
                 return;
             }
 
-            float exp = GameManager.Instance.GetFishExp(fishId, fishWeight);
+            float exp = GameManager.Instance.GetFishExp(fishId, fishWeight) + GameManager.Instance.GetFishExpFromEquipment(fishId, fishWeight);
             GameManager.Instance._playerData.AddSubPlayerExp(exp);
             GameManager.Instance._playerData.AddFishToQuest((GameManager.FishSpecies)fishId, fishWeight);
 
@@ -401,6 +403,12 @@ public class FishCatchPanel : MonoBehaviour
             if (halloweenQuest)
             {
                 halloweenQuest.CheckHalloweenFish((GameManager.FishSpecies)fishId);
+            }
+
+            //Christmas
+            if (christmasQuest)
+            {
+                christmasQuest.CheckChristmasFish((GameManager.FishSpecies)fishId);
             }
 
             OnFishKeepGlobal?.Invoke();
@@ -440,9 +448,9 @@ public class FishCatchPanel : MonoBehaviour
             int fishID = FishEntity.CurrentFishInFight.Data.ID;
             float fishWeight = FishEntity.CurrentFishInFight.Weight;
             float fishPrice = GameManager.Instance.GetFishPrice(fishID, fishWeight);
-            float exp = GameManager.Instance.GetFishExp(fishID, fishWeight);
-            // Release pays the base exp plus half, rounded up. For example, 9 becomes 13.5, paid
-            // as 14. Unlike keep, there is no keep-net capacity check.
+            float exp = GameManager.Instance.GetFishExp(fishID, fishWeight) + GameManager.Instance.GetFishExpFromEquipment(fishID, fishWeight);
+            // Release pays the exp and the equipment bonus plus half, rounded up. For example, 9
+            // becomes 13.5, paid as 14. Unlike keep, there is no keep-net capacity check.
             exp = Mathf.Ceil((exp + (exp / 2)));
             GameManager.Instance._playerData.AddSubPlayerExp(exp);
             GameManager.Instance._playerData.AddFishToQuest((GameManager.FishSpecies)fishID, fishWeight);

@@ -411,7 +411,7 @@ public partial class PlayerData
             return;
         }
         
-        if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().TimeBoostExp > Time.time)
+        if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().TimeBoostExp > 0)
         {
             // A boost adds 25%. The rounding then applies to the whole total, not just the gain,
             // and System.Math.Round rounds halves to even. For example, 100 plus a boosted 10

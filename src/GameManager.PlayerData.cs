@@ -485,14 +485,14 @@ public partial class GameManager : MonoBehaviour
         #region Helpers
 
         /// <summary>
-        /// Reads the value as seconds after 1970-01-01 UTC and returns it in the machine's local
-        /// time.
+        /// Reads the value as seconds after 1970-01-01 UTC and returns it in UTC, so a span of
+        /// seconds keeps its hours whatever the machine's time zone.
         /// </summary>
         public DateTime UnixTimeStampToDateTime(double unixTimeStamp)
         {
             // Unix timestamp is seconds past epoch
             System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Utc);
-            dateTime = dateTime.AddSeconds(unixTimeStamp).ToLocalTime();
+            dateTime = dateTime.AddSeconds(unixTimeStamp);
             return dateTime;
         }
 
@@ -578,13 +578,13 @@ public partial class GameManager : MonoBehaviour
         private string GetMonthlyMidnightDay()
         {
             // The seconds left until the monthly deadline are converted the same way, and the
-            // day-of-month field is shown. It is always written with two digits.
+            // whole days counted from the epoch are shown, always written with two digits.
             var questTimerTemp = SaveDataManager.Instance.GetCurrentPlayerData().MonthlyTimerQuest;
             var questTimerCurrentTemp = ServerManager.Instance.serverTime;
             var resultTimer = questTimerTemp - questTimerCurrentTemp;
             var x = UnixTimeStampToDateTime(resultTimer);
 
-            int dayTemp = x.Day;
+            int dayTemp = x.DayOfYear - 1;
             return dayTemp.ToString("00");
         }
 
@@ -595,7 +595,7 @@ public partial class GameManager : MonoBehaviour
             var resultTimer = questTimerTemp - questTimerCurrentTemp;
             var x = UnixTimeStampToDateTime(resultTimer);
 
-            int dayTemp = x.Day;
+            int dayTemp = x.DayOfYear - 1;
             return dayTemp.ToString("00");
         }
         

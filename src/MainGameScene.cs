@@ -30,6 +30,14 @@ public class MainGameScene : MonoBehaviour
     private Content lastContent;
 
     /// <summary>
+    /// The menu opens: a player with the rentier skill is offered the day's reward here.
+    /// </summary>
+    void Start()
+    {
+        GameManager.Instance._playerData.RentierReward();
+    }
+
+    /// <summary>
     /// Activates the page of the given content and hides every other one. The page shown before
     /// is remembered for BackToLastContent.
     /// </summary>

@@ -386,7 +386,7 @@ public class EventTests
         FrameLoop.Run(10);
         Assert.Equal(0.18f, map.Bar.fillAmount, 3);
 
-        map.Event.CheckChristmasFish(GameManager.FishSpecies.Perch); // a catch counted (in this code only its dev key calls it)
+        map.Event.CheckChristmasFish(GameManager.FishSpecies.Perch); // as the catch panel's keep reports it
         Assert.Equal(9, Profile.ChristmasData.christmasFish);
         map.Event.CheckChristmasFish(GameManager.FishSpecies.CarpMirror);
         FrameLoop.Run(2);
@@ -396,6 +396,24 @@ public class EventTests
         Assert.Equal(new[] { true, false, false, false }, map.PrizeIcons.Select(i => i.sprite == map.Reached));
         Assert.Equal(2, Assert.Single(Profile.PlayerBaits).ID);
         Assert.Equal(new[] { true, false, false, false }, map.Decorations.Select(d => d.activeSelf));
+    }
+
+    [Theory]
+    [InlineData(GameManager.FishSpecies.Perch, 9, -1)]
+    [InlineData(GameManager.FishSpecies.CarpMirror, 10, 0)]
+    public void AFishKeptAtChristmasCountsIfItIsACarp(GameManager.FishSpecies species, int counted, int prize)
+    {
+        var (profile, _, hud) = FishingTests.Landed(species);
+        profile.ChristmasData.christmasFish = 9;
+        var map = new ChristmasMap();
+        FrameLoop.Run(10);
+        hud.ShowHideFishCatchPanel(true); // as the landing animation ends
+
+        hud.fishCatchPanel.KeepButton();
+        FrameLoop.Run(2);
+
+        Assert.Equal((counted, prize), (profile.ChristmasData.christmasFish, profile.ChristmasData.lastGetPrizeIndex));
+        Assert.Equal(counted / 50f, map.Bar.fillAmount, 3);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class FishingTests
     /// whose line ends at a body, a lure cast under water, and one fish prefab (physics, scanner, AI, a model
     /// with its animator, IK, tail and jaw) with its data.
     /// </summary>
-    class Pond
+    internal class Pond
     {
         public FScriptsHandler Hub;
         public FRod Rod;
@@ -78,19 +78,19 @@ public class FishingTests
         return SaveDataManager.Instance.GetCurrentPlayerData();
     }
 
-    /// <summary>A perch's data asset: its species' entries of the catalogue.</summary>
-    static FishData Perch()
+    /// <summary>A species' data asset (a perch unless named): its entries of the catalogue.</summary>
+    static FishData FishOf(GameManager.FishSpecies species = GameManager.FishSpecies.Perch)
     {
         var data = ScriptableObject.CreateInstance<FishData>();
-        var perch = GameManager.Instance.gameFish[(int)GameManager.FishSpecies.Perch];
-        data.ID = (int)GameManager.FishSpecies.Perch;
-        data.Species = GameManager.FishSpecies.Perch;
-        data.WeightMax = perch.maxWeight;
+        var fish = GameManager.Instance.gameFish[(int)species];
+        data.ID = (int)species;
+        data.Species = species;
+        data.WeightMax = fish.maxWeight;
         data.MoveSpeed = 1;
         data.MoveMaxSpeed = 3;
-        data.weightLengthCurve = perch.weightLengthCurve;
-        data.acceptFishBaits = perch.acceptFishBaits;
-        data.acceptFishLures = perch.acceptFishLures;
+        data.weightLengthCurve = fish.weightLengthCurve;
+        data.acceptFishBaits = fish.acceptFishBaits;
+        data.acceptFishLures = fish.acceptFishLures;
         return data;
     }
 
@@ -131,12 +131,13 @@ public class FishingTests
         return hud;
     }
 
-    /// <summary>A selected profile, and a 2 kg perch landed: still the fish in fight, its catch panel not yet opened.</summary>
-    static (SaveDataManager.SavePlayerDataClass profile, Pond pond, HudManager hud) Landed()
+    /// <summary>A selected profile, and a fish landed (a 2 kg perch unless named): still the fish in fight, its catch panel not yet opened.</summary>
+    internal static (SaveDataManager.SavePlayerDataClass profile, Pond pond, HudManager hud) Landed(
+        GameManager.FishSpecies species = GameManager.FishSpecies.Perch, float weight = 2f)
     {
         GameBoot.Start();
         var profile = NewProfile();
-        var pond = new Pond(Perch(), 2f);
+        var pond = new Pond(FishOf(species), weight);
         var hud = CatchScreen(pond);
         FrameLoop.Step();
         pond.Fish.SetCurrentFishInFight(pond.Rod);
@@ -157,7 +158,7 @@ public class FishingTests
     public void FishGoesFromIdleThroughInterestAndAttackIntoFightAndCatch()
     {
         GameBoot.Start();
-        var pond = new Pond(Perch(), 1f);
+        var pond = new Pond(FishOf(), 1f);
         var fish = pond.Fish;
         var spot = new GameObject("Spot").transform;
         spot.position = new Vector3(0, -2, 0);
@@ -253,7 +254,7 @@ public class FishingTests
 
         var kept = Assert.Single(profile.PlayerFishNet);
         Assert.Equal((GameManager.FishSpecies.Perch, 2f, 12f), (kept.species, kept.weight, kept.price));
-        Assert.Equal(8f, profile.PlayerExp - exp); // the base exp alone
+        Assert.Equal(9f, profile.PlayerExp - exp); // the base exp and the equipment bonus, as the panel shows
         Assert.False(pond.Fish); // the kept fish leaves the water
         Assert.Null(FishEntity.CurrentFishInFight);
         Assert.Null(hud.fishCatchPanel);
@@ -270,7 +271,7 @@ public class FishingTests
         FrameLoop.Step();
 
         Assert.Empty(profile.PlayerFishNet);
-        Assert.Equal(12f, profile.PlayerExp - exp);
+        Assert.Equal(14f, profile.PlayerExp - exp); // as the panel shows
         Assert.False(pond.Fish);
         Assert.Null(hud.fishCatchPanel);
     }
@@ -304,7 +305,7 @@ public class FishingTests
     {
         GameBoot.Start();
         var slot = NewProfile().PlayerSlotsEquip[0];
-        var pond = new Pond(Perch(), weight);
+        var pond = new Pond(FishOf(), weight);
         slot.bait.ID = baitId;
         slot.hook.ID = hookId;
         pond.Rod.indexOfslot = 0;

@@ -347,6 +347,23 @@ public class SaveTests
         Assert.Equal(reward.questPoint, profile.QuestPoints);
     }
 
+    [Theory]
+    [InlineData(true, 1)]
+    [InlineData(false, 0)]
+    public void TheMainMenuOffersTheRentierRewardWhenItOpens(bool rentier, int offers)
+    {
+        GameBoot.Start();
+        var profile = SelectProfile();
+        if (rentier) profile.PlayerSkills.Add(new CSkills { skill = Skills.rentier, isBuyed = true });
+
+        GameManager.Instance.LoadScene("Startowa"); // the chosen profile goes to the main menu
+        FrameLoop.Run(120);
+        var menu = new GameObject("MainGameScene", typeof(Canvas), typeof(MainGameScene)); // the menu scene's root
+        FrameLoop.Run(180);
+
+        Assert.Equal(offers, menu.GetComponentsInChildren<RentierItem>().Length);
+    }
+
     [Fact]
     public void ARankingRewardFromTheServerIsCollectedFromItsPopup()
     {
