@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Rigidbody: its values, forces changing the velocity, and a fixed step that moves
-// a non-kinematic body by its velocities (and gravity where useGravity is set). No contacts or joints are solved.
+// a non-kinematic body by its velocities (and gravity where useGravity is set), then solves the joints (Joints.cs).
+// No contacts are solved.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -66,6 +67,7 @@ namespace UnityEngine
             bodies.RemoveAll(b => b.isDestroyed);
             foreach (var b in bodies.ToArray())
                 if (!b.isKinematic && b.gameObject != null && b.gameObject.activeInHierarchy) b.Step(Time.fixedDeltaTime);
+            Joint.SolveAll(Time.fixedDeltaTime);
         }
 
         void Step(float dt)
