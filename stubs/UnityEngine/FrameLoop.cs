@@ -15,6 +15,8 @@ namespace UnityEngine
         public static float FrameDuration = 1f / 60f;
         /// <summary>Raised after each fixed step's FixedUpdate calls (the physics step of the stand-in).</summary>
         internal static event Action FixedStep;
+        /// <summary>Raised after each frame's Update calls and coroutines, before LateUpdate (the animators' step).</summary>
+        internal static event Action AnimationStep;
         /// <summary>Raised at the end of each frame (input "this frame" state is cleared there).</summary>
         internal static event Action FrameEnded;
         /// <summary>Raised at the start of each frame, before any script runs.</summary>
@@ -57,6 +59,7 @@ namespace UnityEngine
             foreach (var b in Live()) Send(b, "Update");
             RunInvokes();
             RunCoroutines(false);
+            AnimationStep?.Invoke();
             foreach (var b in Live()) Send(b, "LateUpdate");
             RunCoroutines(true);
             ProcessDestroys();

@@ -437,6 +437,55 @@ public class EquipmentTests
         Assert.Equal(("April", "13"), (LanguageManager.Instance.GetMonthName(4), LanguageManager.Instance.GetMonthName(13)));
     }
 
+    // The fishing scene's player holding the first set's rod. Its avatar's animator has the avatar prefab's controller
+    // (the start's Clips.Avatar); the player's own frame work (walking, hands, casting) is no part of switching.
+    [Fact]
+    public void SwitchingSetsPutsTheRodInHandAwayByTheHideClipsEvent()
+    {
+        GameBoot.Start();
+        Singleton<SaveDataManager>.Instance.ResetSpecifiedPlayerData(0); // a new profile, chosen
+        GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
+        foreach (var set in Profile.PlayerSlotsEquip.Take(2))
+        {
+            set.rod.CopyValues(new GameManager.PlayerData.CRods { ID = 1, amount = 1, wear = 100 });
+            set.reel.CopyValues(new GameManager.PlayerData.CReels { ID = 0, amount = 1, wear = 100 });
+            set.bait.CopyValues(new GameManager.PlayerData.CBaits { ID = 1, amount = 1, wear = 100 });
+            set.status = Slot.Status.Completed;
+        }
+        var root = new GameObject("Fishing");
+        root.SetActive(false);
+        new GameObject("Canvas", typeof(Canvas)).transform.SetParent(root.transform, false);
+        new GameObject("MasterAudio").transform.SetParent(root.transform, false);
+        Add<SceneSettings>(root.transform, "SceneSettings");
+        var inventory = Add<InventoryManager>(root.transform, "Inventory");
+        var player = SceneContent.Child(root.transform, "Player", typeof(UnityStandardAssets.Characters.FirstPerson.FirstPersonController), typeof(FPlayer)).GetComponent<FPlayer>();
+        player.firstPersonController = player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        player.firstPersonController.enabled = player.enabled = false;
+        player.fullBodyAvatar = Add<FullBodyAvatar>(player.transform, "FullBodyAvatar"); // its animator on a child
+        var animator = player.fullBodyAvatar.GetComponentInChildren<Animator>(true);
+        animator.gameObject.AddComponent<FullBodyAvatarAnimEvents>();
+        animator.runtimeAnimatorController = Clips.Avatar;
+        Add<FScriptsHandler>(root.transform, "FScriptsHandler").enabled = false;
+        var rodGo = new GameObject("Rod"); // a blank rod, not woken
+        rodGo.SetActive(false);
+        var rod = rodGo.AddComponent<FRod>();
+        rod.fishingLine = rodGo.AddComponent<FFishingLine>();
+        rod.fishingLine.currentLineHandler = rodGo.AddComponent<FLineHandler>();
+        rod.indexOfslot = 0;
+        root.SetActive(true);
+        inventory.SetIndexSlotOfRod(0);
+        player.currentRod = rod;
+        FrameLoop.Run(120); // a set change within 2 s of a rod support's is dropped; the clock starts at 0
+
+        GameManager.Instance.player.PressButton("showSlot1");
+        FrameLoop.Run(3);
+
+        Assert.False(rod); // put away by the hide clip's DestroyRod
+        Assert.Null(player.currentRod);
+        Assert.Equal(GameManager.PlayerData.CRods.Status.InEquip, Profile.PlayerSlotsEquip[0].rod.status);
+        Assert.Equal(-1, inventory.nextShowSlotIndex); // the second set was taken up, not retried on "rod error"
+    }
+
     [Fact]
     public void TheQuickMenuOffersOnlyUsableSetsToTakeInHand()
     {

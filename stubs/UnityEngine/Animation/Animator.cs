@@ -1,6 +1,10 @@
 // Stand-in for the Unity engine's Animator: parameters, layer weights and played states are kept as the code sets
-// them. No controller asset is loaded, so there are no clips, layers, tags or bones, and nothing is animated.
+// them. A controller asset (RuntimeAnimatorController) holds states on layers, each entered when its parameter (a
+// trigger or a bool) is set; entering plays the state's clip, a blank one (no curves: nothing moves), whose events
+// call their methods on the scripts of the animator's object, as the engine's AnimationEvent does. There are no tags
+// or bones.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,13 +13,18 @@ namespace UnityEngine
 
     public partial class Animator : Behaviour
     {
+        static readonly List<Animator> animators = new List<Animator>();
+        static Animator() { FrameLoop.AnimationStep += UpdateAll; }
+        public Animator() { animators.Add(this); }
+
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         readonly Dictionary<int, int> layerStates = new Dictionary<int, int>();
+        readonly Dictionary<int, RuntimeAnimatorController.State> playing = new Dictionary<int, RuntimeAnimatorController.State>();
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; set; }
         public bool applyRootMotion { get; set; }
         public AnimatorCullingMode cullingMode { get; set; }
@@ -26,7 +35,7 @@ namespace UnityEngine
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetInteger(string name, int value) => ints[name] = value;
         public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
-        /// <summary>A trigger is a bool that stays set until reset (no state machine consumes it).</summary>
+        /// <summary>A trigger is a bool that stays set until reset or a controller's state consumes it.</summary>
         public void SetTrigger(string name) => bools[name] = true;
         public void ResetTrigger(string name) => bools[name] = false;
 
@@ -45,9 +54,48 @@ namespace UnityEngine
         public Transform GetBoneTransform(HumanBodyBones humanBoneId) => null;
 
         /// <summary>Resets the animator: parameters, layer weights and states go back to their defaults.</summary>
-        public void Rebind() { bools.Clear(); floats.Clear(); ints.Clear(); layerWeights.Clear(); layerStates.Clear(); }
+        public void Rebind() { bools.Clear(); floats.Clear(); ints.Clear(); layerWeights.Clear(); layerStates.Clear(); playing.Clear(); }
         public void StartPlayback() { }
         public void StopPlayback() { }
+
+        static void UpdateAll()
+        {
+            animators.RemoveAll(a => a.isDestroyed);
+            foreach (var a in animators.ToArray())
+                if (a.isActiveAndEnabled && a.runtimeAnimatorController != null) a.Advance();
+        }
+
+        /// <summary>
+        /// Per layer: a state stays while its parameter is set; an idle layer enters the first of its states whose
+        /// parameter is set (a trigger is consumed), and its clip's events are raised in order.
+        /// </summary>
+        void Advance()
+        {
+            var states = runtimeAnimatorController.states;
+            foreach (var layer in states.Select(s => s.layer).Distinct().ToArray())
+            {
+                if (playing.TryGetValue(layer, out var current))
+                {
+                    if (GetBool(current.name)) continue;
+                    playing.Remove(layer);
+                    layerStates.Remove(layer);
+                }
+                var next = states.Find(s => s.layer == layer && GetBool(s.name));
+                if (next == null) continue;
+                if (next.trigger) bools[next.name] = false;
+                playing[layer] = next;
+                layerStates[layer] = StringToHash(next.name);
+                foreach (var e in next.clip.events) if (!isDestroyed) Raise(e.functionName);
+            }
+        }
+
+        /// <summary>Calls the method on every script of the animator's object that has it.</summary>
+        void Raise(string method)
+        {
+            var receivers = gameObject.GetComponents<MonoBehaviour>().Where(b => FrameLoop.FindMethod(b.GetType(), method) != null).ToArray();
+            if (receivers.Length == 0) Debug.LogError($"AnimationEvent '{method}' on animator {name} has no receiver!");
+            foreach (var r in receivers) FrameLoop.Send(r, method);
+        }
 
         /// <summary>The engine's name hash: CRC-32 of the name.</summary>
         public static int StringToHash(string name)
@@ -74,7 +122,28 @@ namespace UnityEngine
         public AnimationClip clip { get; }
     }
 
-    public partial class AnimationClip : Object { }
-    public partial class RuntimeAnimatorController : Object { }
+    public partial class AnimationClip : Object
+    {
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+    }
+
+    public partial class AnimationEvent
+    {
+        public string functionName { get; set; }
+    }
+
+    /// <summary>The controller asset: its states, each named after the parameter that enters it.</summary>
+    public partial class RuntimeAnimatorController : Object
+    {
+        internal class State { public int layer; public string name; public bool trigger; public AnimationClip clip; }
+        internal readonly List<State> states = new List<State>();
+
+        /// <summary>Adds a state on a layer, entered when its parameter (a trigger, or else a bool) is set; it plays the clip.</summary>
+        public RuntimeAnimatorController AddState(int layer, string parameter, bool trigger, AnimationClip clip)
+        {
+            states.Add(new State { layer = layer, name = parameter, trigger = trigger, clip = clip });
+            return this;
+        }
+    }
     public partial class Avatar : Object { }
 }
