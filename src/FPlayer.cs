@@ -1051,7 +1051,7 @@ public class FPlayer : MonoBehaviour
 
 
         FScriptsHandler.Instance.m_HudManager.ShowHideThrowingBar(false );
-        IsThrowFar.Value = true;
+        IsThrowNear.Value = true;
         
 
         // Zero power means the button was released before the bar started. The setup is undone

@@ -467,4 +467,41 @@ public class InputTests
         Assert.Equal(Boat.SteringType.Rows, boat.steringType);
         Assert.Equal(moves, boat.transform.position.z > z + 1);
     }
+    /// <summary>The fishing spot's camera: the brain with the game's controller, the player's virtual camera, the water (surface at y 0).</summary>
+    static UFS2.Gameplay.GameCameraController SpotCamera()
+    {
+        new GameObject("Water") { tag = "Water" };
+        var assets = new GameObject("Assets");
+        assets.SetActive(false);
+        FScriptsHandler.Instance.lornetkaMaskPrefab = Child(assets.transform, "BinocularsMask", typeof(Animator));
+        var brain = new GameObject("CameraBrain", typeof(Camera), typeof(Cinemachine.CinemachineBrain));
+        brain.SetActive(false);
+        brain.transform.position = new Vector3(0, 2, -1);
+        var controller = brain.AddComponent<UFS2.Gameplay.GameCameraController>();
+        Set(controller, "_PlayerCamera", Add<Cinemachine.CinemachineVirtualCamera>(null, "PlayerCamera"));
+        brain.SetActive(true);
+        FrameLoop.Step();
+        return controller;
+    }
+
+    [Fact]
+    public void ADiveCancelsTheZoomAndTheNextPressZoomsInAgain()
+    {
+        GameBoot.Start();
+        Spot();
+        var camera = SpotCamera();
+        Pad.PressButton("underwaterZoomFloat");
+        FrameLoop.Run(20);
+        Assert.Equal((true, 10f), (camera.IsCameraZoomIn, UFS2.Gameplay.GameCameraController.GetCurrentFov()));
+
+        camera.transform.position = new Vector3(0, -1, -1);
+        FrameLoop.Run(3);
+        Assert.Equal((false, Singleton<SaveDataManager>.Instance.SettingsData.FOVValue), (camera.IsCameraZoomIn, UFS2.Gameplay.GameCameraController.GetCurrentFov()));
+        camera.transform.position = new Vector3(0, 2, -1);
+        FrameLoop.Run(3);
+        Pad.PressButton("underwaterZoomFloat");
+        FrameLoop.Run(20);
+
+        Assert.Equal((true, 10f), (camera.IsCameraZoomIn, UFS2.Gameplay.GameCameraController.GetCurrentFov()));
+    }
 }

@@ -145,6 +145,7 @@ namespace UFS2.Gameplay
             StopAllCoroutines();
 
             _IsZoomPlaying = false;
+            _IsCameraZoomIn = false;
 
             if (rolnetkaAnimator != null)
             {
