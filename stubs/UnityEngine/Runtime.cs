@@ -131,13 +131,20 @@ namespace UnityEngine
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
     }
 
-    /// <summary>The game's Resources folders: no assets ship with the scripts, so nothing is found.</summary>
+    /// <summary>The game's Resources folders: the assets the start registers under their paths (no art ships with the
+    /// scripts, so those are blank placeholders); any other path finds nothing. A fresh start empties them.</summary>
     public static partial class Resources
     {
-        public static Object Load(string path) => null;
-        public static T Load<T>(string path) where T : Object => null;
-        public static Object Load(string path, Type systemTypeInstance) => null;
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        static Resources() { FrameLoop.Resetting += assets.Clear; }
+
+        /// <summary>Puts an asset in the folders under its path (without extension), as the project's Resources hold it.</summary>
+        public static void Register(string path, Object asset) => assets[path] = asset;
+        public static Object Load(string path) => path != null && assets.TryGetValue(path, out var asset) && asset ? asset : null;
+        public static T Load<T>(string path) where T : Object => Load(path) as T;
+        public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsInstanceOfType(Load(path)) ? Load(path) : null;
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            assets.Where(a => (a.Key == path || a.Key.StartsWith(path.TrimEnd('/') + "/")) && a.Value is T && a.Value).Select(a => (T)a.Value).ToArray();
     }
 
     /// <summary>The engine's JSON: public and [SerializeField] fields only, as JsonUtility does; handed on to Newtonsoft.Json.</summary>
