@@ -154,7 +154,10 @@ namespace UnityEngine
         static void DestroyTree(GameObject go)
         {
             foreach (Transform child in go.transform) DestroyTree(child.gameObject);
-            foreach (var c in go.components.ToArray()) { if (c.awoken) Send(c, "OnDestroy"); Forget(c); }
+            // Each component's OnDestroy still finds its siblings, as in the engine; then they all go.
+            var components = go.components.ToArray();
+            foreach (var c in components) if (c.awoken) Send(c, "OnDestroy");
+            foreach (var c in components) Forget(c);
             go.isDestroyed = true;
             gameObjects.Remove(go);
         }

@@ -150,7 +150,8 @@ namespace UnityEngine
             if (v == null || depth > 8) return v;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             var t = v.GetType();
-            if (t.IsValueType || v is string || v is Delegate) return v;
+            bool serializable = t.IsDefined(typeof(SerializableAttribute), false);
+            if ((t.IsValueType && !serializable) || t.IsPrimitive || t.IsEnum || v is string || v is Delegate) return v;
             if (v is Array a)
             {
                 var na = Array.CreateInstance(t.GetElementType(), a.Length);
@@ -163,7 +164,8 @@ namespace UnityEngine
                 foreach (var e in (IList)v) nl.Add(CopyValue(e, map, depth + 1));
                 return nl;
             }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            // Serializable classes and structs are copied field by field, their references into the hierarchy remapped.
+            if (serializable && (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null))
             {
                 var n = Activator.CreateInstance(t, true);
                 for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
