@@ -43,6 +43,7 @@ public static class FirstScene
         server.GetComponent<ServerManager>().socket = server.GetComponent<SocketIOCommunicator>();
         server.GetComponent<ServerManager>().userData = ScriptableObject.CreateInstance<SteamUserData>();
         var assets = Assets();
+        Placeholders.Build(assets, objects.Find(o => o.name == "GameManagerHelper").GetComponent<GameManagerHelper>());
         var gameManager = objects.Find(o => o.name == "GameManager").GetComponent<GameManager>();
         MessagePrefabs(assets, gameManager);
         gameManager.sceneLoaderPrefab = SceneLoaderPrefab(assets);
