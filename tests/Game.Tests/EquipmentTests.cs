@@ -6,6 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Rewired;
 using Xunit;
 using ItemType = GameManager.ItemType;
 using Slot = GameManager.PlayerData.CSlots;
@@ -166,6 +167,43 @@ public class EquipmentTests
         root.SetActive(true);
         FrameLoop.Step();
         return menu;
+    }
+
+    // The part of a fishing scene that takes sets in hand: its canvas, ground, the scene hub (its scene-loading overlay is
+    // no part of this job) with the rods' action curves, the inventory, the ropes' updater, the HUD (only its throw bar
+    // is reached), the main camera with its controller, and the player on the shore (controller, camera, light). The
+    // player's body and the gear are the game's assets.
+    static FPlayer Shore()
+    {
+        var root = new GameObject("Fishing");
+        root.SetActive(false);
+        new GameObject("Canvas", typeof(Canvas)).transform.SetParent(root.transform, false);
+        new GameObject("MasterAudio").transform.SetParent(root.transform, false);
+        var land = SceneContent.Child(root.transform, "Land", typeof(BoxCollider)).GetComponent<BoxCollider>();
+        land.size = new Vector3(100, 1, 100);
+        land.center = new Vector3(0, -0.5f, 0);
+        Add<SceneSettings>(root.transform, "SceneSettings");
+        SceneContent.Child(root.transform, "Inventory", typeof(InventoryManager));
+        SceneContent.Child(root.transform, "ObiFixedUpdater", typeof(Obi.ObiLateFixedUpdater));
+        SceneContent.Child(root.transform, "HUD", typeof(HudManager)).GetComponent<HudManager>().enabled = false;
+        var camera = SceneContent.Child(root.transform, "Camera", typeof(Camera), typeof(Crepuscular), typeof(Cinemachine.CinemachineBrain));
+        camera.tag = "MainCamera";
+        Wire(camera.AddComponent<UFS2.Gameplay.GameCameraController>());
+        var go = SceneContent.Child(root.transform, "Player", typeof(CharacterController));
+        go.transform.position = new Vector3(0, 1, 0);
+        FrameLoop.LoadSerialized(go.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>(), null);
+        var player = go.AddComponent<FPlayer>();
+        FrameLoop.LoadSerialized(player, null);
+        SceneContent.Wire(player);
+        var hub = Add<FScriptsHandler>(root.transform, "FScriptsHandler");
+        hub.enabled = false;
+        hub.m_PlayerMain = player;
+        SceneContent.Wire(hub);
+        foreach (var action in new[] { hub.rodActionCurveSlow, hub.rodActionCurveMedium, hub.rodActionCurveFast, hub.rodActionCurveExtraFast })
+            action.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        root.SetActive(true);
+        FrameLoop.Step();
+        return player;
     }
 
     static SaveDataManager.SaveSettingsDataClass Settings => Singleton<SaveDataManager>.Instance.SettingsData;
@@ -459,5 +497,34 @@ public class EquipmentTests
         buttons[0].SelectSet();
         Assert.False(menu.isOn);
         Assert.Equal(0, FScriptsHandler.Instance.m_InventoryManager.nextShowSlotIndex);
+    }
+
+    [Fact]
+    public void ASetsSlotKeyTakesItsRodWithReelLineAndLureInHand()
+    {
+        BootWithProfile();
+        var em = OpenEquipment();
+        Rig(em, (ItemType.Rod, Give(ItemType.Rod, 1)), (ItemType.Reel, Give(ItemType.Reel, 0)), (ItemType.Line, Give(ItemType.Line, 0)), (ItemType.Bait, Give(ItemType.Bait, 1)));
+        UnityEngine.Object.Destroy(em.gameObject);
+        var player = Shore();
+        FrameLoop.Run(120); // in the first 2 s of play the rod holders block taking a rod out
+
+        ReInput.players.GetPlayer(0).PressButton("showSlot0");
+        FrameLoop.Run(3);
+
+        var rod = player.currentRod;
+        Assert.Equal(GameManager.PlayerData.CRods.Status.InHand, Profile.PlayerSlotsEquip[0].rod.status);
+        Assert.Equal((player.FullBodyAvatar.RodJoiner, player), (rod.transform.parent, rod.currentPlayer));
+        Assert.Equal((FRod.RodType.Spinning, 4f, 35f), (rod.rodType, rod.maxRodStrength, rod.throwForceMaxPower)); // the catalogue's spinning rod 1
+        Assert.Equal((rod.reelContainer, 4f), (rod.currentReel.transform.parent, rod.currentReel.maxReelStrength));
+        Assert.Equal(3.5f, rod.fishingLine.lineStrenght); // the 3.5 kg mono line
+        var line = rod.fishingLine.currentLineHandler;
+        Assert.Equal(FLineHandler.LineType.OneSegment, line.lineType);
+        Assert.Equal((1, line.EndLineRigidbody), (rod.currentLure.gameID, rod.currentLure.GetComponent<ConfigurableJoint>().connectedBody));
+
+        ReInput.players.GetPlayer(0).PressButton("showSlot1");
+        FrameLoop.Step();
+        Assert.Equal(LanguageManager.Instance.GetText("SET_EMPTY"), Message);
+        Assert.Equal(rod, player.currentRod);
     }
 }

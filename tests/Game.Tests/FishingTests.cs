@@ -78,20 +78,53 @@ public class FishingTests
         return SaveDataManager.Instance.GetCurrentPlayerData();
     }
 
-    /// <summary>A perch's data asset: its species' entries of the catalogue.</summary>
-    static FishData Perch()
+    /// <summary>A species' data asset: its entries of the catalogue.</summary>
+    static FishData Species(GameManager.FishSpecies species)
     {
         var data = ScriptableObject.CreateInstance<FishData>();
-        var perch = GameManager.Instance.gameFish[(int)GameManager.FishSpecies.Perch];
-        data.ID = (int)GameManager.FishSpecies.Perch;
-        data.Species = GameManager.FishSpecies.Perch;
-        data.WeightMax = perch.maxWeight;
+        var fish = GameManager.Instance.gameFish[(int)species];
+        data.ID = (int)species;
+        data.Species = species;
+        data.Name = fish.Name;
+        data.WeightMax = fish.maxWeight;
         data.MoveSpeed = 1;
         data.MoveMaxSpeed = 3;
-        data.weightLengthCurve = perch.weightLengthCurve;
-        data.acceptFishBaits = perch.acceptFishBaits;
-        data.acceptFishLures = perch.acceptFishLures;
+        data.weightLengthCurve = fish.weightLengthCurve;
+        data.modelPath = fish.modelPath;
+        data.acceptFishBaits = fish.acceptFishBaits;
+        data.acceptFishLures = fish.acceptFishLures;
         return data;
+    }
+
+    static FishData Perch() => Species(GameManager.FishSpecies.Perch);
+
+    /// <summary>
+    /// A location's fish spawner: the water (surface at y 0) over a 10 x 4 x 10 m lake volume, its target points
+    /// baked by the scene's baker, and the spawner with the level's fish data: the location's species, each up to
+    /// its catalogue weight.
+    /// </summary>
+    static FishSpawner Spawner(GameManager.GameLocations location, int count)
+    {
+        new GameObject("Water") { tag = "Water" };
+        var lake = new GameObject("Lake", typeof(BoxCollider)).GetComponent<BoxCollider>();
+        lake.size = new Vector3(10, 4, 10);
+        lake.center = new Vector3(0, -2, 0);
+        var scene = new GameObject("Fishery");
+        scene.SetActive(false);
+        var baker = SceneContent.Wire(Child(scene, "FishTargets", typeof(FishTargetBaker)).GetComponent<FishTargetBaker>());
+        FrameLoop.LoadSerialized(baker, null);
+        baker.Areas.Add(new FishTargetArea { Volumes = new Collider[] { lake } });
+        var spawner = Child(scene, "FishSpawner", typeof(FishSpawner)).GetComponent<FishSpawner>();
+        var level = ScriptableObject.CreateInstance<LevelFishData>();
+        level.StartCount = count;
+        level.FishesSetting = new List<LevelFishData.FishSetting>();
+        foreach (var species in location.fishSpecies)
+            level.FishesSetting.Add(new LevelFishData.FishSetting { FishData = Species(species), Weight = new Vector2(0.1f, GameManager.Instance.gameFish[(int)species].maxWeight) });
+        SetField(spawner, "LevelFishData", level);
+        SetField(spawner, "player_CurrentPosition", ScriptableObject.CreateInstance<Obvious.Soap.Vector3Variable>());
+        spawner.ObjectPool = Child(spawner.gameObject, "Pool");
+        scene.SetActive(true);
+        return spawner;
     }
 
     /// <summary>
@@ -371,5 +404,29 @@ public class FishingTests
         Assert.Equal(0.01f, fish.growthWeight, 4); // 1 kg x 5000 s x 0.000002
         Assert.Equal(feed - 0.1f, fish.currentFeed, 4); // 5000 s x 0.00002
         Assert.Equal(0.01f / 1.5f, fish.lifeTime, 4); // towards the aquarium's 1.5 kg of growth
+    }
+
+    [Fact]
+    public void ALocationsFishSpawnFromItsData()
+    {
+        GameBoot.Start();
+        NewProfile();
+        var lake = GameManager.Instance.gameLocations[0]; // black bullhead and perch
+        var spawner = Spawner(lake, 6);
+
+        FrameLoop.Run(8); // a frame's wait, then a fish a frame
+
+        var fish = spawner.ObjectPool.GetComponentsInChildren<FishEntity>();
+        Assert.Equal(6, fish.Length);
+        foreach (var f in fish)
+        {
+            var species = GameManager.Instance.gameFish[(int)f.Data.Species];
+            Assert.Contains(f.Data.Species, lake.fishSpecies);
+            Assert.InRange(f.Weight, 0.1f, species.maxWeight);
+            var model = f.transform.GetChild(0);
+            Assert.Equal(species.modelPath[0] + "(Clone)", model.name); // the species' model, its fish behaviour stripped
+            Assert.Null(model.GetComponent<FFish>());
+            Assert.Equal((model.Find("TailRag"), model), (f.GetComponent<LocalAvoidance>().TailRag, f.JointAnchor.parent));
+        }
     }
 }
