@@ -514,7 +514,7 @@ public class EquipmentTests
 
         var rod = player.currentRod;
         Assert.Equal(GameManager.PlayerData.CRods.Status.InHand, Profile.PlayerSlotsEquip[0].rod.status);
-        Assert.Equal((player.FullBodyAvatar.RodJoiner, player), (rod.transform.parent, rod.currentPlayer));
+        Assert.Equal((player.FullBodyAvatar.RodJoiner, player, player), (rod.transform.parent, rod.currentPlayer, rod.GetComponentInParent<FPlayer>()));
         Assert.Equal((FRod.RodType.Spinning, 4f, 35f), (rod.rodType, rod.maxRodStrength, rod.throwForceMaxPower)); // the catalogue's spinning rod 1
         Assert.Equal((rod.reelContainer, 4f), (rod.currentReel.transform.parent, rod.currentReel.maxReelStrength));
         Assert.Equal(3.5f, rod.fishingLine.lineStrenght); // the 3.5 kg mono line
