@@ -45,6 +45,7 @@ public static class FirstScene
         Set(multiplayer, "dayTime", ScriptableObject.CreateInstance<_Data.Variabales.DayWeather.ScriptableTimeDayVariable>());
         Set(multiplayer, "weather", ScriptableObject.CreateInstance<ScriptableEnumWeatherType>());
         var assets = Assets();
+        Placeholders.Build(assets, objects.Find(o => o.name == "GameManagerHelper").GetComponent<GameManagerHelper>());
         var gameManager = objects.Find(o => o.name == "GameManager").GetComponent<GameManager>();
         MessagePrefabs(assets, gameManager);
         gameManager.LevelPopUpPrefab = LevelUpPrefab(assets);
