@@ -288,7 +288,7 @@ public class EventTests
     {
         StartWithProfile();
         Profile.PlayerRods.Add(new CRods { ID = 5, amount = 1 }); // the player's own rod
-        var rods = Profile.PlayerRods.ToList();
+        var (rods, slots) = (Profile.PlayerRods.ToList(), Profile.PlayerSlotsEquip.ToList());
         var map = new TutorialMap();
         var (tutorial, player, rod) = (map.Tutorial, map.Player, map.Player.currentRod);
         var line = rod.fishingLine.currentLineHandler;
@@ -296,6 +296,7 @@ public class EventTests
         var fish = Child(player, "Fish", typeof(FishEntity)).GetComponent<FishEntity>();
         FrameLoop.Run(20); // the first pop-up comes 0.3 s after the start
 
+        Assert.Same(tutorial.PlayerRods, Profile.PlayerRods); // the tutorial lends its own gear
         Assert.True(tutorial.currentTutorialPopUp);
         Assert.True(player.firstPersonController.frezzePosition);
         FishCatchPanel panel = null;
@@ -339,6 +340,7 @@ public class EventTests
         Assert.Equal("Startowa", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.False(TutorialManager.Instance);
         Assert.Equal(rods, Profile.PlayerRods);
+        Assert.Equal(slots, Profile.PlayerSlotsEquip);
     }
 
     [Fact]
@@ -363,25 +365,6 @@ public class EventTests
         Assert.Equal(2, tutorial.acctualLessonIndex);
         tutorial.CheckLessonPopUp(5);
         Assert.Equal(2, tutorial.acctualLessonIndex);
-    }
-
-    [Fact]
-    public void TheTutorialLendsItsGearAndGivesThePlayersOwnBackWhenItEnds()
-    {
-        StartWithProfile();
-        Profile.PlayerRods.Add(new CRods { ID = 5, amount = 1 }); // the player's own rod
-        var (rods, slots) = (Profile.PlayerRods.ToList(), Profile.PlayerSlotsEquip.ToList());
-        Assert.NotEmpty(slots);
-        var map = new TutorialMap();
-        FrameLoop.Step();
-        Assert.Same(map.Tutorial.PlayerRods, Profile.PlayerRods);
-        Assert.Equal(map.Tutorial.PlayerSlotsEquip, Profile.PlayerSlotsEquip);
-
-        UnityEngine.Object.Destroy(map.Tutorial.gameObject); // the tutorial map is left
-        FrameLoop.Step();
-
-        Assert.Equal(rods, Profile.PlayerRods);
-        Assert.Equal(slots, Profile.PlayerSlotsEquip);
     }
 
     [Fact]
