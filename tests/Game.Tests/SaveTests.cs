@@ -352,12 +352,6 @@ public class SaveTests
         var profile = SelectProfile();
         profile.PlayerSkills.Add(new CSkills { skill = Skills.rentier, isBuyed = true });
         var canvas = MenuCanvas();
-        var popup = new GameObject("RentierPopUp").AddComponent<RentierItem>();
-        Text Row() => Ui<Text>(Ui<Image>(popup.transform).transform);
-        popup.moneyText = Row();
-        popup.expText = Row();
-        popup.questPointText = Row();
-        GameManager.Instance.rentierRewardPopUp = popup.gameObject;
 
         Player.RentierReward();
         Player.RentierReward();
