@@ -26,12 +26,8 @@ public class SaveTests
         return profile;
     }
 
-    // The menu scene's canvas, which holds the popups, and the level-up popup asset the first scene's GameManager refers to.
-    static Transform MenuCanvas()
-    {
-        GameManager.Instance.LevelPopUpPrefab = new GameObject("LevelUpPopUp");
-        return new GameObject("MainGameScene", typeof(MainGameScene)).transform;
-    }
+    // The menu scene's canvas, which holds the popups.
+    static Transform MenuCanvas() => new GameObject("MainGameScene", typeof(MainGameScene)).transform;
 
     static T Ui<T>(Transform parent = null) where T : Component
     {
