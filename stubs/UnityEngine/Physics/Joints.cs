@@ -4,7 +4,9 @@
 // Only positions are held (rotations are free). A kinematic or inactive body, and the world (no connected body), is
 // not moved; the other bodies share a correction by their masses, and a body held by an unmoved one is moved no more
 // in that step, so a chain hanging from a kinematic body follows it. Hard joints go before springs, so a spring
-// gives way to them. A moved body's velocity takes the correction, as the engine's solver does.
+// gives way to them, and a spring pulls the bodies they hold together as one. A body moved by a hard joint takes the
+// correction into its velocity, as the engine's solver does; one pulled back by a spring loses the part of its
+// velocity that went against the pull, as a stiff spring with its damper stops it, and gains none.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,6 +58,7 @@ namespace UnityEngine
             joints.RemoveAll(j => j.isDestroyed);
             var live = joints.FindAll(j => j.gameObject.activeInHierarchy && j.Body != null && !(j.body is { isDestroyed: true }));
             var moved = new Dictionary<Rigidbody, Vector3>();
+            var pulled = new Dictionary<Rigidbody, Vector3>();
             var settled = new HashSet<Rigidbody>();
             foreach (var j in live) { j.Configure(); j.pull = Vector3.zero; }
             for (int pass = 0; pass < 4; pass++)
@@ -66,9 +69,15 @@ namespace UnityEngine
                     settling = false;
                     foreach (var j in live) if (!(j is SpringJoint)) settling |= j.Solve(moved, settled);
                 } while (settling);
-                foreach (var j in live) if (j is SpringJoint) j.Solve(moved, settled);
+                foreach (var j in live) if (j is SpringJoint) j.Pull(live, pulled, settled);
             }
             foreach (var pair in moved) pair.Key.velocity += pair.Value / dt;
+            foreach (var pair in pulled)
+            {
+                var n = pair.Value.normalized;
+                float against = Vector3.Dot(pair.Key.velocity, n);
+                if (against < 0f) pair.Key.velocity -= n * against;
+            }
             foreach (var j in live) j.currentForce = j.pull * (j.Body.mass / (dt * dt));
         }
 
@@ -87,6 +96,43 @@ namespace UnityEngine
             if (wa > 0f && wb > 0f) return false;
             return settled.Add(wa > 0f ? a : b);
         }
+
+        /// <summary>A spring's pull: as Solve, each side being the bodies that hard joints hold together with its body.</summary>
+        void Pull(List<Joint> live, Dictionary<Rigidbody, Vector3> pulled, HashSet<Rigidbody> settled)
+        {
+            var gap = ConnectedPoint - AnchorPoint;
+            if (!Holds(ref gap)) return;
+            var a = Held(Body, live, settled, out float wa);
+            float wb = 0f;
+            var b = body is null ? null : Held(body, live, settled, out wb);
+            if (wa + wb == 0f) return;
+            var toA = gap * (wa / (wa + wb));
+            foreach (var r in a) Move(r, toA, pulled);
+            pull += toA;
+            if (wb > 0f) foreach (var r in b) Move(r, toA - gap, pulled);
+        }
+
+        /// <summary>The bodies hard joints hold together with r, and the group's inverse mass (0 if one can't move or is held to the world).</summary>
+        static List<Rigidbody> Held(Rigidbody r, List<Joint> live, HashSet<Rigidbody> settled, out float weight)
+        {
+            var group = new List<Rigidbody> { r };
+            bool fixedToWorld = false;
+            for (int i = 0; i < group.Count; i++)
+                foreach (var j in live)
+                {
+                    if (j is SpringJoint || !j.HoldsAny) continue;
+                    if (j.Body == group[i] && j.body is null) fixedToWorld = true;
+                    var other = j.Body == group[i] ? j.body : j.body == group[i] ? j.Body : null;
+                    if (other != null && !group.Contains(other)) group.Add(other);
+                }
+            float mass = 0f;
+            foreach (var g in group) mass += g.mass;
+            weight = fixedToWorld || group.Exists(g => Weight(g, settled) == 0f) ? 0f : 1f / mass;
+            return group;
+        }
+
+        /// <summary>Whether the joint holds along any axis.</summary>
+        internal virtual bool HoldsAny => true;
 
         static float Weight(Rigidbody r, HashSet<Rigidbody> settled) =>
             r.isKinematic || !r.gameObject.activeInHierarchy || settled.Contains(r) ? 0f : 1f / r.mass;
@@ -118,8 +164,10 @@ namespace UnityEngine
             if (yMotion == ConfigurableJointMotion.Free) local.y = 0;
             if (zMotion == ConfigurableJointMotion.Free) local.z = 0;
             gap = transform.rotation * local;
-            return xMotion != ConfigurableJointMotion.Free || yMotion != ConfigurableJointMotion.Free || zMotion != ConfigurableJointMotion.Free;
+            return HoldsAny;
         }
+
+        internal override bool HoldsAny => xMotion != ConfigurableJointMotion.Free || yMotion != ConfigurableJointMotion.Free || zMotion != ConfigurableJointMotion.Free;
     }
 
     public partial class SpringJoint : Joint
