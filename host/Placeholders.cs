@@ -18,6 +18,9 @@ public static class Placeholders
 {
     const string Items = "GameItemsPrefabs/";
 
+    /// <summary>The "fish can be taken" variable asset: the line handlers set it, and a fishing scene's player reads it.</summary>
+    public static BoolVariable IsFishCanTaken { get; private set; }
+
     public static void Build(GameObject assets, GameManagerHelper data)
     {
         var lines = LineHandlers(assets);
@@ -47,7 +50,7 @@ public static class Placeholders
     // spinning (lure on 1) and feeder (hook on 2, feeder on 3), sharing the "fish can be taken" variable.
     static GameObject[] LineHandlers(GameObject assets)
     {
-        var canTake = ScriptableObject.CreateInstance<BoolVariable>();
+        var canTake = IsFishCanTaken = ScriptableObject.CreateInstance<BoolVariable>();
         canTake.name = "isFishCanTaken";
         return new[]
         {
@@ -58,7 +61,8 @@ public static class Placeholders
     }
 
     // Connector 0 holds the rod end (a fixed joint to the rod tip, set when spawned); each further connector hangs on a
-    // spring joint from connector 0 (1) or 1 (2 and 3), with a rope segment drawn to it.
+    // spring joint from connector 0 (1) or 1 (2 and 3), with a rope segment drawn to it. A connector is a bit of line:
+    // light beside the tackle it carries.
     static GameObject LineHandler(GameObject assets, string name, FLineHandler.LineType type, BoolVariable canTake)
     {
         var go = Part(assets, name, typeof(ObiSolver), typeof(FLineHandler));
@@ -70,6 +74,7 @@ public static class Placeholders
         {
             var joint = Part(go, "LineConnector_" + i, typeof(Rigidbody), typeof(SpringJoint)).GetComponent<SpringJoint>();
             joint.connectedBody = from.GetComponent<Rigidbody>();
+            joint.GetComponent<Rigidbody>().mass = 0.05f;
             return joint;
         }
         ObiRope Rope(int i) => Part(go, "RopeSegment_" + i, typeof(MeshRenderer), typeof(ObiRope)).GetComponent<ObiRope>();
@@ -115,6 +120,7 @@ public static class Placeholders
         var reel = go.GetComponent<FReel>();
         var model = Part(go, "Model", typeof(Animator), typeof(FReelEvents));
         reel.animator = model.GetComponent<Animator>();
+        reel.animator.runtimeAnimatorController = Clips.Reel;
         reel.szpulaCenterPoint = Part(model, "SpoolCenter").transform;
         reel.linePointSzpula = Part(model, "SpoolLinePoint").transform;
         reel.linePointRoter = Part(model, "RotorLinePoint").transform;
@@ -135,13 +141,16 @@ public static class Placeholders
         return go;
     }
 
-    // A tackle that hangs on the line: a body on a configurable joint (connected when the rod takes it), its collider
-    // and its buoyancy.
+    // A tackle that hangs on the line: a body on a configurable joint (connected when the rod takes it) that holds it at
+    // the line's end and lets it turn, its collider and its buoyancy.
     static GameObject Tackle(GameObject assets, string name, params Type[] components)
     {
         var types = new List<Type> { typeof(Rigidbody), typeof(BoxCollider), typeof(ConfigurableJoint), typeof(FWaterDisplacement) };
         types.AddRange(components);
-        return Part(assets, name, types.ToArray());
+        var go = Part(assets, name, types.ToArray());
+        var joint = go.GetComponent<ConfigurableJoint>();
+        joint.xMotion = joint.yMotion = joint.zMotion = ConfigurableJointMotion.Locked;
+        return go;
     }
 
     // Lures and hooks are what a fish takes: tagged and layered as bait, with the body a hooked fish joins to.
@@ -155,9 +164,11 @@ public static class Placeholders
         return go;
     }
 
+    // A lure neither floats nor sinks of itself: the line's weight takes it down slowly.
     static GameObject Lure(GameObject assets, string name)
     {
         var go = Taken(assets, name, typeof(FLure));
+        go.GetComponent<FWaterDisplacement>().objectDisplacement = 0;
         go.GetComponent<FLure>().fishJoiner = go.transform.Find("FishJoiner").GetComponent<Rigidbody>();
         return go;
     }
@@ -222,20 +233,22 @@ public static class Placeholders
         return go;
     }
 
-    // A fish model: its animator, body, collider, bend IK aimed at the tail (its rag, on a spring joint), the mesh, and
-    // the jaw (where the line joins) holding the bait in the mouth.
+    // A fish model, on the fish layer: its animator, body, collider, bend IK aimed at the tail (its rag, on a spring
+    // joint), the mesh with its level-of-detail group (no levels: no art), and the jaw (where the line joins) holding
+    // the bait in the mouth.
     static GameObject Fish(GameObject assets, string name, GameManager.FishSpecies species)
     {
         var go = Part(assets, name, typeof(Animator), typeof(Rigidbody), typeof(BoxCollider), typeof(CCDIK), typeof(FFishRagDoll), typeof(FFish));
         var fish = go.GetComponent<FFish>();
         fish.fishSpecies = species;
-        fish.m_Renderer = Part(go, "Mesh", typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
+        fish.m_Renderer = Part(go, "Mesh", typeof(SkinnedMeshRenderer), typeof(LODGroup)).GetComponent<SkinnedMeshRenderer>();
         var tail = Part(go, "TailRag", typeof(Rigidbody), typeof(SpringJoint));
         tail.transform.localPosition = new Vector3(0, 0, -0.5f);
         go.GetComponent<CCDIK>().solver.target = tail.transform;
         fish.jointAnchor = Part(go, "Jaw").transform;
         fish.jointAnchor.localPosition = new Vector3(0, 0, 0.5f);
         fish.baitContainer = Part(fish.jointAnchor.gameObject, "BaitContainer").transform;
+        foreach (var part in go.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = LayerMask.NameToLayer(UFS2.Definitions.Layers.Fish);
         return go;
     }
 
@@ -245,6 +258,7 @@ public static class Placeholders
     {
         var go = Part(assets, "FullBodyAvatar", typeof(FullBodyAvatar));
         var body = Part(go, "Body", typeof(Animator), typeof(FullBodyAvatarAnimEvents));
+        body.GetComponent<Animator>().runtimeAnimatorController = Clips.Avatar;
         Transform Point(string name, float x, float y, float z)
         {
             var point = Part(body, name).transform;
