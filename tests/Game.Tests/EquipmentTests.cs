@@ -17,7 +17,7 @@ public class EquipmentTests
     static SaveDataManager.SavePlayerDataClass Profile => Singleton<SaveDataManager>.Instance.GetCurrentPlayerData();
 
     // What the profile menu does when the first profile is chosen.
-    static void BootWithProfile()
+    internal static void BootWithProfile()
     {
         GameBoot.Start();
         GameManager.Instance._playerData.currentPlayerProfileIndex = 0;
@@ -25,7 +25,7 @@ public class EquipmentTests
     }
 
     // Items as a shop purchase leaves them in the profile.
-    static int Give(ItemType type, int id, int amount = 1, int wear = 100)
+    internal static int Give(ItemType type, int id, int amount = 1, int wear = 100)
     {
         int uid = GameManager.GetUniqueNumber();
         switch (type)
@@ -89,7 +89,7 @@ public class EquipmentTests
     static string Message => UnityEngine.Object.FindObjectOfType<MessagePopup>()?.msgText.text;
 
     // The equipment screen's canvas: the set buttons, the set view and the item popup.
-    static EquipmentManager OpenEquipment()
+    internal static EquipmentManager OpenEquipment()
     {
         var root = new GameObject("Equipment");
         root.SetActive(false);
@@ -183,22 +183,22 @@ public class EquipmentTests
     }
 
     // The part of a fishing scene that takes sets in hand: its canvas, ground, the scene hub (its scene-loading overlay is
-    // no part of this job) with the rods' action curves, the inventory, the ropes' updater, the HUD (only its throw bar
-    // is reached), the main camera with its controller, and the player on the shore (controller, camera, light). The
-    // player's body and the gear are the game's assets.
-    static FPlayer Shore()
+    // no part of this job) with the rods' action curves, the inventory, the ropes' updater, the HUD, the main camera with
+    // its controller, and the player on the shore (controller, camera, light). The player's body and the gear are the
+    // game's assets.
+    internal static FPlayer Shore()
     {
         var root = new GameObject("Fishing");
         root.SetActive(false);
         new GameObject("Canvas", typeof(Canvas)).transform.SetParent(root.transform, false);
         new GameObject("MasterAudio").transform.SetParent(root.transform, false);
         var land = SceneContent.Child(root.transform, "Land", typeof(BoxCollider)).GetComponent<BoxCollider>();
-        land.size = new Vector3(100, 1, 100);
+        land.size = new Vector3(100, 1, 20); // the shore, 10 m to the water's edge
         land.center = new Vector3(0, -0.5f, 0);
         Add<SceneSettings>(root.transform, "SceneSettings");
         SceneContent.Child(root.transform, "Inventory", typeof(InventoryManager));
         SceneContent.Child(root.transform, "ObiFixedUpdater", typeof(Obi.ObiLateFixedUpdater));
-        SceneContent.Child(root.transform, "HUD", typeof(HudManager)).GetComponent<HudManager>().enabled = false;
+        Hud(root.transform);
         var camera = SceneContent.Child(root.transform, "Camera", typeof(Camera), typeof(Crepuscular), typeof(Cinemachine.CinemachineBrain));
         camera.tag = "MainCamera";
         Wire(camera.AddComponent<UFS2.Gameplay.GameCameraController>());
@@ -207,6 +207,7 @@ public class EquipmentTests
         FrameLoop.LoadSerialized(go.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>(), null);
         var player = go.AddComponent<FPlayer>();
         FrameLoop.LoadSerialized(player, null);
+        FishingTests.SetField(player, "isFishCanTaken", Placeholders.IsFishCanTaken); // the project's asset, shared with the line prefabs
         SceneContent.Wire(player);
         var hub = Add<FScriptsHandler>(root.transform, "FScriptsHandler");
         hub.enabled = false;
@@ -217,6 +218,25 @@ public class EquipmentTests
         root.SetActive(true);
         FrameLoop.Step();
         return player;
+    }
+
+    // The fishing HUD: its panels and texts, bars of ten segments and the colours they take, the boxes holding the
+    // reset-cast counter and the float depth, and the throw bar prefab.
+    static void Hud(Transform root)
+    {
+        var hud = SceneContent.Child(root, "HUD", typeof(HudManager)).GetComponent<HudManager>();
+        hud.getQCounterFill = SceneContent.Child(SceneContent.Child(hud, "QCounter").transform, "Fill", typeof(Image)).GetComponent<Image>();
+        hud.LeaderLevelText = SceneContent.Child(SceneContent.Child(hud, "Leader").transform, "Text", typeof(Text)).GetComponent<Text>();
+        SceneContent.Wire(hud);
+        foreach (var f in typeof(HudManager).GetFields())
+            if (f.FieldType == typeof(Image[]) || f.FieldType == typeof(Text[]))
+            {
+                var bar = Array.CreateInstance(f.FieldType.GetElementType(), 10);
+                for (int i = 0; i < bar.Length; i++) bar.SetValue(SceneContent.Child(hud, f.Name + i, f.FieldType.GetElementType()).GetComponent(f.FieldType.GetElementType()), i);
+                f.SetValue(hud, bar);
+            }
+            else if (f.FieldType == typeof(Color[])) f.SetValue(hud, new[] { Color.white, Color.green, Color.gray, Color.red });
+        hud.canvasThrowingBarPrefab = Prefab<CanvasThrowingBar>();
     }
 
     static SaveDataManager.SaveSettingsDataClass Settings => Singleton<SaveDataManager>.Instance.SettingsData;
@@ -235,7 +255,7 @@ public class EquipmentTests
         FrameLoop.Step();
     }
 
-    static void Rig(EquipmentManager em, params (ItemType type, int uid)[] parts)
+    internal static void Rig(EquipmentManager em, params (ItemType type, int uid)[] parts)
     {
         foreach (var (type, uid) in parts) Equip(em, type, uid);
     }

@@ -1,10 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using IxveTor.UFS2;
+using Rewired;
 using RootMotion.FinalIK;
 using UFS2.Gameplay;
 using UFS2.ScriptableObjects;
 using UnityEngine;
 using Xunit;
+using ItemType = GameManager.ItemType;
 
 public class FishingTests
 {
@@ -126,6 +130,52 @@ public class FishingTests
     }
 
     /// <summary>
+    /// A fishing scene from the start, as a new user meets it: the first profile with a spinning set rigged on the
+    /// equipment screen (rod, reel, the 3.5 kg mono line, a spinner), the shore (EquipmentTests.Shore), the water
+    /// (surface at y 0), the hub's splash and catch panel prefabs, the converter of fish weight to length, the chat's
+    /// backend, and a fish area of 20 x 4 x 20 m from 15 m out: its target points, the fish manager and the spawner
+    /// with the first lake's species (perch and black bullhead), twelve fish of 0.3 to 0.9 kg, drawn beyond 20 m once
+    /// the first are placed.
+    /// </summary>
+    static FPlayer Lake()
+    {
+        EquipmentTests.BootWithProfile();
+        var em = EquipmentTests.OpenEquipment();
+        EquipmentTests.Rig(em, (ItemType.Rod, EquipmentTests.Give(ItemType.Rod, 1)), (ItemType.Reel, EquipmentTests.Give(ItemType.Reel, 0)), (ItemType.Line, EquipmentTests.Give(ItemType.Line, 0)), (ItemType.Bait, EquipmentTests.Give(ItemType.Bait, 1)));
+        UnityEngine.Object.Destroy(em.gameObject);
+        var player = EquipmentTests.Shore();
+        var hub = FScriptsHandler.Instance;
+        hub.waterFishSplash = Enumerable.Range(0, 4).Select(i => new GameObject("Splash" + i, typeof(AudioSource))).ToArray();
+        hub.fishCatchPanel = CatchPanel();
+        new GameObject("FishWeightToLength", typeof(UFS2.FishWeightToLength));
+        new GameObject("Chat", typeof(ChatBackendPUN));
+        new GameObject("Water") { tag = "Water" };
+
+        var lake = new GameObject("Lake", typeof(BoxCollider)).GetComponent<BoxCollider>();
+        lake.size = new Vector3(20, 4, 20);
+        lake.center = new Vector3(0, -2, 25);
+        var scene = new GameObject("Fishery");
+        scene.SetActive(false);
+        var baker = SceneContent.Wire(SceneContent.Child(scene.transform, "FishTargets", typeof(FishTargetBaker)).GetComponent<FishTargetBaker>());
+        FrameLoop.LoadSerialized(baker, null);
+        baker.Areas.Add(new FishTargetArea { Volumes = new Collider[] { lake } });
+        var level = ScriptableObject.CreateInstance<LevelFishData>();
+        (level.StartCount, level.DrawDistance, level.CullDistance) = (12, 20, 100);
+        level.FishesSetting = GameManager.Instance.gameLocations[0].fishSpecies
+            .Select(species => new LevelFishData.FishSetting { FishData = FishOf(species), Weight = new Vector2(0.3f, 0.9f) }).ToList();
+        var manager = SceneContent.Child(scene.transform, "FishManager", typeof(FishEntityManager)).GetComponent<FishEntityManager>();
+        FrameLoop.LoadSerialized(manager, null);
+        SetField(manager, "levelFishData", level);
+        var spawner = SceneContent.Child(scene.transform, "FishSpawner", typeof(FishSpawner)).GetComponent<FishSpawner>();
+        FrameLoop.LoadSerialized(spawner, null);
+        SetField(spawner, "LevelFishData", level);
+        SetField(spawner, "player_CurrentPosition", typeof(FPlayer).GetField("player_CurrentPosition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(player));
+        spawner.ObjectPool = SceneContent.Child(spawner, "Pool");
+        scene.SetActive(true);
+        return player;
+    }
+
+    /// <summary>
     /// The catch screen of a fishing scene: the HUD that opens the catch panel from its prefab (texts, stars,
     /// net bar, record badge, sound; kept under an inactive root, as assets are outside the scene), the player's
     /// parts it reaches (controller, camera, rod, avatar), and the converter of fish weight to length.
@@ -142,6 +192,18 @@ public class FishingTests
         player.fullBodyAvatar = player.gameObject.AddComponent<FullBodyAvatar>();
         SetField(player.fullBodyAvatar, "animator", player.gameObject.AddComponent<Animator>());
 
+        pond.Hub.fishCatchPanel = CatchPanel();
+
+        var hud = Child(pond.Hub.m_Canvas.gameObject, "HUD", typeof(HudManager)).GetComponent<HudManager>();
+        hud.enabled = false; // its frame work (pointers, rod sections) is no part of the catch
+        SetField(hud, "playermain", player); // as its FixedUpdate takes it from the hub
+        pond.Hub.m_HudManager = hud;
+        return hud;
+    }
+
+    /// <summary>The catch panel prefab (texts, stars, net bar, record badge, sound), kept under an inactive root, as assets are outside the scene.</summary>
+    static GameObject CatchPanel()
+    {
         var assets = new GameObject("Assets");
         assets.SetActive(false);
         var prefab = Child(assets, "FishCatchPanel", typeof(AudioSource), typeof(FishCatchPanel));
@@ -153,13 +215,7 @@ public class FishingTests
         panel.netStars.starsImage = new UnityEngine.UI.Image[0];
         panel.fishNetProgressBar = Child(prefab, "NetBar", typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
         panel.personalRecordImage = Child(prefab, "Record");
-        pond.Hub.fishCatchPanel = prefab;
-
-        var hud = Child(pond.Hub.m_Canvas.gameObject, "HUD", typeof(HudManager)).GetComponent<HudManager>();
-        hud.enabled = false; // its frame work (pointers, rod sections) is no part of the catch
-        SetField(hud, "playermain", player); // as its FixedUpdate takes it from the hub
-        pond.Hub.m_HudManager = hud;
-        return hud;
+        return prefab;
     }
 
     /// <summary>A selected profile, and a fish landed (a 2 kg perch unless named): still the fish in fight, its catch panel not yet opened.</summary>
@@ -182,7 +238,7 @@ public class FishingTests
         return go;
     }
 
-    static void SetField(object target, string name, object value) =>
+    internal static void SetField(object target, string name, object value) =>
         target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 
     [Fact]
@@ -427,5 +483,79 @@ public class FishingTests
             Assert.Null(model.GetComponent<FFish>());
             Assert.Equal((model.Find("TailRag"), model), (f.GetComponent<LocalAvoidance>().TailRag, f.JointAnchor.parent));
         }
+    }
+
+    // From the start, through the game's own handlers: a near and a far cast, reeling, a bite let go, a bite struck, the
+    // fight, the landing and the catch panel, and the fish kept.
+    [Fact]
+    public void ACastSpinnerIsTakenAndAStruckFishIsFoughtLandedAndKept()
+    {
+        var player = Lake();
+        var input = ReInput.players.GetPlayer(0);
+        void Hold(string action, int frames) { input.SetButton(action, true); FrameLoop.Run(frames); input.SetButton(action, false); FrameLoop.Step(); }
+        void RunUntil(Func<bool> done, float seconds) { for (float end = Time.time + seconds; !done() && Time.time < end;) FrameLoop.Step(); }
+        FrameLoop.Run(120); // in the first 2 s of play the rod holders block taking a rod out
+        input.PressButton("showSlot0");
+        FrameLoop.Run(130); // and a rod just taken casts after 2 s
+        var rod = player.currentRod;
+        var (line, lure, tip) = (rod.fishingLine.currentLineHandler, rod.currentLure, rod.fishingLine.rodLinePoints[0]);
+        float Out() => Vector3.Distance(lure.transform.position, tip.position); // as the line runs from the rod's tip
+        float Cast() => new Vector2(lure.transform.position.x, lure.transform.position.z - player.transform.position.z).magnitude;
+        void Landed() => RunUntil(() => !rod.isThrowing && lure.waterDisplacement.IsInWater && lure.rigidbody.velocity.y > -1, 10);
+
+        Hold("NearCastButton", 60); // the line to the left hand, then the power bar
+        Landed();
+        Assert.InRange(Cast(), 4f, 12f); // the near target, 12 m out looking level, short of it by the power missed
+        Assert.Equal(Out(), line.PhisicsLineOut, 0.5f);
+        Hold("Reeling", 600);
+        Assert.Equal(0f, line.PhisicsLineOut);
+
+        Hold("FarCastButton", 60); // a second's hold: the bar at 0.7 of (35 m + the spinner's 7)
+        Landed();
+        Assert.InRange(Cast(), 28f, 31f);
+        Assert.Equal(Out(), line.PhisicsLineOut, 0.5f);
+        var (lineOut, cast) = (line.PhisicsLineOut, Cast());
+        Hold("Reeling", 60);
+        Assert.InRange(line.PhisicsLineOut, lineOut - 2f, lineOut - 1f);
+        Assert.InRange(Cast(), cast - 2f, cast - 0.5f);
+
+        RunUntil(() => FishEntity.CurrentFishInFight, 300);
+        var fish = FishEntity.CurrentFishInFight;
+        Assert.Contains(fish.Data.acceptFishLures, l => l.baitId == lure.gameID); // a perch: the bullheads leave the spinner
+        float bite = Time.time;
+        RunUntil(() => !FishEntity.CurrentFishInFight, 10);
+        Assert.InRange(Time.time - bite, 4.9f, 5.2f); // not struck, it spits the lure out
+        Assert.False(fish.IsHooked);
+        Assert.Equal(line.EndLineRigidbody, lure.CfgJoint.connectedBody); // back on the line
+
+        Hold("Reeling", 1200); // in, and cast again where the fish are
+        Hold("FarCastButton", 60);
+        Landed();
+        RunUntil(() => FishEntity.CurrentFishInFight, 300);
+        fish = FishEntity.CurrentFishInFight;
+        Hold("rodPullUpButton", 10);
+        Assert.True(fish.IsHooked);
+        input.SetButton("Reeling", true);
+        RunUntil(() => line.PhisicsLineOut == 0 && fish.Stamina01 == 0, 120); // reeled in, and worn out
+        input.SetButton("Reeling", false);
+        Assert.Equal((true, 0f), (Placeholders.IsFishCanTaken.Value, fish.Stamina01)); // by the rod, out of the water
+        Assert.Equal(FScriptsHandler.Instance.fishFightData.GetTuggingForceExhausted(fish), fish.WeightTugging);
+
+        var hud = FScriptsHandler.Instance.m_HudManager;
+        input.SetButton("rodPullUpButton", true); // held to take the fish by the line
+        RunUntil(() => hud.fishCatchPanel, 5);
+        input.SetButton("rodPullUpButton", false);
+        FrameLoop.Run(5); // the panel counts up its price and exp
+        var panel = hud.fishCatchPanel;
+        float price = GameManager.Instance.GetFishPrice(fish.Data.ID, fish.Weight);
+        Assert.Equal(GameManager.Instance.ConvertWeight(fish.Weight).ToString(), panel.fishWeightText.text);
+        Assert.Equal(GameManager.Instance.ConvertWeightFishToLengthWithUnit(fish.Data.Species, fish.Weight), panel.fishLengthText.text);
+        Assert.Equal("$ " + price.ToString("F2"), panel.fishPriceText.text);
+        Assert.NotEqual("0 EXP", panel.incomeExpKeepText.text);
+
+        panel.KeepButton();
+        FrameLoop.Step();
+        var kept = Assert.Single(SaveDataManager.Instance.GetCurrentPlayerData().PlayerFishNet);
+        Assert.Equal((fish.Data.Species, fish.Weight, price), (kept.species, kept.weight, kept.price));
     }
 }
