@@ -98,7 +98,7 @@ public class AquariumFish : MonoBehaviour
         float distance2 = 99.0f;
         int index = -1;
 
-        for (int i = 0; i < currentAquarium.feedList.Count; i++)
+        for (int i = currentAquarium.feedList.Count - 1; i >= 0; i--)
         {
             if (currentAquarium.feedList[i] == null)
             {
