@@ -219,7 +219,7 @@ public class Boat : Singleton<Boat>
 		{
 			flag = false;
 		}
-		if (currentParking.isParkingRange)
+		if (!currentParking || currentParking.isParkingRange)
 		{
 			flag = false;
 		}
@@ -320,7 +320,10 @@ public class Boat : Singleton<Boat>
 				base.transform.position = currentParking.boatPlaceTransform.position;
 				base.transform.rotation = currentParking.boatPlaceTransform.rotation;
 				rigidbody.velocity = Vector3.zero;
-				boatEngine.StopEngine();
+				if ((bool)boatEngine)
+				{
+					boatEngine.StopEngine();
+				}
 			}
 			if ((bool)currentPlayerCharacter)
 			{
