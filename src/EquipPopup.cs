@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -1413,7 +1414,7 @@ public static event System.Action OnItemRepairGlobal;
         if (itemType == GameManager.ItemType.Bait && uniqueIdItem > -1)
         {
             int rodID = Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip[equipmentManager.currentSlotIndex].rod.ID;
-            int rodIndex = GameManager.Instance._playerData.GetGameItemIndexByItemId(itemType, rodID);
+            int rodIndex = GameManager.Instance._playerData.GetGameItemIndexByItemId(GameManager.ItemType.Rod, rodID);
 
             if(GameManager.Instance.gameRods[rodIndex].type == GameManager.GameRods.Type.Casting || GameManager.Instance.gameRods[rodIndex].type == GameManager.GameRods.Type.Spinning)
             {
@@ -1560,7 +1561,7 @@ public static event System.Action OnItemRepairGlobal;
                 float currentRodLenght = 0;
                 // The rod length is stored as text. A comma is turned into a dot before parsing,
                 // so "2,70" is parsed as "2.70". If parsing fails, the length row is left out.
-                if (float.TryParse(GameManager.Instance.gameRods[thisItemId].length.Replace(',', '.'), out currentRodLenght))
+                if (float.TryParse(GameManager.Instance.gameRods[thisItemId].length.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out currentRodLenght))
                 {
                     statsItemText.text += LanguageManager.Instance.GetText("LENGTH") + ": ";
                     statsItemText.text += GameManager.Instance.ConvertLenghtWithUnit(currentRodLenght) + "\n";
