@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -1966,7 +1967,7 @@ public class EquipmentManager : MonoBehaviour
                         // Rod length is stored as text. A comma becomes a dot before parsing, so
                         // "2,70" reads as 2.7 and is shown with two decimals. If parsing fails,
                         // the text from SetupItem is kept and the strength is appended below it.
-                        if (float.TryParse(GameManager.Instance.gameRods[gameItemIndex].length.Replace(',', '.'), out float parseLenght))
+                        if (float.TryParse(GameManager.Instance.gameRods[gameItemIndex].length.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float parseLenght))
                         {
                             slotItem.itemStatText.text = GameManager.Instance.ConvertLenghtWithUnit(parseLenght, "F2");
                         }
@@ -2000,7 +2001,7 @@ public class EquipmentManager : MonoBehaviour
 
                             int gameItemIndex = GameManager.Instance._playerData.GetGameItemIndexByItemId(GameManager.ItemType.Rod, realCrodRealtime[index].ID);
 
-                            if (float.TryParse(GameManager.Instance.gameRods[gameItemIndex].length.Replace(',', '.'), out float parseLenght))
+                            if (float.TryParse(GameManager.Instance.gameRods[gameItemIndex].length.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float parseLenght))
                             {
                                 slotItem.itemStatText.text = GameManager.Instance.ConvertLenghtWithUnit(parseLenght, "F2");
                             }
