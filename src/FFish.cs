@@ -775,10 +775,16 @@ public class FFish : MonoBehaviour
             if (currentSearchHook && currentSearchHook.isLookingDisable)
             {
                 currentSearchBaitLure = null;
+                currentSearchHook = null;
+                currentSearchLure = null;
+                colider.enabled = true;
             }
             if (currentSearchLure && currentSearchLure.isLookingDisable == true)
             {
                 currentSearchBaitLure = null;
+                currentSearchHook = null;
+                currentSearchLure = null;
+                colider.enabled = true;
             }
         }
 
@@ -856,6 +862,7 @@ public class FFish : MonoBehaviour
                     if (currentSearchBaitLure.transform.position.y > 0.15f)
                     {
                         currentSearchBaitLure = null;
+                        colider.enabled = true;
                         return;
                     }
 
@@ -881,6 +888,7 @@ public class FFish : MonoBehaviour
                 }
                 else
                 {
+                    colider.enabled = true;
                     randomChwytakPosition = RandomSphereMovePoint();
                     SearchingBait();
                 }
