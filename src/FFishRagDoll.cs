@@ -32,7 +32,6 @@ public class FFishRagDoll : MonoBehaviour
         SpringJoint springJoint = TailRag.GetComponent<SpringJoint>();
         springJoint.maxDistance = transform.localScale.z * 0.2f;
         springJoint.connectedBody = GetComponent<Rigidbody>();
-        Destroy(springJoint);
 
         TailRag.GetComponent<Rigidbody>().drag = 0.2f;
         _ccidk.enabled = false;
