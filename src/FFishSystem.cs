@@ -596,7 +596,7 @@ public class FFishSystem : Singleton<FFishSystem>
                     }
                     Vector3 a = (inwaterFishObjects[l].transform.position - FScriptsHandler.Instance.m_PlayerMain.currentCameraView.transform.position).normalized;
                     float b = Vector3.Angle(a, FScriptsHandler.Instance.m_PlayerMain.m_Camera.transform.forward);
-                    if (findState || distCam < 15)
+                    if ((findState && distBaits < 15) || distCam < 15)
                     {
                         // Fish are shown only in a ring 10 to 15 units from a bait or the camera,
                         // below y -0.5 and above terrain, while fewer than maxVievFishAmount are
