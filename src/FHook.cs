@@ -203,7 +203,7 @@ public class FHook : MonoBehaviour
     /// </summary>
     private void FeederOnGroundUpdateHandler()
     {
-        if (waterDisplacement.IsInWater)
+        if (waterDisplacement.IsInWater && currentRod && currentRod.currentFeeder)
         {
             if (IsFeederOnGround)
             {
