@@ -136,22 +136,23 @@ public class FLineHandler : MonoBehaviour
 
         Transform first = points[0];
 
-        void AddPath(Transform startTransform, Transform endTransform, string name)
+        void AddPath(Transform startTransform, Transform endTransform, string name, float t)
         {
-            Vector3 pos0 = transform.InverseTransformPoint(startTransform.position);
-            Vector3 pos1 = endTransform.InverseTransformPoint(endTransform.position);
+            Vector3 start = transform.InverseTransformPoint(startTransform.position);
+            Vector3 pos1 = transform.InverseTransformPoint(endTransform.position);
+            Vector3 pos0 = Vector3.Lerp(start, pos1, t);
 
-            Vector3 dir = (pos1 - pos0).normalized;
+            Vector3 dir = (pos1 - start).normalized;
 
             blueprint.path.AddControlPoint(pos0, -dir, dir, Vector3.up, .01f, 0.1f, 0.058f * (1 + 0) * 1, filter, Color.white, name);
         }
 
-        AddPath(first, last, first.name);
+        AddPath(first, last, first.name, 0f);
         for (int i = 0; i < MIDDLE_POINT_COUNT; i++)
         {
-            AddPath(first, last, $"middle-point{i}");
+            AddPath(first, last, $"middle-point{i}", (i + 1f) / (MIDDLE_POINT_COUNT + 1));
         }
-        AddPath(first, last, last.name);
+        AddPath(first, last, last.name, 1f);
 
         // Pending path edits are flushed so the generation sees every control point.
         blueprint.path.FlushEvents();
