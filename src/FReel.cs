@@ -15,12 +15,12 @@ public class FReel : MonoBehaviour
     /// The setter clamps to 0..1, so drag steps and scrolling never leave the range.
     /// LinePullingForce is drag times maxReelStrength: drag 0.5 with strength 10 gives 5.
     /// </summary>
-    [SerializeField] public float reelingDrag
+    public float reelingDrag
     {
         get { return _reelingDrag; }
         set { _reelingDrag = Mathf.Clamp01(value); }
     }
-    private float _reelingDrag = 1;
+    [SerializeField] private float _reelingDrag = 1;
     /// <summary>
     /// Effective speed is reelingSpeed * reelSpeedFactor * hand power. Speed 0.5 with hand power 1
     /// gives 1.5.
@@ -287,21 +287,21 @@ public class FReel : MonoBehaviour
             // sounds. The stop branch uses isDamaged at stop time, not at start time.
             if (!isDamaged)
             {
-                if (isReeling)
-                    return;
-
-                OnReelingStart?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
-                OnReelingStartGlobal?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
-                isReeling = true;
+                if (!isReeling)
+                {
+                    OnReelingStart?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
+                    OnReelingStartGlobal?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
+                    isReeling = true;
+                }
             }
             else
             {
-                if (isReeling)
-                    return;
-
-                OnReelingStartDamaged?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
-                OnReelingStartDamagedGlobal?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
-                isReeling = true;
+                if (!isReeling)
+                {
+                    OnReelingStartDamaged?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
+                    OnReelingStartDamagedGlobal?.Invoke(CurretnReelingSpeed * reelPitchMultiplier, transform);
+                    isReeling = true;
+                }
             }
 
             isThrowingSoundPlayed = false;
@@ -310,21 +310,21 @@ public class FReel : MonoBehaviour
         {
             if (!isDamaged)
             {
-                if (!isReeling)
-                    return;
-
-                OnReelingStop?.Invoke(transform);
-                OnReelingStopGlobal?.Invoke(transform);
-                isReeling = false;
+                if (isReeling)
+                {
+                    OnReelingStop?.Invoke(transform);
+                    OnReelingStopGlobal?.Invoke(transform);
+                    isReeling = false;
+                }
             }
             else
             {
-                if (!isReeling)
-                    return;
-
-                OnReelingStopDamaged?.Invoke(transform);
-                OnReelingStopDamagedGlobal?.Invoke(transform);
-                isReeling = false;
+                if (isReeling)
+                {
+                    OnReelingStopDamaged?.Invoke(transform);
+                    OnReelingStopDamagedGlobal?.Invoke(transform);
+                    isReeling = false;
+                }
             }
         }
 
