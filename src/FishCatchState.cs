@@ -32,12 +32,12 @@ public class FishCatchState : IState {
 
        // Fish lighter than 1 keep the hook and lure visible; heavier ones hide them.
        if (entity.Weight < 1.0f) {
-           entity.rod.currentHook?.ShowRenderer();
-           entity.rod.currentLure?.ShowRenderer();
+           entity.rod?.currentHook?.ShowRenderer();
+           entity.rod?.currentLure?.ShowRenderer();
        }
        else {
-           entity.rod.currentHook?.HideRenderer();
-           entity.rod.currentLure?.HideRenderer();
+           entity.rod?.currentHook?.HideRenderer();
+           entity.rod?.currentLure?.HideRenderer();
        }
    }
 
