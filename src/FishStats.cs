@@ -90,7 +90,7 @@ public class FishStats : MonoBehaviour
                     if (m_Renderer.enabled)
                     {
                         m_Renderer.enabled = false;
-                        fishAnimator.StopPlayback();
+                        fishAnimator.enabled = false;
                     }
                 }
                 else
@@ -98,7 +98,7 @@ public class FishStats : MonoBehaviour
                     if (!m_Renderer.enabled)
                     {
                         m_Renderer.enabled = true;
-                        fishAnimator.StartPlayback();
+                        fishAnimator.enabled = true;
                         fishAnimator.Rebind();
                     }
                 }
