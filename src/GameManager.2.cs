@@ -62,7 +62,7 @@ public partial class GameManager : MonoBehaviour
                     }
                     else if (lastCursorStatus != true)
                     {
-                        lastCursorStatus = true;
+                        lastCursorStatus = false;
                     }
                 }
             }
@@ -313,7 +313,7 @@ public partial class GameManager : MonoBehaviour
 
         if (Singleton<SaveDataManager>.Instance.SettingsData.TimeConventionIndex == 1)
         {
-            text_time = timeVector.x.ToString() + ":" + timeMinute + " AM";
+            text_time = timeVector.x.ToString() + ":" + timeMinute + (timeVector.x == 12 ? " PM" : " AM");
             if (timeVector.x == 13)
             {
                 text_time = 1.ToString() + ":" + timeMinute + " PM";
