@@ -33,15 +33,23 @@ public class HoverText : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
 
     void Start()
     {
-        currText = GetComponent<Text>();
+        EnsureText();
         hoverAudioSource = GetComponent<AudioSource>();
-        // The normal colour is taken from the text at start, so the hidden inspector value is
-        // replaced.
-        normalColor = currText.color;
+        // The normal colour is taken from the text when it is first fetched, so the hidden
+        // inspector value is replaced.
         if (selectOnStart)
         {
             isSelected = true;
             currText.color = hoverColor;
+        }
+    }
+
+    void EnsureText()
+    {
+        if (!currText)
+        {
+            currText = GetComponent<Text>();
+            normalColor = currText.color;
         }
     }
 
@@ -56,6 +64,7 @@ public class HoverText : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
                     if (text.isSelected)
                     {
                         text.isSelected = false;
+                        text.EnsureText();
                         text.currText.color = text.normalColor;
                     }
             }
@@ -90,10 +99,7 @@ public class HoverText : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             return;
         }
         // SelectItem can be called before Start has run, so the text is fetched here if needed.
-        if (!currText)
-        {
-            currText = GetComponent<Text>();
-        }
+        EnsureText();
         UnCheckAllTextInParent();
         currText.color = hoverColor;
         isSelected = true;
