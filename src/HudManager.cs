@@ -557,7 +557,7 @@ public class HudManager : MonoBehaviour
                     RodSection.SetActive(false);
                 }
 
-                if (playermain.currentRod != null)
+                if (playermain && playermain.currentRod != null)
                 {
                     if (!RodSetingsSelector.activeSelf) RodSetingsSelector.SetActive(true);
                     ShowCurrentSetInfo();
@@ -840,6 +840,7 @@ public class HudManager : MonoBehaviour
             return;
         }
         FRod rod = playermain.currentRod;
+        if (rod.currentReel == null) return;
 
         var deltaTime = Time.fixedDeltaTime;
         var rodStrength = rod.maxRodStrength;
