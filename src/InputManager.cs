@@ -274,6 +274,8 @@ public class InputManager : Singleton<InputManager>
         }
         // The merged maps are saved and then reloaded, so the player's saved bindings gain the new
         // actions.
+        player.controllers.maps.AddMap(ControllerType.Mouse, 0, savedMouseMapUI);
+        player.controllers.maps.AddMap(ControllerType.Keyboard, 0, savedKeyboardMapUI);
         ReInput.userDataStore.Save(); // save the default maps and any changes
         ReInput.userDataStore.SavePlayerData(0); // save the player data
         ReInput.userDataStore.Load();

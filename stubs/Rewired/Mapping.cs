@@ -15,6 +15,8 @@ namespace Rewired
     public abstract class ControllerMap
     {
         public IList<ActionElementMap> ButtonMaps { get; } = new List<ActionElementMap>();
+        public int categoryId { get; internal set; }
+        public int layoutId { get; internal set; }
     }
 
     public class KeyboardMap : ControllerMap { }
@@ -26,8 +28,8 @@ namespace Rewired
 
     /// <summary>
     /// The default maps stand for the editor data of Rewired's Input Manager (empty unless filled through DefaultMap).
-    /// A saved-or-default map is the player's own map: the one loaded by the user data store, else a copy of the
-    /// default kept from then on, so that changes to it are saved.
+    /// The player's maps are the ones loaded by the user data store, else copies of the defaults; a saved-or-default
+    /// map is a new copy of the player's map, which is saved only once it is added to the player.
     /// </summary>
     public sealed class MappingHelper
     {
@@ -44,7 +46,7 @@ namespace Rewired
         public T DefaultMap<T>(int categoryId, int layoutId) where T : ControllerMap, new()
         {
             string key = typeof(T).Name + "/" + categoryId + "/" + layoutId;
-            if (!defaults.TryGetValue(key, out var map)) defaults[key] = map = new T();
+            if (!defaults.TryGetValue(key, out var map)) defaults[key] = map = new T { categoryId = categoryId, layoutId = layoutId };
             return (T)map;
         }
 
@@ -52,14 +54,16 @@ namespace Rewired
         {
             // The user data store loads the player's saved maps when Rewired starts, before they are first read.
             if (!loaded) { loaded = true; ReInput.userDataStore.Load(); }
-            string key = typeof(T).Name + "/" + controllerId + "/" + categoryId + "/" + layoutId;
+            string key = Key(typeof(T), controllerId, categoryId, layoutId);
             if (!saved.TryGetValue(key, out var map)) saved[key] = map = Copy(DefaultMap<T>(categoryId, layoutId));
-            return (T)map;
+            return Copy((T)map);
         }
+
+        internal static string Key(System.Type kind, int controllerId, int categoryId, int layoutId) => kind.Name + "/" + controllerId + "/" + categoryId + "/" + layoutId;
 
         static T Copy<T>(T source) where T : ControllerMap, new()
         {
-            var copy = new T();
+            var copy = new T { categoryId = source.categoryId, layoutId = source.layoutId };
             foreach (var m in source.ButtonMaps) copy.ButtonMaps.Add(m);
             if (source is MouseMap mouse) foreach (var m in mouse.AxisMaps) ((MouseMap)(object)copy).AxisMaps.Add(m);
             return copy;
@@ -102,6 +106,9 @@ namespace Rewired
                     if (pair.Key.StartsWith(nameof(MouseMap))) map = new MouseMap();
                     else if (pair.Key.StartsWith(nameof(KeyboardMap))) map = new KeyboardMap();
                     else continue;
+                    var parts = pair.Key.Split('/');
+                    map.categoryId = int.Parse(parts[2]);
+                    map.layoutId = int.Parse(parts[3]);
                     ReInput.mapping.saved[pair.Key] = map;
                 }
                 map.ButtonMaps.Clear();

@@ -78,6 +78,15 @@ namespace Rewired
         {
             internal readonly List<Joystick> joysticks = new List<Joystick>();
             public IList<Joystick> Joysticks => joysticks.AsReadOnly();
+            public MapHelper maps { get; } = new MapHelper();
+        }
+
+        /// <summary>The player's maps are player 0's maps kept by ReInput.mapping, as the stand-in has one player.</summary>
+        public sealed class MapHelper
+        {
+            /// <summary>Puts the map in place of the player's map of that controller, category and layout.</summary>
+            public void AddMap(ControllerType controllerType, int controllerId, ControllerMap map) =>
+                ReInput.mapping.saved[MappingHelper.Key(map.GetType(), controllerId, map.categoryId, map.layoutId)] = map;
         }
     }
 }

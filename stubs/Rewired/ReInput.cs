@@ -55,8 +55,8 @@ namespace Rewired
         }
     }
 
-    /// <summary>Only joysticks are ever connected or disconnected here.</summary>
-    public enum ControllerType { Joystick }
+    /// <summary>Only joysticks are ever connected or disconnected here; keyboard and mouse maps are added to a player.</summary>
+    public enum ControllerType { Keyboard, Mouse, Joystick }
 
     public class ControllerStatusChangedEventArgs : EventArgs
     {
