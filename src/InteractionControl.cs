@@ -267,7 +267,7 @@ public class InteractionControl : MonoBehaviour
         RaycastHit hit;
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         float rayDistance = 1f;
-        LayerMask playerLayer = LayerMask.NameToLayer("Player");
+        LayerMask playerLayer = LayerMask.GetMask("Player");
 
         if (Physics.Raycast(ray, out hit, rayDistance, playerLayer))
         {
