@@ -76,7 +76,7 @@ public class ItemsViewer : MonoBehaviour
             if (GameManager.Instance.player.GetAxis("cameraVerticalGamepad") != 0 || GameManager.Instance.player.GetAxis("cameraHorizontalGamepad") != 0)
             {
                 isUserRotation = true;
-                cursorPositionToRotate += new Vector2(GameManager.Instance.player.GetAxis("cameraHorizontalGamepad") * Time.unscaledDeltaTime, GameManager.Instance.player.GetAxis("cameraVerticalGamepad") * Time.unscaledDeltaTime);
+                cursorPositionToRotate += new Vector2(GameManager.Instance.player.GetAxis("cameraVerticalGamepad") * Time.unscaledDeltaTime, GameManager.Instance.player.GetAxis("cameraHorizontalGamepad") * Time.unscaledDeltaTime);
             }
             else
             {
