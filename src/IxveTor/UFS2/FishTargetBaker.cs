@@ -256,7 +256,7 @@ namespace IxveTor.UFS2
 						points = findedArea.SurfacePoints;
 					}
 				}
-				target = points[Random.Range(0, points.Count)];
+				target = points.Count > 0 ? points[Random.Range(0, points.Count)] : null;
 			}
 			else
 			{

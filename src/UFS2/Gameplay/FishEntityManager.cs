@@ -126,7 +126,7 @@ namespace UFS2.Gameplay
             while (totalTries <= maxTries)
             {
                 var point = FishTargetBaker.GetRandomTarget(entity.Data.BehaviourType, cullTransform);
-                if (!FishTargetBaker.Instance.CheckIfFishCanBeSpawnedInArea(entity, point.Area))
+                if (point != null && !FishTargetBaker.Instance.CheckIfFishCanBeSpawnedInArea(entity, point.Area))
                 {
                     point = null;
                 }
