@@ -28,6 +28,7 @@ public class KeyBindManager : MonoBehaviour
         inputManager = FindObjectOfType<InputManager>();
         // Old rows are cleared first, otherwise each rebuild would add duplicates.
         GameManager.TruncateContainer(containerSlot);
+        isSelect = false;
         for (int i = 0; i < inputManager.keysbind.Count; i++)
         {
             KeyBindListItem newEntry = Instantiate(slotPrefab, containerSlot).GetComponent<KeyBindListItem>(); ;
