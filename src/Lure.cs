@@ -191,7 +191,7 @@ public class Lure : MonoBehaviour
             float clampPower = Mathf.Clamp(rigidbody.velocity.magnitude, 0, 5);
             // The side push scales with the child's local y angle and with speed capped at 5.
             // Unity reports that angle in 0–360, so a tilt of -1 reads as 359.
-            rigidbody.AddForce(transform.right * childTransform.localEulerAngles.y * clampPower * Time.deltaTime * 10);
+            rigidbody.AddForce(transform.right * Mathf.DeltaAngle(0f, childTransform.localEulerAngles.y) * clampPower * Time.deltaTime * 10);
         }
     }
 
