@@ -417,7 +417,7 @@ public class MultiplayerAddectiveScene : Singleton<MultiplayerAddectiveScene>
                     rr.name = ar.name;
                     rr.transform.Find("ServerName").GetComponent<Text>().text = ar.name + string.Format("   ({0}/{1})", ar.playerCount, ar.maxPlayers);
                     rr.transform.Find("ServerLoc").GetComponent<Text>().text = GameManager.Instance.gameLocations[ar.locationIndex].name;
-                    rr.transform.Find("ServerLang").GetComponent<Text>().text = LanguageManager.Instance.languagesList[ar.preferredLanguageIndex];
+                    rr.transform.Find("ServerLang").GetComponent<Text>().text = (ar.preferredLanguageIndex >= 0 && ar.preferredLanguageIndex < LanguageManager.Instance.languagesList.Count) ? LanguageManager.Instance.languagesList[ar.preferredLanguageIndex] : "";
                     rr.transform.Find("ServerVisibility").GetComponent<Text>().text = LanguageManager.Instance.GetText("PUBLIC");
                     Button button = rr.GetComponentInChildren<Button>();
 
