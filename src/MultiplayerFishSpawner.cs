@@ -483,7 +483,7 @@ public class MultiplayerFishSpawner : MonoBehaviour, IOnEventCallback
 
                     NetworkedFish networkedFish = networkedFishList[tempIndex];
 
-                    if (CheckFishInteractionWithPlayer(networkedFish.fishEntity) == false)
+                    if (networkedFish.fishEntity != null && CheckFishInteractionWithPlayer(networkedFish.fishEntity) == false)
                     {
                         networkedFish.fishWeight = networkedFish.fishEntity.Weight;
                         networkedFish.position = networkedFish.fishEntity.transform.position;
