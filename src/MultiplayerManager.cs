@@ -352,6 +352,7 @@ public class MultiplayerManager : MonoBehaviourPunCallbacks
     }
     public override void OnJoinedLobby()
     {
+        activeRooms.Clear();
         currentState = State.InLobby;
 
         On_JoinedLobby?.Invoke();
@@ -395,10 +396,10 @@ public class MultiplayerManager : MonoBehaviourPunCallbacks
     }
     public override void OnRoomListUpdate(List<RoomInfo> roomList)
     {
-        // The list is rebuilt from each update alone; entries flagged as removed are skipped.
-        activeRooms.Clear();
+        // Each update carries only changed rooms; their old entries are replaced and entries flagged as removed are dropped.
         foreach (var room in roomList)
         {
+            activeRooms.RemoveAll(r => r.name == room.Name);
             if (room.RemovedFromList == false)
             {
                 int locationIndex = room.CustomProperties.TryGetValue(RoomPropertyKeys.LocationIndex, out object locationIndexI) ? Convert.ToInt32(locationIndexI) : 0;
