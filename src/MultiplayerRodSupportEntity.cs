@@ -359,11 +359,11 @@ public class MultiplayerRodSupportEntity : Photon.Pun.MonoBehaviourPun, Photon.P
         if (stream.IsWriting)
         {
             // The read order below must match this write order: stateBits first, then supportType.
-            stream.SendNext(stateBits);
+            stream.SendNext((int)stateBits);
             stream.SendNext(supportType);
         }
         else {
-            stateBits = (StateBits)stream.ReceiveNext();
+            stateBits = (StateBits)(int)stream.ReceiveNext();
             supportType = (byte)stream.ReceiveNext();
         }
     }
