@@ -932,7 +932,7 @@ public class PlayerMain : MonoBehaviour {
 
         if (characterController.isGrounded) {
             verticalVelocity.y = -m_StickToGroundForce;
-            if(dontControll==false)
+            if(transform.position.y > ScriptsHandler.Instance.WaterObject.position.y)
                 lastPositionOnTerrainTemp = transform.position;
 
         } else {
@@ -1206,7 +1206,9 @@ public class PlayerMain : MonoBehaviour {
     private void DestroyUnderwaterCamera() {
         m_Camera.gameObject.SetActive(true);
         currentCameraView = m_Camera;
-        Destroy(underWaterCamera.gameObject);
+        if (underWaterCamera != null) {
+            Destroy(underWaterCamera.gameObject);
+        }
         // The input flag is cleared so the camera is not created again on the next frame.
         InputManager.isUnderwaterCamera = false;
     }
