@@ -337,6 +337,7 @@ public class RankingManager : MonoBehaviour
         locationName.text = GameManager.Instance.gameLocations[currentLocationID].name;
 
         GameManager.TruncateContainer(rankingContainer);
+        GameManager.TruncateContainer(rewardrankingContainer);
         loadedRankings = 0;
         checkloadrank = false;
         ServerManager.Instance.GetRankingPlayersLocation(15, loadedRankings, currentLocationID);
