@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -54,6 +55,8 @@ public class RealWaterCollider : MonoBehaviour
 	private float zPositionPrevious;
 
 	private float xPositionPrevious;
+
+	private Queue<Vector2> positionSamples = new Queue<Vector2>();
 
 	private bool checkWaterCollision = true;
 
@@ -163,13 +166,19 @@ public class RealWaterCollider : MonoBehaviour
 	private void PositionCheck1()
 	{
 		// Rounded to 0.1 units, so drift under about 0.05 still counts as standing still.
-		zPositionPrevious = Mathf.Round(base.transform.position.z * 10f) / 10f;
-		xPositionPrevious = Mathf.Round(base.transform.position.x * 10f) / 10f;
+		positionSamples.Enqueue(new Vector2(Mathf.Round(base.transform.position.x * 10f) / 10f, Mathf.Round(base.transform.position.z * 10f) / 10f));
 		Invoke("PositionCheck2", 1f);
 	}
 
 	private void PositionCheck2()
 	{
+		if (positionSamples.Count == 0)
+		{
+			return;
+		}
+		Vector2 sample = positionSamples.Dequeue();
+		xPositionPrevious = sample.x;
+		zPositionPrevious = sample.y;
 		zPositionCurrent = Mathf.Round(base.transform.position.z * 10f) / 10f;
 		xPositionCurrent = Mathf.Round(base.transform.position.x * 10f) / 10f;
 		if (isRigidbody)
@@ -239,6 +248,7 @@ public class RealWaterCollider : MonoBehaviour
 	private void OnDisable()
 	{
 		CancelInvoke();
+		positionSamples.Clear();
 		// Lets the speed manager rescan its colliders once this one stops.
 		if (FindObjectOfType(typeof(RealWaterSpeedManager)) is RealWaterSpeedManager realWaterSpeedManager)
 		{
