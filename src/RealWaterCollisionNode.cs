@@ -102,7 +102,13 @@ public class RealWaterCollisionNode : MonoBehaviour
       XPositionPrevious = Mathf.Round(transform.position.x * 10.0f) / 10.0f;
       // Each call queues one comparison a second later. With the 30 Hz repeat, many comparisons
       // are pending at once, and CheckWaterCollision follows whichever runs last.
-      Invoke("PositionCheck2", 1);
+      StartCoroutine(PositionCheck2Later(ZPositionPrevious, XPositionPrevious));
+   }
+   private System.Collections.IEnumerator PositionCheck2Later(float z, float x) {
+      yield return new WaitForSeconds(1);
+      ZPositionPrevious = z;
+      XPositionPrevious = x;
+      PositionCheck2();
    }
    void PositionCheck2() {
       ZPositionCurrent = Mathf.Round(transform.position.z * 10.0f) / 10.0f;
@@ -122,6 +128,7 @@ public class RealWaterCollisionNode : MonoBehaviour
    private void OnDisable() {
       //This is called when the Collider is disabled at runtime or removed from the scene.
       CancelInvoke();
+      StopAllCoroutines();
    //This code is used when the ball collider is spawned during runtime. The collider array is updated to
    //keep the predetermined order. However this method is very rudimentary, and is cumbersome at best.
    RealWaterSpeedManager SpeedManager = FindObjectOfType(typeof(RealWaterSpeedManager)) as RealWaterSpeedManager;
