@@ -235,7 +235,10 @@ public class RealWaterMouseInput : MonoBehaviour
 		mouse.SetFirstInput(NewFirstInput: true);
 		for (int i = 0; i < 10; i++)
 		{
-			touches[i].SetFirstInput(NewFirstInput: true);
+			if (touches[i] != null)
+			{
+				touches[i].SetFirstInput(NewFirstInput: true);
+			}
 		}
 	}
 }
