@@ -105,7 +105,7 @@ public class Rod : MonoBehaviour
         }
 
         //Ustawia czy będzie widać marker
-        throwTarget.GetComponentInChildren<Transform>().gameObject.SetActive(visable);
+        throwTarget.GetComponentInChildren<Transform>(true).gameObject.SetActive(visable);
 
         //Ustawia pozycjię rzutu do przodu
         Vector3 throwTargetPos = transform.position + ScriptsHandler.Instance.m_PlayerMain.transform.forward * range * camRotationX;
