@@ -336,7 +336,7 @@ public class RodSupport : MonoBehaviour
         {
             if (currentRod_2 == null)
             {
-                if (InputManager.isGetUpRod)
+                if (InputManager.isGetUpRod && !IsRodSupportChanging)
                 {
                     StartCoroutine(ReConnectRod(2));
                 }
@@ -348,7 +348,7 @@ public class RodSupport : MonoBehaviour
         {
             if (currentRod_3 == null)
             {
-                if (InputManager.isGetUpRod)
+                if (InputManager.isGetUpRod && !IsRodSupportChanging)
                 {
                     StartCoroutine(ReConnectRod(3));
                 }
