@@ -138,6 +138,7 @@ public class SceneLoader : Singleton<SceneLoader>
         // of the frame.
         if (isFishesLoaded && isLoaded && asyncOperation.isDone)
         {
+            isLoaded = false;
             Destroy(gameObject);
             OnSceneLoaded?.Invoke(sceneLoadName);
         }
@@ -183,6 +184,10 @@ public class SceneLoader : Singleton<SceneLoader>
     /// </summary>
     public void OnGUI()
     {
+        if (Event.current.type != EventType.Repaint)
+        {
+            return;
+        }
         if (Input.GetKeyUp(KeyCode.A))
         {
             tipIndex--;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: component lifecycle (Awake, OnEnable, Start, FixedUpdate, Update,
-// LateUpdate, OnGUI once per key event of the frame or once for layout, OnDisable, OnDestroy), coroutines, Invoke,
+// LateUpdate, OnGUI for a layout and each key event of the frame, then a layout and a repaint, OnDisable, OnDestroy), coroutines, Invoke,
 // deferred Destroy and scene loads, advanced a frame at a time.
 using System;
 using System.Collections;

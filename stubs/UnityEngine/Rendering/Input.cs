@@ -35,8 +35,15 @@ namespace UnityEngine
             if (key < KeyCode.Mouse0 || key > KeyCode.Mouse6) keyEvents.Add(new Event { type = type, keyCode = key });
         }
 
-        /// <summary>The events OnGUI is sent this frame: the key events in the order they came, or one layout event.</summary>
-        internal static Event[] GuiEvents() => keyEvents.Count > 0 ? keyEvents.ToArray() : new[] { new Event() };
+        /// <summary>The events OnGUI is sent this frame: a layout event before each key event, in the order they came, and before the repaint.</summary>
+        internal static Event[] GuiEvents()
+        {
+            var events = new List<Event>();
+            foreach (var e in keyEvents) { events.Add(new Event()); events.Add(e); }
+            events.Add(new Event());
+            events.Add(new Event { type = EventType.Repaint });
+            return events.ToArray();
+        }
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);

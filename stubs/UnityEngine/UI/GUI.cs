@@ -3,9 +3,9 @@
 // keys of the frame (Input.SetKey), handed to OnGUI as key events.
 namespace UnityEngine
 {
-    public enum EventType { KeyDown = 4, KeyUp = 5, Layout = 8 }
+    public enum EventType { KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
 
-    /// <summary>The GUI event being processed: a key that went down or up this frame, else a layout event.</summary>
+    /// <summary>The GUI event being processed: a key that went down or up this frame, a layout or a repaint event.</summary>
     public class Event
     {
         public static Event current { get; internal set; } = new Event();
