@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 public partial class ShopManager : MonoBehaviour
 {
@@ -295,7 +296,7 @@ public partial class ShopManager : MonoBehaviour
                         // parsing, so "2,70" becomes "2.70". When the text still does not parse,
                         // no length line is added, and every later value sits one row above its
                         // label.
-                        if (float.TryParse(GameManager.Instance.gameRods[m].length.Replace(',', '.'), out float rodLenght))
+                        if (float.TryParse(GameManager.Instance.gameRods[m].length.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float rodLenght))
                         {
                             shopOfferPage.itemStatsValues[0].text += GameManager.Instance.ConvertLenghtWithUnit(rodLenght, "F2") + "\n";
                         }
