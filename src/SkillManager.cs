@@ -49,12 +49,23 @@ public class SkillManager : MonoBehaviour
         // Read only for its index; every later step works on SaveDataManager's current player
         // data.
         var player = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex];
-        // The refund is one point per owned skill entry, whatever each skill cost. For example, 7
-        // owned skills give back 7 points.
+        // The refund is the sum of the point cost of every owned skill entry.
         var points_to_give = 0;
         for (int i = 0; i < Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSkills.Count; i++)
         {
-            points_to_give++;
+            var owned = Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSkills[i];
+            bool found = false;
+            foreach (var gameTree in GameManager.Instance.gameSkills)
+            {
+                foreach (var gameSkill in gameTree.skill)
+                {
+                    if (!found && gameSkill.skillenum == owned.skill)
+                    {
+                        points_to_give += gameSkill.costSkillPoints;
+                        found = true;
+                    }
+                }
+            }
         }
         // Sandbox opens the dialog even without enough cash, and the reset is free there.
         if (Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerCash >= resetSkillPrice || Singleton<SaveDataManager>.Instance.IsCurrentlySandbox())
