@@ -177,6 +177,9 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     public void SetupItem()
     {
+        isEmpty = false;
+        addIconImage.enabled = false;
+        itemIconImage.enabled = true;
         damageSignImage.gameObject.SetActive(false);
         damageImage.gameObject.SetActive(false);
         itemStatusText.gameObject.SetActive(false);
@@ -432,6 +435,9 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     public void Setup(GameManager.ItemType itemType, int id, int uniqueId, bool isEmpty = false, bool isEquiped = false)
     {
+        this.isEmpty = false;
+        addIconImage.enabled = false;
+        itemIconImage.enabled = true;
         damageSignImage.gameObject.SetActive(false);
         damageImage.gameObject.SetActive(false);
         itemStatusText.gameObject.SetActive(false);
