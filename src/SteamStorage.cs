@@ -182,7 +182,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         EasySaveDataLibrary.Load(ES3SavefileInCloudName);
         // Slot 1 holds the player-data string and slot 0 the settings, matching what
         // SaveEasySaveData writes.
-        string playerDataCloudeFileString = EasySaveDataLibrary.Library[1].Variable.ObjectValue?.ToString();
+        string playerDataCloudeFileString = EasySaveDataLibrary.Library[1].Variable.ObjectValue?.ToString() ?? "";
 
         string localFile = "";
         ES3Settings localFileSettings;
@@ -220,7 +220,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
             LoadFromSprefs();
             yield break;
         }
-        else if (string.IsNullOrEmpty(playerDataCloudeFileString) && playerDataCloudeFileString.Equals(localFile))
+        else if (!string.IsNullOrEmpty(playerDataCloudeFileString) && playerDataCloudeFileString.Equals(localFile))
         {
             EasySaveSystemManager.WriteSaveLog("File from steamCloud: " + playerDataCloudeFileString);
             EasySaveSystemManager.WriteSaveLog("File from local folder: " + localFile);
@@ -412,14 +412,14 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         else if (SteamworksRemoteStorageManager.Instance.FileExists(fileCloudeName) && EasySaveDataLibrary.Library[0].Variable.ObjectValue != null)
         {
             playerProfilesLiblary.Load(fileCloudeName);
+            // Update then polls this download's result.
+            waitingForDownloadFile = true;
         }
         else
         {
             return false;
         }
 
-        // Set for both branches. Update then polls the download result.
-        waitingForDownloadFile = true;
         DestroyLoadingMask();
         return true;
     }
@@ -509,6 +509,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
             ES3.LoadInto<List<SaveDataManager.SavePlayerDataClass>>("PlayerData", Singleton<EasySaveSystemManager>.Instance.GetPlayerDataSaveDestination(), Singleton<SaveDataManager>.Instance.PlayerData);
         }
         EasySaveSystemManager.WriteSaveLog("Saved data applied.");
+        isLoadedProfiles = true;
         // Refreshes the profile slot UI with the applied data.
         FindObjectOfType<ProfileCreation>().ShowProfileSlots();
     }
@@ -561,7 +562,7 @@ public sealed class SteamStorage : Singleton<SteamStorage>
         {
             if (var.Key == key)
             {
-                return var.Variable.ObjectValue.ToString();
+                return var.Variable.ObjectValue?.ToString();
             }
         }
 
