@@ -233,6 +233,7 @@ public class TournamentItem : MonoBehaviour
                 GameManager.Instance.ShowMessagePopup(LanguageManager.Instance.GetText("NOT_ENOUGH_MONEY_TO_JOIN"), FindObjectOfType<MainGameScene>().transform, true, true);
                 return;
             }
+            ServerManager.Instance.getParticipantReady = false;
             ServerManager.Instance.JoinToTournament(tournament);
             joinEnterButton.interactable = false;
         }
