@@ -152,7 +152,7 @@ public class TournamentPlay : MonoBehaviour {
             {
                 var item = Instantiate(ParticipantsGameItemPrefab, WinnerListContent);
                 item.GetComponent<TournamentPlayParticipantItem>().participant = TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i];
-                if (TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i].playerId == playerId.ToString())
+                if (TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i].playerId == playerId.ToString() && TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i].profile_index == GameManager.Instance._playerData.currentPlayerProfileIndex)
                 {
                     item.GetComponent<TournamentPlayParticipantItem>().isOwnerPlayer = true;
                     // position is zero-based. If the local player is not found it stays 0, which
@@ -322,7 +322,7 @@ public class TournamentPlay : MonoBehaviour {
                     var item = Instantiate(ParticipantsGameItemPrefab, ParticipantsListContent);
                     item.GetComponent<TournamentPlayParticipantItem>().participant = TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i];
                     // Here the owner highlight needs both the Steam id and the current profile
-                    // index to match. The done panel checks the id only.
+                    // index to match. The done panel checks the same for the player's place.
                     if (TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i].playerId == playerId.ToString() && TournamentManager.Instance.currentPlayTournament.tournamentParticipants[i].profile_index == GameManager.Instance._playerData.currentPlayerProfileIndex)
                     {
                         item.GetComponent<TournamentPlayParticipantItem>().isOwnerPlayer = true;
