@@ -105,6 +105,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
+        if (instance != this) return;
         Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerRods = _previousPlayerRods;
         Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerReels = _previousPlayerReels;
         Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerLines = _previousPlayerLines;
@@ -364,12 +365,12 @@ public class TutorialManager : MonoBehaviour
         }
 
         // Lesson 3 needs the hook back above y 0 with no line out.
-        if (tutUpdateBool == false && acctualLessonIndex == 3 && playermain.currentRod.currentHook.transform.position.y > 0 && playermain.currentRod.fishingLine.currentLineHandler.PhisicsLineOut == 0)
+        if (tutUpdateBool == false && acctualLessonIndex == 3 && playermain.currentRod != null && playermain.currentRod.currentHook != null && playermain.currentRod.currentHook.transform.position.y > 0 && playermain.currentRod.fishingLine.currentLineHandler.PhisicsLineOut == 0)
         {
             tutUpdateBool = true; Invoke("CheckLessonPopUpInvoke", 2f);
         }
 
-        if (tutUpdateBool == false && acctualLessonIndex == 4 && playermain.currentRod.currentHook.transform.position.y <= 0 && playermain.currentRod.fishingLine.currentLineHandler.PhisicsLineOut > 2)
+        if (tutUpdateBool == false && acctualLessonIndex == 4 && playermain.currentRod != null && playermain.currentRod.currentHook != null && playermain.currentRod.currentHook.transform.position.y <= 0 && playermain.currentRod.fishingLine.currentLineHandler.PhisicsLineOut > 2)
         {
             tutUpdateBool = true;
             Invoke("CheckLessonPopUpInvoke", 2f);
@@ -377,12 +378,12 @@ public class TutorialManager : MonoBehaviour
 
         // Lesson 5 needs a fish in the fight that is not yet hooked. Lesson 6 only needs a fish in
         // the fight.
-        if (tutUpdateBool == false && acctualLessonIndex == 5 && playermain.currentRod.currentHook.transform.position.y <= 0 && FishEntity.CurrentFishInFight && !FishEntity.CurrentFishInFight.IsHooked)
+        if (tutUpdateBool == false && acctualLessonIndex == 5 && playermain.currentRod != null && playermain.currentRod.currentHook != null && playermain.currentRod.currentHook.transform.position.y <= 0 && FishEntity.CurrentFishInFight && !FishEntity.CurrentFishInFight.IsHooked)
         {
             tutUpdateBool = true; CheckLessonPopUpInvoke();
         }
 
-        if (tutUpdateBool == false && acctualLessonIndex == 6 && playermain.currentRod.currentHook.transform.position.y <= 0 && FishEntity.CurrentFishInFight)
+        if (tutUpdateBool == false && acctualLessonIndex == 6 && playermain.currentRod != null && playermain.currentRod.currentHook != null && playermain.currentRod.currentHook.transform.position.y <= 0 && FishEntity.CurrentFishInFight)
         {
             tutUpdateBool = true; CheckLessonPopUpInvoke();
         }
