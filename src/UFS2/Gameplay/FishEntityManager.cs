@@ -93,6 +93,7 @@ namespace UFS2.Gameplay
             FishSpawner.OnStartFishesSpawned -= FishSpawner_OnStartFishesSpawned;
 
             StopAllCoroutines();
+            isUpdating = true;
         }
 
         private void FishSpawner_OnStartFishesSpawned()
