@@ -86,7 +86,7 @@ public class WaterSplashAnim : MonoBehaviour
         {
             // Slot 0 holds the clip played last. Picking from 1 up and swapping it into 0 means no
             // clip plays twice in a row. For example, [A,B,C] picking C becomes [C,B,A].
-            int id = Random.Range(1, m_soundsSplash.Length);
+            int id = m_soundsSplash.Length > 1 ? Random.Range(1, m_soundsSplash.Length) : 0;
             m_AudioSource.clip = m_soundsSplash[id];
             m_AudioSource.PlayOneShot(m_AudioSource.clip, .3f);
             m_soundsSplash[id] = m_soundsSplash[0];
