@@ -485,6 +485,58 @@ public class FishingTests
         }
     }
 
+    // A location whose baker holds two fish areas: the lake (10 x 4 x 10 m), and the bank beside it, over the land
+    // (terrain), where no point is baked. Of two hooks, one lies in the lake, the other on the bank.
+    [Fact]
+    public void FishAreDrawnAroundAHookInTheLakeWhileAnotherLiesOnTheBank()
+    {
+        GameBoot.Start();
+        NewProfile();
+        new GameObject("Water") { tag = "Water" };
+        new GameObject("Canvas", typeof(Canvas));
+        new GameObject("Scene", typeof(SceneSettings));
+        var hub = new GameObject("Scripts").AddComponent<FScriptsHandler>();
+        hub.enabled = false; // its scene-loading overlay is no part of fishing
+        hub.waterFishSplash = new[] { new GameObject("Splash", typeof(AudioSource)) };
+        var land = new GameObject("Land", typeof(BoxCollider)) { layer = LayerMask.NameToLayer("Terrain") }.GetComponent<BoxCollider>();
+        (land.center, land.size) = (new Vector3(20, -0.5f, 0), new Vector3(10, 1, 10));
+        var scene = new GameObject("Fishery");
+        scene.SetActive(false);
+        var baker = SceneContent.Wire(SceneContent.Child(scene.transform, "FishTargets", typeof(FishTargetBaker)).GetComponent<FishTargetBaker>());
+        FrameLoop.LoadSerialized(baker, null);
+        baker.GroundLayerMask = LayerMask.GetMask("Terrain");
+        void Area(string name, Vector3 center, Vector3 size)
+        {
+            var volume = SceneContent.Child(baker, name, typeof(BoxCollider), typeof(FishArea)).GetComponent<BoxCollider>();
+            (volume.center, volume.size) = (center, size);
+        }
+        Area("Lake", new Vector3(0, -2, 0), new Vector3(10, 4, 10));
+        Area("Bank", new Vector3(20, -1, 0), new Vector3(10, 2, 10));
+        var level = ScriptableObject.CreateInstance<LevelFishData>();
+        (level.StartCount, level.DrawDistance, level.CullDistance) = (6, 2, 100);
+        level.FishesSetting = new List<LevelFishData.FishSetting> { new LevelFishData.FishSetting { FishData = FishOf(), Weight = new Vector2(0.3f, 0.9f) } };
+        var manager = SceneContent.Child(scene.transform, "FishManager", typeof(FishEntityManager)).GetComponent<FishEntityManager>();
+        FrameLoop.LoadSerialized(manager, null);
+        SetField(manager, "levelFishData", level);
+        var spawner = SceneContent.Child(scene.transform, "FishSpawner", typeof(FishSpawner)).GetComponent<FishSpawner>();
+        FrameLoop.LoadSerialized(spawner, null);
+        SetField(spawner, "LevelFishData", level);
+        SetField(spawner, "player_CurrentPosition", ScriptableObject.CreateInstance<Obvious.Soap.Vector3Variable>());
+        spawner.ObjectPool = SceneContent.Child(spawner, "Pool");
+        foreach (var at in new[] { new Vector3(0, -1, 0), new Vector3(20, 0.1f, 0) })
+        {
+            var hook = UnityEngine.Object.Instantiate(GameManager.Instance.gameHooks[0].GetModelPrefab(), at, Quaternion.identity);
+            hook.GetComponent<Rigidbody>().isKinematic = true; // lying still
+        }
+        scene.SetActive(true);
+
+        FrameLoop.Run(600);
+
+        var fish = spawner.ObjectPool.GetComponentsInChildren<FishEntity>();
+        Assert.Equal(6, fish.Length);
+        Assert.All(fish, f => Assert.False(f.IsCulled)); // each drawn at a point of the lake
+    }
+
     // From the start, through the game's own handlers: a near and a far cast, reeling, a bite let go, a bite struck, the
     // fight, the landing and the catch panel, and the fish kept.
     [Fact]
