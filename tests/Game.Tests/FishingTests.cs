@@ -537,6 +537,33 @@ public class FishingTests
         Assert.All(fish, f => Assert.False(f.IsCulled)); // each drawn at a point of the lake
     }
 
+    // A far cast from the start: while the spinner flies off the open spool, the reel raises its unwinding sound once.
+    [Fact]
+    public void AFarCastPlaysTheSpoolsUnwindingSoundOnce()
+    {
+        var player = Lake();
+        var input = ReInput.players.GetPlayer(0);
+        FrameLoop.Run(120); // in the first 2 s of play the rod holders block taking a rod out
+        input.PressButton("showSlot0");
+        FrameLoop.Run(130); // and a rod just taken casts after 2 s
+        var reel = player.currentRod.currentReel;
+        var unwound = new List<Transform>();
+        Action<float, Transform> sound = (_, from) => unwound.Add(from);
+        FReel.OnThrowSpoolUnwindingGlobal += sound;
+        try
+        {
+            input.SetButton("FarCastButton", true);
+            FrameLoop.Run(60);
+            input.SetButton("FarCastButton", false);
+            for (float end = Time.time + 10; (player.currentRod.isThrowing || !player.currentRod.currentLure.waterDisplacement.IsInWater) && Time.time < end;) FrameLoop.Step();
+        }
+        finally
+        {
+            FReel.OnThrowSpoolUnwindingGlobal -= sound;
+        }
+        Assert.Equal(new[] { reel.transform }, unwound);
+    }
+
     // From the start, through the game's own handlers: a near and a far cast, reeling, a bite let go, a bite struck, the
     // fight, the landing and the catch panel, and the fish kept.
     [Fact]
