@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -209,7 +210,7 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 float n;
                 // Rod length is stored as text. When parsing fails, no length line is written, but
                 // the strength line is still appended.
-                if (float.TryParse(GameManager.Instance.gameRods[indexs].length.Replace(',', '.'), out n))
+                if (float.TryParse(GameManager.Instance.gameRods[indexs].length.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out n))
                 {
                     itemStatText.text = GameManager.Instance.ConvertLenghtWithUnit(n, "F2");
                 }
@@ -470,7 +471,7 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 itemIconImage.sprite = GameManager.Instance.gameRods[index].GetIconImage();
                 itemNameText.text = GameManager.Instance.gameRods[index].name;
                 float n;
-                if (float.TryParse(GameManager.Instance.gameRods[index].length.Replace(',','.'), out n))
+                if (float.TryParse(GameManager.Instance.gameRods[index].length.Replace(',','.'), NumberStyles.Float, CultureInfo.InvariantCulture, out n))
                 {
                     itemStatText.text = GameManager.Instance.ConvertLenghtWithUnit(n, "F2");
                 }
