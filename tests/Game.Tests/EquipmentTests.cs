@@ -451,6 +451,29 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void ARodsLengthReadsAsTheCatalogueHoldsItOnASystemWithADecimalComma()
+    {
+        OnSystemLanguage("de-DE", () =>
+        {
+            BootWithProfile();
+            int rod = Give(ItemType.Rod, 0); // its length is "3.9" in the catalogue
+            var em = OpenEquipment();
+            SetView(em).Single().ShowInPopup();
+            var item = PopupItem(em, rod);
+            item.ShowInPopup();
+            Assert.StartsWith("3,90 m\n", item.itemStatText.text);
+            Assert.Contains(": 3,90 m\n", Popup(em).statsItemText.text);
+
+            em.searchRealtime(); // the search box, left empty
+            FrameLoop.Step();
+            Assert.StartsWith("3,90 m\n", em.popupItems.GetComponentsInChildren<SlotItem>().Single().itemStatText.text);
+
+            Equip(em, ItemType.Rod, rod);
+            Assert.StartsWith("3,90 m\n", SetView(em).First().itemStatText.text);
+        });
+    }
+
+    [Fact]
     public void AChangedSettingIsAppliedToTheSettingsAndSaved()
     {
         BootWithProfile();
