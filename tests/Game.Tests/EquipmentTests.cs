@@ -572,6 +572,24 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void RestoringTheDefaultsWhileARowWaitsForAKeyLeavesTheRowsFreeToCapture()
+    {
+        GameBoot.Start();
+        var page = OpenKeyPage();
+        page.containerSlot.GetComponentsInChildren<KeyBindListItem>()[0].OnClickSetKey();
+
+        page.RestoreDefualt();
+        FrameLoop.Step();
+        page.containerSlot.GetComponentsInChildren<KeyBindListItem>()[0].OnClickSetKey();
+        Input.SetKey(KeyCode.UpArrow, true);
+        FrameLoop.Step();
+        Input.SetKey(KeyCode.UpArrow, false);
+        FrameLoop.Step();
+
+        Assert.Equal(KeyCode.UpArrow, page.inputManager.keysbind[0].key);
+    }
+
+    [Fact]
     public void ALanguageChosenInTheSettingsReplacesTheSystemLanguageAlsoAtTheNextStart()
     {
         OnSystemLanguage("de-DE", () =>
