@@ -342,6 +342,31 @@ public class SaveTests
     }
 
     [Fact]
+    public void ResettingTheSkillsGivesBackThePointsTheyCost()
+    {
+        GameBoot.Start();
+        var profile = SelectProfile();
+        profile.PlayerSkillsPoint = 3;
+        var skills = SkillScreen();
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var popup = SceneContent.Child(prefabs.transform, "ResetSkillPopUp", typeof(CosmeticPopUpItem));
+        SceneContent.Wire(popup.GetComponent<CosmeticPopUpItem>());
+        Wire(skills, "ResetSkillPopUp", popup);
+        Wire(skills, "SkillResetTransform", skills.transform);
+        skills.SelectSkill(0, 0); // costs 1
+        skills.BuySkill();
+        skills.SelectSkill(3, 0); // scrooge costs 2
+        skills.BuySkill();
+
+        skills.ResetSkills();
+        skills.GetComponentInChildren<CosmeticPopUpItem>().YesButton();
+
+        Assert.Empty(profile.PlayerSkills);
+        Assert.Equal(3, profile.PlayerSkillsPoint);
+    }
+
+    [Fact]
     public void TheRentierSkillOffersOneRewardADay()
     {
         GameBoot.Start();
