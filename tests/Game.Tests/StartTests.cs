@@ -31,4 +31,29 @@ public class StartTests
         Assert.Null(Object.FindObjectOfType<SceneLoader>());
         Assert.NotNull(Singleton<SaveDataManager>.Instance);
     }
+
+    [Fact]
+    public void OnTheLoadingScreenAPressOfDOrAPagesOneTip()
+    {
+        GameBoot.Start();
+        string[] tips = { "LOADING_TIP_BAIT", "LEAVE_BOAT", "LINE_EMPTY", "LOW_LINE_LENGHT" };
+        FrameLoop.LoadSerialized(GameManager.Instance.sceneLoaderPrefab.GetComponent<SceneLoader>(),
+            "{\"tipsTitleKeys\": [\"LOADING_TIP\", \"LOADING_TIP\", \"LOADING_TIP\", \"LOADING_TIP\"], \"tipsTextKeys\": [\"" + string.Join("\", \"", tips) + "\"]}");
+        GameManager.Instance.LoadScene("Startowa");
+        FrameLoop.Step();
+        var tipText = (UnityEngine.UI.Text)typeof(SceneLoader).GetField("TipText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<SceneLoader>());
+        int Shown() => System.Array.FindIndex(tips, key => LanguageManager.Instance.GetText(key) == tipText.text);
+        int first = Shown();
+
+        string Press(KeyCode key)
+        {
+            Input.SetKey(key, true);
+            FrameLoop.Step();
+            Input.SetKey(key, false);
+            FrameLoop.Step();
+            return tips[Shown()];
+        }
+        Assert.Equal(tips[(first + 1) % 4], Press(KeyCode.D));
+        Assert.Equal(tips[first], Press(KeyCode.A));
+    }
 }
