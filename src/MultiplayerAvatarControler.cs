@@ -521,13 +521,13 @@ public class MultiplayerAvatarControler : MonoBehaviourPun, IPunObservable
         if (stream.IsWriting)
         {
             // NONOPTIMIZED
-            stream.SendNext(stateBits);
+            stream.SendNext((int)stateBits);
             stream.SendNext(valueBits);
         }
         else
         {
             // NONOPTIMIZED
-            stateBits = (StateBits)stream.ReceiveNext();
+            stateBits = (StateBits)(int)stream.ReceiveNext();
             // This swaps in the received array instead of copying into the old one.
             // UnpackValueBits always reads whatever arrived last.
             valueBits = (byte[])stream.ReceiveNext();
