@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -177,6 +178,9 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     public void SetupItem()
     {
+        isEmpty = false;
+        addIconImage.enabled = false;
+        itemIconImage.enabled = true;
         damageSignImage.gameObject.SetActive(false);
         damageImage.gameObject.SetActive(false);
         itemStatusText.gameObject.SetActive(false);
@@ -206,7 +210,7 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 float n;
                 // Rod length is stored as text. When parsing fails, no length line is written, but
                 // the strength line is still appended.
-                if (float.TryParse(GameManager.Instance.gameRods[indexs].length.Replace(',', '.'), out n))
+                if (float.TryParse(GameManager.Instance.gameRods[indexs].length.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out n))
                 {
                     itemStatText.text = GameManager.Instance.ConvertLenghtWithUnit(n, "F2");
                 }
@@ -432,6 +436,9 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     public void Setup(GameManager.ItemType itemType, int id, int uniqueId, bool isEmpty = false, bool isEquiped = false)
     {
+        this.isEmpty = false;
+        addIconImage.enabled = false;
+        itemIconImage.enabled = true;
         damageSignImage.gameObject.SetActive(false);
         damageImage.gameObject.SetActive(false);
         itemStatusText.gameObject.SetActive(false);
@@ -464,7 +471,7 @@ public class SlotItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 itemIconImage.sprite = GameManager.Instance.gameRods[index].GetIconImage();
                 itemNameText.text = GameManager.Instance.gameRods[index].name;
                 float n;
-                if (float.TryParse(GameManager.Instance.gameRods[index].length.Replace(',','.'), out n))
+                if (float.TryParse(GameManager.Instance.gameRods[index].length.Replace(',','.'), NumberStyles.Float, CultureInfo.InvariantCulture, out n))
                 {
                     itemStatText.text = GameManager.Instance.ConvertLenghtWithUnit(n, "F2");
                 }

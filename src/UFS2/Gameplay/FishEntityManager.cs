@@ -93,6 +93,7 @@ namespace UFS2.Gameplay
             FishSpawner.OnStartFishesSpawned -= FishSpawner_OnStartFishesSpawned;
 
             StopAllCoroutines();
+            isUpdating = true;
         }
 
         private void FishSpawner_OnStartFishesSpawned()
@@ -126,7 +127,7 @@ namespace UFS2.Gameplay
             while (totalTries <= maxTries)
             {
                 var point = FishTargetBaker.GetRandomTarget(entity.Data.BehaviourType, cullTransform);
-                if (!FishTargetBaker.Instance.CheckIfFishCanBeSpawnedInArea(entity, point.Area))
+                if (point != null && !FishTargetBaker.Instance.CheckIfFishCanBeSpawnedInArea(entity, point.Area))
                 {
                     point = null;
                 }
