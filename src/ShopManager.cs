@@ -16,7 +16,7 @@ public partial class ShopManager : MonoBehaviour
         public Transform QuickLinkContent;
         public Transform ViewItemsContent;
         /// <summary>
-        /// Indexed by Categories value (see ShopManager.8.cs). Each entry needs a Text
+        /// Indexed by Categories value (see ShopManager.Categories.cs). Each entry needs a Text
         /// for the breadcrumb label and a HoverText for the selection reset.
         /// </summary>
         public Transform[] CategoriesButton;
