@@ -22,8 +22,8 @@ public partial class GameManager : MonoBehaviour
             {
                 if (SaveDataManager.Instance.GetCurrentPlayerData().PlayerWeeklyQuest[i].uid == uid)
                 {
-                    var tempeggsega = SaveDataManager.Instance.GetCurrentPlayerData().PlayerWeeklyQuest[i].gameQuest;
-                    GameManager.Instance._playerData.AddSubPlayerCashValue(tempeggsega.reward);
+                    var quest = SaveDataManager.Instance.GetCurrentPlayerData().PlayerWeeklyQuest[i].gameQuest;
+                    GameManager.Instance._playerData.AddSubPlayerCashValue(quest.reward);
                     // The quest is removed only after its reward has been read from it.
                     SaveDataManager.Instance.GetCurrentPlayerData().PlayerWeeklyQuest.RemoveAt(i);
                     SaveDataManager.Instance.GetCurrentPlayerData().CompletedWeeklyQuests += 1;
@@ -37,8 +37,8 @@ public partial class GameManager : MonoBehaviour
             {
                 if (SaveDataManager.Instance.GetCurrentPlayerData().PlayerMonthlyQuest[i].uid == uid)
                 {
-                    var tempeggsega = SaveDataManager.Instance.GetCurrentPlayerData().PlayerMonthlyQuest[i].gameQuest;
-                    GameManager.Instance._playerData.AddSubPlayerCashValue(tempeggsega.reward);
+                    var quest = SaveDataManager.Instance.GetCurrentPlayerData().PlayerMonthlyQuest[i].gameQuest;
+                    GameManager.Instance._playerData.AddSubPlayerCashValue(quest.reward);
                     SaveDataManager.Instance.GetCurrentPlayerData().PlayerMonthlyQuest.RemoveAt(i);
                     SaveDataManager.Instance.GetCurrentPlayerData().CompletedMonthlyQuests += 1;
                 }
