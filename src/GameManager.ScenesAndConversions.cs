@@ -754,266 +754,266 @@ public partial class GameManager : MonoBehaviour
     public static string GetFishNameFromSpecies(FishSpecies speciesName)
     {
         // A species with no case below gets this untranslated fallback text.
-        string rusName = "Fish unnamed";
+        string fishName = "Fish unnamed";
         switch (speciesName)
         {
             //ФРЕСВАТЕР
             case FishSpecies.BlackBullhead:
-                rusName = LanguageManager.Instance.GetText("BLACKBULLHEAD");
+                fishName = LanguageManager.Instance.GetText("BLACKBULLHEAD");
                 break;
             case FishSpecies.Perch:
-                rusName = LanguageManager.Instance.GetText("PERCH");
+                fishName = LanguageManager.Instance.GetText("PERCH");
                 break;
             case FishSpecies.PerchYellow:
-                rusName = LanguageManager.Instance.GetText("YELLOW_PERCH");
+                fishName = LanguageManager.Instance.GetText("YELLOW_PERCH");
                 break;
             case FishSpecies.SalmonSockeye:
-                rusName = LanguageManager.Instance.GetText("SALMON_SOCKEYE");
+                fishName = LanguageManager.Instance.GetText("SALMON_SOCKEYE");
                 break;
             case FishSpecies.TroutRainbow:
-                rusName = LanguageManager.Instance.GetText("TROUT_RAINBOW");
+                fishName = LanguageManager.Instance.GetText("TROUT_RAINBOW");
                 break;
             case FishSpecies.BassSmallmouth:
-                rusName = LanguageManager.Instance.GetText("BASS_SMALLMOUTH");
+                fishName = LanguageManager.Instance.GetText("BASS_SMALLMOUTH");
                 break;
             case FishSpecies.CommonBream:
-                rusName = LanguageManager.Instance.GetText("COMMON_BREAM");
+                fishName = LanguageManager.Instance.GetText("COMMON_BREAM");
                 break;
             case FishSpecies.Asp:
-                rusName = LanguageManager.Instance.GetText("ASP");
+                fishName = LanguageManager.Instance.GetText("ASP");
                 break;
             case FishSpecies.CommonBarbel:
-                rusName = LanguageManager.Instance.GetText("COMMON_BARBEL");
+                fishName = LanguageManager.Instance.GetText("COMMON_BARBEL");
                 break;
             case FishSpecies.BreamSilver:
-                rusName = LanguageManager.Instance.GetText("SILVER_BREAM");
+                fishName = LanguageManager.Instance.GetText("SILVER_BREAM");
                 break;
             case FishSpecies.Burbot:
-                rusName = LanguageManager.Instance.GetText("BURBOT");
+                fishName = LanguageManager.Instance.GetText("BURBOT");
                 break;
             case FishSpecies.CarpCommon:
-                rusName = LanguageManager.Instance.GetText("COMMON_CARP");
+                fishName = LanguageManager.Instance.GetText("COMMON_CARP");
                 break;
             case FishSpecies.CarpCrucian:
-                rusName = LanguageManager.Instance.GetText("CRUCIAN_CARP");
+                fishName = LanguageManager.Instance.GetText("CRUCIAN_CARP");
                 break;
             case FishSpecies.CarpGrass:
-                rusName = LanguageManager.Instance.GetText("GRASS_CARP");
+                fishName = LanguageManager.Instance.GetText("GRASS_CARP");
                 break;
             case FishSpecies.CarpMirror:
-                rusName = LanguageManager.Instance.GetText("MIRROR_CARP");
+                fishName = LanguageManager.Instance.GetText("MIRROR_CARP");
                 break;
             case FishSpecies.CarpPrussian:
-                rusName = LanguageManager.Instance.GetText("PRUSSIAN_CARP");
+                fishName = LanguageManager.Instance.GetText("PRUSSIAN_CARP");
                 break;
             case FishSpecies.CarpSezan:
-                rusName = LanguageManager.Instance.GetText("SEZAN_CARP");
+                fishName = LanguageManager.Instance.GetText("SEZAN_CARP");
                 break;
             case FishSpecies.CarpSilver:
-                rusName = LanguageManager.Instance.GetText("SILVER_CARP");
+                fishName = LanguageManager.Instance.GetText("SILVER_CARP");
                 break;
             case FishSpecies.CatfishChannel:
-                rusName = LanguageManager.Instance.GetText("CHANNEL_CATFISH");
+                fishName = LanguageManager.Instance.GetText("CHANNEL_CATFISH");
                 break;
             case FishSpecies.CatfishFlathead:
-                rusName = LanguageManager.Instance.GetText("FLATHEAD_CATFISH");
+                fishName = LanguageManager.Instance.GetText("FLATHEAD_CATFISH");
                 break;
             case FishSpecies.CatfishRedtail:
-                rusName = LanguageManager.Instance.GetText("REDTAIL_CATFISH");
+                fishName = LanguageManager.Instance.GetText("REDTAIL_CATFISH");
                 break;
             case FishSpecies.CatfishWels:
-                rusName = LanguageManager.Instance.GetText("WELLS_CATFISH");
+                fishName = LanguageManager.Instance.GetText("WELLS_CATFISH");
                 break;
             case FishSpecies.Chub:
-                rusName = LanguageManager.Instance.GetText("CHUB");
+                fishName = LanguageManager.Instance.GetText("CHUB");
                 break;
             case FishSpecies.EuropeanGrayling:
-                rusName = LanguageManager.Instance.GetText("EUROPEAN_GRAYLING");
+                fishName = LanguageManager.Instance.GetText("EUROPEAN_GRAYLING");
                 break;
             case FishSpecies.Ide:
-                rusName = LanguageManager.Instance.GetText("IDE");
+                fishName = LanguageManager.Instance.GetText("IDE");
                 break;
             case FishSpecies.PickerelChain:
-                rusName = LanguageManager.Instance.GetText("CHAIN_PICKEREL");
+                fishName = LanguageManager.Instance.GetText("CHAIN_PICKEREL");
                 break;
             case FishSpecies.PickerelGrass:
-                rusName = LanguageManager.Instance.GetText("GRASS_PICKEREL");
+                fishName = LanguageManager.Instance.GetText("GRASS_PICKEREL");
                 break;
             case FishSpecies.PickerelRedfin:
-                rusName = LanguageManager.Instance.GetText("REDFIN_PICKEREL");
+                fishName = LanguageManager.Instance.GetText("REDFIN_PICKEREL");
                 break;
             case FishSpecies.PikeAmur:
-                rusName = LanguageManager.Instance.GetText("AMUR_PIKE");
+                fishName = LanguageManager.Instance.GetText("AMUR_PIKE");
                 break;
             case FishSpecies.PikeMuskellunge:
-                rusName = LanguageManager.Instance.GetText("MUSKELLUNGE");
+                fishName = LanguageManager.Instance.GetText("MUSKELLUNGE");
                 break;
             case FishSpecies.PikeNorthern:
-                rusName = LanguageManager.Instance.GetText("NORTHERN_PIKE");
+                fishName = LanguageManager.Instance.GetText("NORTHERN_PIKE");
                 break;
             case FishSpecies.PikeSoutherm:
-                rusName = LanguageManager.Instance.GetText("SOUTHERN_PIKE");
+                fishName = LanguageManager.Instance.GetText("SOUTHERN_PIKE");
                 break;
             case FishSpecies.Roach:
-                rusName = LanguageManager.Instance.GetText("ROACH");
+                fishName = LanguageManager.Instance.GetText("ROACH");
                 break;
             case FishSpecies.Tench:
-                rusName = LanguageManager.Instance.GetText("TENCH");
+                fishName = LanguageManager.Instance.GetText("TENCH");
                 break;
             case FishSpecies.Zander:
-                rusName = LanguageManager.Instance.GetText("ZANDER");
+                fishName = LanguageManager.Instance.GetText("ZANDER");
                 break;
             // КОСТНЫЕ
             case FishSpecies.BassLargemouth:
-                rusName = LanguageManager.Instance.GetText("LARGEMOUNTH_BASS");
+                fishName = LanguageManager.Instance.GetText("LARGEMOUNTH_BASS");
                 break;
             case FishSpecies.Bluegill:
-                rusName = LanguageManager.Instance.GetText("BLURGILL");
+                fishName = LanguageManager.Instance.GetText("BLURGILL");
                 break;
             case FishSpecies.Pumpkinseed:
-                rusName = LanguageManager.Instance.GetText("PUMPKINSEED");
+                fishName = LanguageManager.Instance.GetText("PUMPKINSEED");
                 break;
             // АНАДРОМНЫЕ
             case FishSpecies.AtlanticSalmon:
-                rusName = LanguageManager.Instance.GetText("ATLANTIC_SALMON");
+                fishName = LanguageManager.Instance.GetText("ATLANTIC_SALMON");
                 break;
             case FishSpecies.CommonBleak:
-                rusName = LanguageManager.Instance.GetText("BLEAK_COMMON");
+                fishName = LanguageManager.Instance.GetText("BLEAK_COMMON");
                 break;
             case FishSpecies.Huchen:
-                rusName = LanguageManager.Instance.GetText("HUCHEN");
+                fishName = LanguageManager.Instance.GetText("HUCHEN");
                 break;
             case FishSpecies.BrookTrout:
-                rusName = LanguageManager.Instance.GetText("BROOK_TROUT");
+                fishName = LanguageManager.Instance.GetText("BROOK_TROUT");
                 break;
             case FishSpecies.BrownTrout:
-                rusName = LanguageManager.Instance.GetText("BROWN_TROUT");
+                fishName = LanguageManager.Instance.GetText("BROWN_TROUT");
                 break;
             case FishSpecies.EuropeanBass:
-                rusName = LanguageManager.Instance.GetText("EUROPEAN_BASS");
+                fishName = LanguageManager.Instance.GetText("EUROPEAN_BASS");
                 break;
             // СОЛЕНОВОДНЫЕ
             case FishSpecies.AtlanticCod:
-                rusName = LanguageManager.Instance.GetText("ATLANTIC_COD");
+                fishName = LanguageManager.Instance.GetText("ATLANTIC_COD");
                 break;
             case FishSpecies.CrocodileNeedlefish:
-                rusName = LanguageManager.Instance.GetText("CROCODILE_NEEDLEFISH");
+                fishName = LanguageManager.Instance.GetText("CROCODILE_NEEDLEFISH");
                 break;
             case FishSpecies.EuropeanEel:
-                rusName = LanguageManager.Instance.GetText("EUROPEAN_EEL");
+                fishName = LanguageManager.Instance.GetText("EUROPEAN_EEL");
                 break;
             case FishSpecies.EuropeanFlounder:
-                rusName = LanguageManager.Instance.GetText("EUROPEAN_FLOUNDER");
+                fishName = LanguageManager.Instance.GetText("EUROPEAN_FLOUNDER");
                 break;
             case FishSpecies.Garfish:
-                rusName = LanguageManager.Instance.GetText("GARFISH");
+                fishName = LanguageManager.Instance.GetText("GARFISH");
                 break;
             case FishSpecies.EuropeanSeaSturgeon:
-                rusName = LanguageManager.Instance.GetText("COMMON_STURGEON");
+                fishName = LanguageManager.Instance.GetText("COMMON_STURGEON");
                 break;
             case FishSpecies.SeaTrout:
-                rusName = LanguageManager.Instance.GetText("SEA_TROUT");
+                fishName = LanguageManager.Instance.GetText("SEA_TROUT");
                 break;
             // ОСЕТРОВЫЕ
             case FishSpecies.Beluga:
-                rusName = LanguageManager.Instance.GetText("BELUGA_STURGEON");
+                fishName = LanguageManager.Instance.GetText("BELUGA_STURGEON");
                 break;
             // ЛОСОСЕВЫЕ
             case FishSpecies.BaikalBlackGrayling:
-                rusName = LanguageManager.Instance.GetText("BLACK_GRAILING");
+                fishName = LanguageManager.Instance.GetText("BLACK_GRAILING");
                 break;
             case FishSpecies.ChumSalmon:
-                rusName = LanguageManager.Instance.GetText("CHUM_SALMON");
+                fishName = LanguageManager.Instance.GetText("CHUM_SALMON");
                 break;
             case FishSpecies.CohoSalmon:
-                rusName = LanguageManager.Instance.GetText("COHO_SALMON");
+                fishName = LanguageManager.Instance.GetText("COHO_SALMON");
                 break;
             case FishSpecies.PinkSalmon:
-                rusName = LanguageManager.Instance.GetText("PINK_SALMON");
+                fishName = LanguageManager.Instance.GetText("PINK_SALMON");
                 break;
             // КОРАЛЛОВЫЕ РИФЫ
             case FishSpecies.BarracudaGreat:
-                rusName = LanguageManager.Instance.GetText("GREAT_BARRACUDA");
+                fishName = LanguageManager.Instance.GetText("GREAT_BARRACUDA");
                 break;
             case FishSpecies.BarracudaYellowtail:
-                rusName = LanguageManager.Instance.GetText("YELOWTAIL_BARRACUDA");
+                fishName = LanguageManager.Instance.GetText("YELOWTAIL_BARRACUDA");
                 break;
             case FishSpecies.GrouperGiant:
-                rusName = LanguageManager.Instance.GetText("GIANT_GROUPER");
+                fishName = LanguageManager.Instance.GetText("GIANT_GROUPER");
                 break;
             case FishSpecies.GrouperMalabar:
-                rusName = LanguageManager.Instance.GetText("MALABAR_GROUPER");
+                fishName = LanguageManager.Instance.GetText("MALABAR_GROUPER");
                 break;
             case FishSpecies.LionfishRed:
-                rusName = LanguageManager.Instance.GetText("RED_LIONFISH");
+                fishName = LanguageManager.Instance.GetText("RED_LIONFISH");
                 break;
             case FishSpecies.MahiMahi:
-                rusName = LanguageManager.Instance.GetText("MAHI_MAHI");
+                fishName = LanguageManager.Instance.GetText("MAHI_MAHI");
                 break;
             case FishSpecies.SharkBlacktipReef:
-                rusName = LanguageManager.Instance.GetText("BLACKTIP_REEF_SHARK");
+                fishName = LanguageManager.Instance.GetText("BLACKTIP_REEF_SHARK");
                 break;
             case FishSpecies.SharkTiger:
-                rusName = LanguageManager.Instance.GetText("TIGER_SHARK");
+                fishName = LanguageManager.Instance.GetText("TIGER_SHARK");
                 break;
             case FishSpecies.SnapperGrey:
-                rusName = LanguageManager.Instance.GetText("GREY_SNAPPER");
+                fishName = LanguageManager.Instance.GetText("GREY_SNAPPER");
                 break;
             case FishSpecies.TreadfishIndian:
-                rusName = LanguageManager.Instance.GetText("INDIAN_THREADFISH");
+                fishName = LanguageManager.Instance.GetText("INDIAN_THREADFISH");
                 break;
             case FishSpecies.TrevallyGiant:
-                rusName = LanguageManager.Instance.GetText("GIANT_TREVALLY");
+                fishName = LanguageManager.Instance.GetText("GIANT_TREVALLY");
                 break;
             case FishSpecies.TunaYellowfin:
-                rusName = LanguageManager.Instance.GetText("YELLOWFIN_TUNA");
+                fishName = LanguageManager.Instance.GetText("YELLOWFIN_TUNA");
                 break;
             case FishSpecies.ZombieBass:
-                rusName = LanguageManager.Instance.GetText("ZOMBIE_BASS");
+                fishName = LanguageManager.Instance.GetText("ZOMBIE_BASS");
                 break;
             // ОТКРЫТЫЙ ОКЕАН
             case FishSpecies.BassStriped:
-                rusName = LanguageManager.Instance.GetText("BASS_STRIPED");
+                fishName = LanguageManager.Instance.GetText("BASS_STRIPED");
                 break;
             case FishSpecies.DrumBlack:
-                rusName = LanguageManager.Instance.GetText("DRUM_BLACK");
+                fishName = LanguageManager.Instance.GetText("DRUM_BLACK");
                 break;
             case FishSpecies.DrumRed:
-                rusName = LanguageManager.Instance.GetText("DRUM_RED");
+                fishName = LanguageManager.Instance.GetText("DRUM_RED");
                 break;
             case FishSpecies.MarlinBlue:
-                rusName = LanguageManager.Instance.GetText("MARLIN_BLUE");
+                fishName = LanguageManager.Instance.GetText("MARLIN_BLUE");
                 break;
             case FishSpecies.SharkDusky:
-                rusName = LanguageManager.Instance.GetText("SHARK_DUSKY");
+                fishName = LanguageManager.Instance.GetText("SHARK_DUSKY");
                 break;
             case FishSpecies.SharkSandbar:
-                rusName = LanguageManager.Instance.GetText("SHARK_SANDBAR");
+                fishName = LanguageManager.Instance.GetText("SHARK_SANDBAR");
                 break;
             case FishSpecies.SharkSilky:
-                rusName = LanguageManager.Instance.GetText("SHARK_SILKY");
+                fishName = LanguageManager.Instance.GetText("SHARK_SILKY");
                 break;
             case FishSpecies.SharkSpinner:
-                rusName = LanguageManager.Instance.GetText("SHARK_SPINNER");
+                fishName = LanguageManager.Instance.GetText("SHARK_SPINNER");
                 break;
             case FishSpecies.TunaBlackfin:
-                rusName = LanguageManager.Instance.GetText("TUNA_BLACKFIN");
+                fishName = LanguageManager.Instance.GetText("TUNA_BLACKFIN");
                 break;
             case FishSpecies.TunnyLittle:
-                rusName = LanguageManager.Instance.GetText("TUNNY_LITTLE");
+                fishName = LanguageManager.Instance.GetText("TUNNY_LITTLE");
                 break;
 
 
             // ОСТРОВ Д. ПЕТРА I
 
             case FishSpecies.SeabassBlack:
-                rusName = LanguageManager.Instance.GetText("SEABASS_BLACK");
+                fishName = LanguageManager.Instance.GetText("SEABASS_BLACK");
                 break;
             case FishSpecies.MulletFlatheadGrey:
-                rusName = LanguageManager.Instance.GetText("MULLET_FLATHEAD_GREY");
+                fishName = LanguageManager.Instance.GetText("MULLET_FLATHEAD_GREY");
                 break;
             case FishSpecies.SharkBlacktip:
-                rusName = LanguageManager.Instance.GetText("SHARK_BLACKTIP");
+                fishName = LanguageManager.Instance.GetText("SHARK_BLACKTIP");
                 break;
 
 
@@ -1021,32 +1021,32 @@ public partial class GameManager : MonoBehaviour
             //КАМЧАТКА
 
             case FishSpecies.CharArctic:
-                rusName = LanguageManager.Instance.GetText("CHAR_ARCTIC");
+                fishName = LanguageManager.Instance.GetText("CHAR_ARCTIC");
                 break;
             case FishSpecies.TroutDollyVarden:
-                rusName = LanguageManager.Instance.GetText("TROUT_DOLLY_VARDEN");
+                fishName = LanguageManager.Instance.GetText("TROUT_DOLLY_VARDEN");
                 break;
             case FishSpecies.SalmonChinook:
-                rusName = LanguageManager.Instance.GetText("CHINOOK_SALMON");
+                fishName = LanguageManager.Instance.GetText("CHINOOK_SALMON");
                 break;
             case FishSpecies.TroutCutthroat:
-                rusName = LanguageManager.Instance.GetText("TROUT_CUTTHROAT");
+                fishName = LanguageManager.Instance.GetText("TROUT_CUTTHROAT");
                 break;
             case FishSpecies.TroutBull:
-                rusName = LanguageManager.Instance.GetText("TROUT_BULL");
+                fishName = LanguageManager.Instance.GetText("TROUT_BULL");
                 break;
             case FishSpecies.WhitefishAlaska:
-                rusName = LanguageManager.Instance.GetText("WHITEFISH_ALASKA");
+                fishName = LanguageManager.Instance.GetText("WHITEFISH_ALASKA");
                 break;
             case FishSpecies.SturgeonWhite:
-                rusName = LanguageManager.Instance.GetText("STURGEON_WHITE");
+                fishName = LanguageManager.Instance.GetText("STURGEON_WHITE");
                 break;
             case FishSpecies.SturgeonGreen:
-                rusName = LanguageManager.Instance.GetText("STURGEON_GREEN");
+                fishName = LanguageManager.Instance.GetText("STURGEON_GREEN");
                 break;
         }
 
-        return rusName;
+        return fishName;
     }
 
 
