@@ -386,8 +386,8 @@ public class Boat : Singleton<Boat>
 			{
 				// 45 degrees per unit of forward speed, so 2 units/s reads 90. Reversing reads the
 				// same.
-				float num = Mathf.Abs(Vector3.Dot(rigidbody.velocity, rigidbody.transform.forward));
-				analogSpeedArrow.localRotation = Quaternion.AngleAxis(num * 45f, Vector3.right);
+				float forwardSpeed = Mathf.Abs(Vector3.Dot(rigidbody.velocity, rigidbody.transform.forward));
+				analogSpeedArrow.localRotation = Quaternion.AngleAxis(forwardSpeed * 45f, Vector3.right);
 			}
 			if ((bool)analogTorqueArrow)
 			{
@@ -461,18 +461,18 @@ public class Boat : Singleton<Boat>
 		}
 		// The rider's own step plus the boat's displacement this step, so the rider travels with
 		// the boat.
-		Vector3 vector = currentPlayerCharacter.firstPersonController.m_MoveDir * Time.fixedDeltaTime;
-		Vector3 vector2 = rigidbody.velocity * Time.fixedDeltaTime;
+		Vector3 riderStep = currentPlayerCharacter.firstPersonController.m_MoveDir * Time.fixedDeltaTime;
+		Vector3 boatStep = rigidbody.velocity * Time.fixedDeltaTime;
 		if (boatPlayerDetect.CheckPosition(currentPlayerCharacter.transform.position, 0f))
 		{
-			currentPlayerCharacter.firstPersonController.m_CharacterController.Move(vector + vector2);
+			currentPlayerCharacter.firstPersonController.m_CharacterController.Move(riderStep + boatStep);
 			return;
 		}
 		// Outside the deck area, the rider's own input is ignored and the rider is nudged toward
 		// the corrected point at 0.25 units per second.
-		Vector3 vector3 = (boatPlayerDetect.GetCorrection(currentPlayerCharacter.transform.position, 0.2f) - currentPlayerCharacter.transform.position).normalized;
-		vector3 *= Time.fixedDeltaTime * 0.25f;
-		currentPlayerCharacter.firstPersonController.m_CharacterController.Move(vector3 + vector2);
+		Vector3 correction = (boatPlayerDetect.GetCorrection(currentPlayerCharacter.transform.position, 0.2f) - currentPlayerCharacter.transform.position).normalized;
+		correction *= Time.fixedDeltaTime * 0.25f;
+		currentPlayerCharacter.firstPersonController.m_CharacterController.Move(correction + boatStep);
 	}
 
 	/// <summary>

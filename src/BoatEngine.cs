@@ -99,17 +99,17 @@ public class BoatEngine : MonoBehaviour
 		}
 		currentTorquePercent = currentTorque;
 		currentTurningTorquePercent = currentTurning;
-		// num is speed as a fraction of 10 units/s. At rest, full turning halves thrust. At 10
+		// speedFraction is speed as a fraction of 10 units/s. At rest, full turning halves thrust. At 10
 		// units/s, thrust is unaffected and yaw drops to 60%.
-		float num = Mathf.Clamp01(currentBoat.rigidbody.velocity.magnitude / 10f);
+		float speedFraction = Mathf.Clamp01(currentBoat.rigidbody.velocity.magnitude / 10f);
 		torqueAcceleration = Mathf.MoveTowards(torqueAcceleration, currentTorque * maxTorque, fixedDeltaTime * acceleration);
 		// With no thrust, turning still gives a yaw of up to 3.
-		float num2 = ((torqueAcceleration == 0f) ? (currentTurning * 3f) : Mathf.Clamp(currentTurning * torqueAcceleration, -50f, 50f));
-		float num3 = torqueAcceleration * Mathf.Lerp(1f - Mathf.Abs(currentTurning) * 0.5f, 1f, num);
-		float num4 = num2 * Mathf.Lerp(1f, 0.6f, num);
-		currentBoat.rigidbody.AddForce(base.transform.forward * num3);
-		currentBoat.rigidbody.AddTorque(currentBoat.transform.up * num4);
-		currentBoat.rigidbody.AddTorque(currentBoat.transform.forward * num2 * 0.5f);
+		float turnTorque = ((torqueAcceleration == 0f) ? (currentTurning * 3f) : Mathf.Clamp(currentTurning * torqueAcceleration, -50f, 50f));
+		float thrust = torqueAcceleration * Mathf.Lerp(1f - Mathf.Abs(currentTurning) * 0.5f, 1f, speedFraction);
+		float yawTorque = turnTorque * Mathf.Lerp(1f, 0.6f, speedFraction);
+		currentBoat.rigidbody.AddForce(base.transform.forward * thrust);
+		currentBoat.rigidbody.AddTorque(currentBoat.transform.up * yawTorque);
+		currentBoat.rigidbody.AddTorque(currentBoat.transform.forward * turnTorque * 0.5f);
 		currentBoat.rigidbody.AddTorque(-currentBoat.transform.right * Mathf.Clamp(currentBoat.rigidbody.velocity.sqrMagnitude, -10f, 50f));
 		if ((bool)currentBoat.engineContainer)
 		{

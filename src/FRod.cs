@@ -134,16 +134,16 @@ public class FRod : MonoBehaviour
 	{
 		get
 		{
-			float num = 0f;
+			float tension = 0f;
 			if ((bool)currentReel && (bool)fishingLine)
 			{
 				float linePullingForce = currentReel.LinePullingForce;
 				// Tension is limited by what the reel can pull. Example: line tension 8, reel
 				// force 5 and max strength 10 give 0.5.
-				num = Mathf.Min(fishingLine.CurrentLineTension, linePullingForce) / maxRodStrength;
+				tension = Mathf.Min(fishingLine.CurrentLineTension, linePullingForce) / maxRodStrength;
 			}
-			num = Mathf.Clamp01(num);
-			return num;
+			tension = Mathf.Clamp01(tension);
+			return tension;
 		}
 	}
 
@@ -264,9 +264,9 @@ public class FRod : MonoBehaviour
 			}
 			// The landing point is pushed along the rod's forward axis by notValidTargetValue /
 			// 20, clamped to ±5. Example: 60 gives 3 units past the target.
-			float num = currentPlayer.notValidTargetValue / 20f;
-			num = Mathf.Clamp(num, -5f, 5f);
-			newThrowPosition = currentPlayer.currentNearThrowTarget.transform.position + base.transform.forward * num;
+			float landingOffset = currentPlayer.notValidTargetValue / 20f;
+			landingOffset = Mathf.Clamp(landingOffset, -5f, 5f);
+			newThrowPosition = currentPlayer.currentNearThrowTarget.transform.position + base.transform.forward * landingOffset;
 			// The target sits 2 units above rod height, so the gear arrives in the air and falls
 			// once physics takes over.
 			newThrowPosition.y = base.transform.position.y + 2f;
@@ -327,22 +327,22 @@ public class FRod : MonoBehaviour
 			{
 				newThrowPosition = currentPlayer.transform.position + base.transform.forward * throwForcePower;
 			}
-			float num2 = Vector3.Distance(base.transform.position, newThrowPosition);
+			float throwDistance = Vector3.Distance(base.transform.position, newThrowPosition);
 			// Arc height and speed grow with distance. Example: at 30 units the target is 5 above
 			// the rod and the speed is 15.5 per second.
-			newThrowPosition.y = base.transform.position.y + 2f + num2 * 0.1f;
-			float num3 = 5f + num2 * 0.35f;
+			newThrowPosition.y = base.transform.position.y + 2f + throwDistance * 0.1f;
+			float throwSpeed = 5f + throwDistance * 0.35f;
 			LureHookWaterDisplacement.rigidbody.isKinematic = true;
-			LureHookWaterDisplacement.transform.position = Vector3.MoveTowards(LureHookWaterDisplacement.rigidbody.position, newThrowPosition, Time.deltaTime * num3);
+			LureHookWaterDisplacement.transform.position = Vector3.MoveTowards(LureHookWaterDisplacement.rigidbody.position, newThrowPosition, Time.deltaTime * throwSpeed);
 			if ((bool)currentFloat)
 			{
 				currentFloat.rigidbody.isKinematic = true;
-				currentFloat.transform.position = Vector3.MoveTowards(currentFloat.rigidbody.position, newThrowPosition, Time.deltaTime * (num3 - 1f));
+				currentFloat.transform.position = Vector3.MoveTowards(currentFloat.rigidbody.position, newThrowPosition, Time.deltaTime * (throwSpeed - 1f));
 			}
 			if ((bool)currentFeeder)
 			{
 				currentFeeder.rigidbody.isKinematic = true;
-				currentFeeder.transform.position = Vector3.MoveTowards(currentFeeder.rigidbody.position, newThrowPosition, Time.deltaTime * (num3 - 1f));
+				currentFeeder.transform.position = Vector3.MoveTowards(currentFeeder.rigidbody.position, newThrowPosition, Time.deltaTime * (throwSpeed - 1f));
 			}
 			if (LureHookWaterDisplacement.transform.position == newThrowPosition)
 			{
@@ -434,10 +434,10 @@ public class FRod : MonoBehaviour
 		// Weight objects sit on consecutive particles starting at the middle of the second rope
 		// segment. Half the particle count plus the number of weights must stay within
 		// solverIndices.
-		int num = fishingLine.currentLineHandler.obiRopeSegment_2.activeParticleCount / 2;
+		int firstParticle = fishingLine.currentLineHandler.obiRopeSegment_2.activeParticleCount / 2;
 		for (int i = 0; i < currentWeight.weightObjects.Length; i++)
 		{
-			currentWeight.weightObjects[i].transform.position = fishingLine.currentLineHandler.obiRopeSegment_2.GetParticlePosition(fishingLine.currentLineHandler.obiRopeSegment_2.solverIndices[num + i]);
+			currentWeight.weightObjects[i].transform.position = fishingLine.currentLineHandler.obiRopeSegment_2.GetParticlePosition(fishingLine.currentLineHandler.obiRopeSegment_2.solverIndices[firstParticle + i]);
 		}
 	}
 
@@ -469,10 +469,10 @@ public class FRod : MonoBehaviour
 		// Splits the rod at the middle point. The upper part gets a dragged rigidbody, jointed
 		// with locked position and free rotation to a kinematic body on the next point, so it
 		// dangles.
-		int num = fishingLine.rodLinePoints.Length / 2;
-		Transform parent = fishingLine.rodLinePoints[num].parent;
+		int breakPoint = fishingLine.rodLinePoints.Length / 2;
+		Transform parent = fishingLine.rodLinePoints[breakPoint].parent;
 		parent.gameObject.layer = LayerMask.NameToLayer("IgnoreAll");
-		Rigidbody rigidbody = fishingLine.rodLinePoints[num + 1].parent.gameObject.AddComponent<Rigidbody>();
+		Rigidbody rigidbody = fishingLine.rodLinePoints[breakPoint + 1].parent.gameObject.AddComponent<Rigidbody>();
 		rigidbody.isKinematic = true;
 		Rigidbody rigidbody2 = parent.gameObject.AddComponent<Rigidbody>();
 		rigidbody2.drag = 1f;
@@ -491,9 +491,9 @@ public class FRod : MonoBehaviour
 		component.angularYMotion = ConfigurableJointMotion.Free;
 		component.angularZMotion = ConfigurableJointMotion.Free;
 		component.connectedBody = rigidbody;
-		BoxCollider obj = parent.gameObject.AddComponent<BoxCollider>();
-		obj.size = Vector3.one * 0.01f;
-		obj.center = new Vector3(-0.1f, 0f, 0f);
+		BoxCollider boxCollider = parent.gameObject.AddComponent<BoxCollider>();
+		boxCollider.size = Vector3.one * 0.01f;
+		boxCollider.center = new Vector3(-0.1f, 0f, 0f);
 		// Sets rod wear to 0 in the save slot, which needs a valid indexOfslot; the field starts
 		// at -1.
 		Singleton<SaveDataManager>.Instance.GetCurrentPlayerData().PlayerSlotsEquip[indexOfslot].SetWearRodReel(GameManager.ItemType.Rod, 0);
@@ -713,56 +713,56 @@ public class FRod : MonoBehaviour
 			_ccdik.solver.SetIKPositionWeight(0f);
 			return;
 		}
-		Vector3 vector = (FishEntity.CurrentFishInFight ? FishEntity.CurrentFishInFight.transform.position : fishingLine.currentLineHandler.LineConnector_1.transform.position);
-		float num = Vector3.Distance(_ccdik.solver.bones.Last().transform.position, vector);
-		float num2 = 0.05f;
+		Vector3 ikTarget = (FishEntity.CurrentFishInFight ? FishEntity.CurrentFishInFight.transform.position : fishingLine.currentLineHandler.LineConnector_1.transform.position);
+		float tipDistance = Vector3.Distance(_ccdik.solver.bones.Last().transform.position, ikTarget);
+		float bend = 0.05f;
 		if ((bool)FishEntity.CurrentFishInFight)
 		{
 			// The angle is scaled to 0..1, so a fish straight ahead gives the minimum bend of
 			// 0.05. A fish behind the rod lets the full tension through. Example: tension 0.8 at
 			// 90 degrees gives 0.4.
-			float num3 = Vector3.Angle(base.transform.forward, (FishEntity.CurrentFishInFight.transform.position - base.transform.position).normalized) / 180f;
-			num2 = Mathf.Clamp(CurrentTension01 * num3, 0.05f, 1f);
+			float fishAngle01 = Vector3.Angle(base.transform.forward, (FishEntity.CurrentFishInFight.transform.position - base.transform.position).normalized) / 180f;
+			bend = Mathf.Clamp(CurrentTension01 * fishAngle01, 0.05f, 1f);
 		}
 		else if (!isThrowing)
 		{
-			float num4 = 0.3f;
+			float idleBend = 0.3f;
 			if ((bool)currentLure)
 			{
-				num4 *= 0.6f;
+				idleBend *= 0.6f;
 			}
 			if ((bool)currentFloat)
 			{
-				num4 *= 0.8f;
+				idleBend *= 0.8f;
 			}
 			if ((bool)currentFeeder)
 			{
-				num4 *= 1f;
+				idleBend *= 1f;
 			}
-			float num5 = 1.5f;
-			if (num < num5)
+			float idleRange = 1.5f;
+			if (tipDistance < idleRange)
 			{
 				// Idle bend only rises when the line end is within 1.5 units of the tip. Example:
 				// a lure (0.3 × 0.6 = 0.18) at 0.75 units gives a lerp halfway from 0.05, so
 				// 0.115.
-				num2 = Mathf.Lerp(num2, num4, 1f - num / num5);
+				bend = Mathf.Lerp(bend, idleBend, 1f - tipDistance / idleRange);
 			}
 		}
 		// Overall scale: 0.1 while throwing, 0.3 in a fight and 0.2 otherwise. In a fight the
 		// weight therefore never exceeds 0.3.
-		float num6 = 0.3f;
+		float bendScale = 0.3f;
 		if (isThrowing)
 		{
-			num6 = 0.1f;
+			bendScale = 0.1f;
 		}
 		else if (!FishEntity.CurrentFishInFight)
 		{
-			num6 = 0.2f;
+			bendScale = 0.2f;
 		}
-		float num7 = num2 * num6;
+		float targetWeight = bend * bendScale;
 		// With bendSmooth at 1 the weight moves at most 1 per second. The ten-entry average then
 		// spreads each change over ten frames.
-		float target = Mathf.MoveTowards(_ccdik.solver.IKPositionWeight, num7, Time.deltaTime * bendSmooth);
+		float target = Mathf.MoveTowards(_ccdik.solver.IKPositionWeight, targetWeight, Time.deltaTime * bendSmooth);
 		previousWeights.RemoveAt(0);
 		previousWeights.Add(target);
 		float value = previousWeights.Average();
@@ -772,17 +772,17 @@ public class FRod : MonoBehaviour
 			// landed.
 			value = Math.Min(value, 0.01f);
 		}
-		_ccdik.solver.SetIKPosition(vector);
+		_ccdik.solver.SetIKPosition(ikTarget);
 		_ccdik.solver.SetIKPositionWeight(value);
 		// Hysteresis: the event fires once when bend passes 0.516 during a fight, and re-arms only
 		// after bend falls below 0.363. Without the gap it would fire every frame around one
 		// threshold.
-		if ((bool)FishEntity.CurrentFishInFight && num2 > 0.5163254f && !isRodTension)
+		if ((bool)FishEntity.CurrentFishInFight && bend > 0.5163254f && !isRodTension)
 		{
 			isRodTension = true;
 			OnRodTensionGlobal?.Invoke(base.transform);
 		}
-		else if (num2 < 0.363254f && isRodTension)
+		else if (bend < 0.363254f && isRodTension)
 		{
 			isRodTension = false;
 		}
@@ -1024,34 +1024,34 @@ public class FRod : MonoBehaviour
 		// Caps the chain at 14 bones by dropping every second bone, going from the second-to-last
 		// towards the root. Indices 0 to 6 and the last bone are always kept. Example: with 20
 		// bones, indices 18, 16, 14, 12, 10 and 8 go, leaving 14.
-		int num = 14;
-		int num2 = 6;
-		if (_ccdik.solver.bones.Length > num)
+		int maxBones = 14;
+		int lastKeptIndex = 6;
+		if (_ccdik.solver.bones.Length > maxBones)
 		{
-			List<Transform> list3 = _ccdik.solver.bones.Select((IKSolver.Bone element) => element.transform).ToList();
-			while (list3.Count > num)
+			List<Transform> chain = _ccdik.solver.bones.Select((IKSolver.Bone element) => element.transform).ToList();
+			while (chain.Count > maxBones)
 			{
-				List<Transform> list4 = new List<Transform>();
-				for (int num3 = list3.Count - 2; num3 > num2; num3 -= 2)
+				List<Transform> dropped = new List<Transform>();
+				for (int index = chain.Count - 2; index > lastKeptIndex; index -= 2)
 				{
-					list4.Add(list3[num3].transform);
+					dropped.Add(chain[index].transform);
 				}
-				for (int i = 0; i < list4.Count && list3.Count > num; i++)
+				for (int i = 0; i < dropped.Count && chain.Count > maxBones; i++)
 				{
-					list3.Remove(list4[i]);
+					chain.Remove(dropped[i]);
 				}
 			}
-			_ccdik.solver.SetChain(list3.ToArray(), base.transform);
+			_ccdik.solver.SetChain(chain.ToArray(), base.transform);
 		}
 		AnimationCurve rodActionCurve = FScriptsHandler.Instance.GetRodActionCurve(action);
-		int num4 = _ccdik.solver.bones.Length;
-		for (int j = 0; j < num4; j++)
+		int boneCount = _ccdik.solver.bones.Length;
+		for (int j = 0; j < boneCount; j++)
 		{
 			// Spreads the action curve along the chain, from time 0 at the first bone to 1 at the
 			// tip. It assumes at least two bones, since the divisor is the bone count minus one.
-			float time = (float)j / (float)(num4 - 1);
-			float num5 = rodActionCurve.Evaluate(time);
-			_ccdik.solver.bones[j].weight = num5;
+			float time = (float)j / (float)(boneCount - 1);
+			float boneWeight = rodActionCurve.Evaluate(time);
+			_ccdik.solver.bones[j].weight = boneWeight;
 		}
 		_ccdik.solver.maxIterations = maxIterations;
 		_ccdik.solver.tolerance = 0.001f;
