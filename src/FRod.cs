@@ -1015,11 +1015,10 @@ public class FRod : MonoBehaviour
 		// needed so that one remains to prepend.
 		if (list.Count >= 2)
 		{
-			List<Transform> list2 = list;
-			list2.Reverse();
-			list2.RemoveAt(0);
-			list2.AddRange(_ccdik.solver.bones.Select((IKSolver.Bone b) => b.transform));
-			_ccdik.solver.SetChain(list2.ToArray(), base.transform);
+			list.Reverse();
+			list.RemoveAt(0);
+			list.AddRange(_ccdik.solver.bones.Select((IKSolver.Bone b) => b.transform));
+			_ccdik.solver.SetChain(list.ToArray(), base.transform);
 		}
 		// Caps the chain at 14 bones by dropping every second bone, going from the second-to-last
 		// towards the root. Indices 0 to 6 and the last bone are always kept. Example: with 20
