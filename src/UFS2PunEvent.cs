@@ -7,15 +7,15 @@ using UnityEngine;
 /// </summary>
 public class UFS2PunEvent
 {
-    public const byte FishUpdate = (byte)0;
-    public const byte FishDelete = (byte)1;
-    public const byte FishControlRequest = (byte)2;
-    public const byte FishControlRequestCancel = (byte)3;
-    public const byte FishDeleteAfterInteraction = (byte)4;
-    public const byte ChatMessage = (byte)10;
-    public const byte ChatMessageJoin = (byte)11;
-    public const byte ChatMessageLeave = (byte)12;
-    public const byte ChatMessageFishCatch = (byte)13;
-    public const byte ChatRequestPreviousMessages = (byte)14;
-    public const byte ChatReceivePreviousMessages = (byte)15;
+    public const byte FishUpdate = 0;
+    public const byte FishDelete = 1;
+    public const byte FishControlRequest = 2;
+    public const byte FishControlRequestCancel = 3;
+    public const byte FishDeleteAfterInteraction = 4;
+    public const byte ChatMessage = 10;
+    public const byte ChatMessageJoin = 11;
+    public const byte ChatMessageLeave = 12;
+    public const byte ChatMessageFishCatch = 13;
+    public const byte ChatRequestPreviousMessages = 14;
+    public const byte ChatReceivePreviousMessages = 15;
 }
