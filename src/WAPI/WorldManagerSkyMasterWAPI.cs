@@ -6,7 +6,7 @@ namespace WAPI {
     /// </summary>
     public class WorldManagerSkyMasterWAPI : MonoBehaviour {
         public int sampleWeather = 0;
-        public Nordarex.SKYMASTER.SkyMasterManager skyManager;
+        public Artngame.SKYMASTER.SkyMasterManager skyManager;
         public bool debugMode = false;
         ulong m_changeMask = 0;
        [SerializeField]

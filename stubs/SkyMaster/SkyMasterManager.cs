@@ -1,7 +1,7 @@
-// Stand-in for Sky Master (Nordarex.SKYMASTER, sky and weather): the manager component the world manager refers to.
+// Stand-in for Sky Master (Artngame.SKYMASTER, sky and weather): the manager component the world manager refers to.
 using UnityEngine;
 
-namespace Nordarex.SKYMASTER
+namespace Artngame.SKYMASTER
 {
     public class SkyMasterManager : MonoBehaviour { }
 }

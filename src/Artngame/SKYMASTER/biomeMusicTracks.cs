@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Nordarex.SKYMASTER
+namespace Artngame.SKYMASTER
 {
     /// <summary>
     /// Serializable so Unity saves and edits these clips with the scene.
