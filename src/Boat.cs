@@ -207,23 +207,23 @@ public class Boat : Singleton<Boat>
 			FScriptsHandler.Instance.m_HudManager.ShowTeleportToParkingBoatPanel(status: true);
 			return;
 		}
-		bool flag = true;
+		bool canReturnToDock = true;
 		for (int i = 0; i < rodSupports.Length; i++)
 		{
 			if (rodSupports[i].currentRod_1 != null)
 			{
-				flag = false;
+				canReturnToDock = false;
 			}
 		}
 		if ((bool)currentPlayerCharacter.currentRod)
 		{
-			flag = false;
+			canReturnToDock = false;
 		}
 		if (!currentParking || currentParking.isParkingRange)
 		{
-			flag = false;
+			canReturnToDock = false;
 		}
-		if (flag)
+		if (canReturnToDock)
 		{
 			if (!FScriptsHandler.Instance.m_HudManager.currentLeaveBoatPanel && !FScriptsHandler.Instance.m_HudManager.currentSteerBoatPanel)
 			{
