@@ -15,12 +15,12 @@ public class FishInterestState : IState
     }
 
     /// <summary>
-    /// Pushes along position minus Target each frame. Past 3 units from Target, attraction is lost.
+    /// Pushes toward Target each frame. Past 3 units from Target, attraction is lost.
     /// Target must be set.
     /// </summary>
     public void Execute()
     {
-        Vector3 dir = (entity.transform.position - entity.Target.position);
+        Vector3 dir = (entity.Target.position - entity.transform.position);
 
         entity.Physics.MoveInDirection(dir, entity.Data.MoveSpeed, entity.Data.RotateSpeed, Time.deltaTime, ForceMode.VelocityChange);
 

@@ -275,6 +275,15 @@ public class FishingTests
             FrameLoop.Step();
             Assert.Equal(FishState.MoveToWaypoint, fish.CurrentFishState);
 
+            // Drawn on its way, the fish keeps close to what draws it until it loses interest.
+            fish.TryAttract(attractor);
+            FrameLoop.Run(100);
+            Assert.Equal(FishState.Interest, fish.CurrentFishState);
+            Assert.True(Vector3.Distance(fish.transform.position, attractor.position) < 3f);
+            fish.LostAttract();
+            FrameLoop.Step();
+            Assert.Equal(FishState.MoveToWaypoint, fish.CurrentFishState);
+
             // The lure is noticed; the fish attacks once 15 s have passed since it last dropped a target
             // (on entering MoveToWaypoint).
             fish.LureTarget = pond.Lure.transform;
