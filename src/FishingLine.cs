@@ -65,7 +65,7 @@ public class FishingLine : MonoBehaviour
 
         // The index picks the line prefab in CreateObiFishingLine: 0 spinning, 1 float, 2 feeder.
         // A type matching no case keeps index 0 and builds no tackle.
-        switch (GameManager.Instance.gameRods[0].type)
+        switch (GameManager.Instance.gameRods[GameManager.Instance.GetIndexByItemId(GameManager.ItemType.Rod, SaveDataManager.Instance.GetCurrentPlayerData().PlayerSlotsEquip[currRod.indexOfslot].rod.ID)].type)
         {
             case GameManager.GameRods.Type.Spinning:
                 currentLineTypeIndex = 0;
