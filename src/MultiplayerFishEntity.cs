@@ -38,8 +38,8 @@ public class MultiplayerFishEntity : MonoBehaviourPun, IPunObservable
     private void FishEntity_OnPostSpitOutBait(FishEntity fish)
     {
         // These events are static, so every entity gets them for every fish. Only the owner
-        // reacts.
-        if (!photonView.IsMine) return;
+        // of the fish that spat the bait reacts.
+        if (!photonView.IsMine || networkedFish.fishEntity != fish) return;
 
         TryNetworkDestroy();
     }
