@@ -139,7 +139,7 @@ public class TournamentScene : MonoBehaviour
                 // Wraps at both ends. With 3 entries, index 2 and val -1 gives 3, which wraps to
                 // 0. Index 0 and val 1 gives -1, which wraps to 2.
                 indexOfAvailableTournaments += -val;
-                if (indexOfAvailableTournaments == tournamentsSorts.Count)
+                if (indexOfAvailableTournaments >= tournamentsSorts.Count)
                 {
                     indexOfAvailableTournaments = 0;
                 }
