@@ -29,6 +29,10 @@ public class TournamentScene : MonoBehaviour
     /// on 0.
     /// </summary>
     private int indexOfAvailableTournaments = -1;
+    /// <summary>
+    /// False while the current tab was built before any tournament arrived.
+    /// </summary>
+    private bool isTournamentsLoaded;
 
     private TournamentItem currentTournamentView;
     private PlayerTournamentItem currentPlayerTournamentView ;
@@ -51,7 +55,7 @@ public class TournamentScene : MonoBehaviour
         if (tournamentsSorts.Count == 0 && TournamentManager.Instance.tournaments.Count > 0) {
             // ChangeType() with no argument switches to Cyclic. It is skipped on these tabs so an
             // empty Players, MyTournaments or creator tab is not replaced.
-            if (currentTournamentContentType != TournamentManager.TournamentContentType.Players && currentTournamentContentType != TournamentManager.TournamentContentType.MyTournaments&& currentTournamentContentType != TournamentManager.TournamentContentType.CreatorTournament)
+            if (!isTournamentsLoaded && currentTournamentContentType != TournamentManager.TournamentContentType.Players && currentTournamentContentType != TournamentManager.TournamentContentType.MyTournaments&& currentTournamentContentType != TournamentManager.TournamentContentType.CreatorTournament)
                 ChangeType();
             if (FindObjectOfType<BottomBar>())
             {
@@ -197,6 +201,7 @@ public class TournamentScene : MonoBehaviour
     private void GetSortingTournaments()
     {
         tournamentsSorts.Clear();
+        isTournamentsLoaded = TournamentManager.Instance.tournaments.Count > 0;
         int curPlayerLevel = SaveDataManager.Instance.GetCurrentPlayerData().PlayerLevel;
         for (int i = 0; i < TournamentManager.Instance.tournaments.Count; i++)
         {
