@@ -430,6 +430,31 @@ public class InputTests
         Assert.True(player.firstPersonController.m_CharacterController.isGrounded);
     }
 
+    /// <summary>
+    /// The prototyping first-person controller on a blank object (its camera tagged MainCamera) at the given place, and
+    /// land with its top at y 0 up to its ledge at z 0.
+    /// </summary>
+    static IxveTor.Prototyping.FPSController Walker(Vector3 at)
+    {
+        FrameLoop.Reset();
+        Box(null, "Land", new Vector3(0, -0.5f, -25), new Vector3(100, 1, 50), false);
+        var go = new GameObject("Walker", typeof(CharacterController), typeof(IxveTor.Prototyping.FPSController));
+        go.transform.position = at;
+        Child(go.transform, "Camera", typeof(Camera)).tag = "MainCamera";
+        FrameLoop.Run(2);
+        return go.GetComponent<IxveTor.Prototyping.FPSController>();
+    }
+
+    [Fact]
+    public void PastTheLedgeTheFirstPersonControllerFallsFasterAndFaster()
+    {
+        var walker = Walker(new Vector3(0, 1, 2));
+        float y = walker.transform.position.y;
+        FrameLoop.Run(60);
+
+        Assert.InRange(y - walker.transform.position.y, 4.5f, 5.5f); // half the gravity in a second
+    }
+
     // ---- the boat ----
 
     [Fact]

@@ -51,12 +51,17 @@ namespace IxveTor.Prototyping
             Vector3 sideMovement = transform.right * moveX;
 
             // Normalizing keeps diagonal input from being faster. With both axes at 1, speed is 5
-            // rather than about 7.07.
-            moveDirection = (forwardMovement + sideMovement).normalized * movementSpeed;
+            // rather than about 7.07. The vertical speed carries over from the last frame, so a fall speeds up
+            // until the ground stops it.
+            moveDirection = (forwardMovement + sideMovement).normalized * movementSpeed + Vector3.up * moveDirection.y;
 
             if (!characterController.isGrounded)
             {
                 moveDirection.y += Physics.gravity.y * Time.deltaTime;
+            }
+            else if (moveDirection.y < 0f)
+            {
+                moveDirection.y = 0f;
             }
 
             characterController.Move(moveDirection * Time.deltaTime);
