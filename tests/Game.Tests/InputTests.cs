@@ -445,6 +445,13 @@ public class InputTests
         return go.GetComponent<IxveTor.Prototyping.FPSController>();
     }
 
+    static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        FrameLoop.Step();
+        Input.SetButton(button, false);
+    }
+
     [Fact]
     public void PastTheLedgeTheFirstPersonControllerFallsFasterAndFaster()
     {
@@ -453,6 +460,23 @@ public class InputTests
         FrameLoop.Run(60);
 
         Assert.InRange(y - walker.transform.position.y, 4.5f, 5.5f); // half the gravity in a second
+    }
+
+    [Fact]
+    public void TheFirstPersonControllerJumpsWhenJumpIsPressedAndComesBackOntoTheGround()
+    {
+        var walker = Walker(new Vector3(0, 1, -2));
+        float top = 0;
+        Press("Jump");
+        for (int frame = 0; frame < 90; frame++)
+        {
+            FrameLoop.Step();
+            top = Mathf.Max(top, walker.transform.position.y);
+        }
+
+        Assert.InRange(top, 3.3f, 3.7f); // 7 up against the gravity: 2.5 above the start
+        Assert.Equal(1f, walker.transform.position.y, 3);
+        Assert.True(walker.GetComponent<CharacterController>().isGrounded);
     }
 
     // ---- the boat ----

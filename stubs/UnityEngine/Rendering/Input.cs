@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's legacy Input: keys and mouse buttons (KeyCode.Mouse0...), read from a state that a
-// caller sets through SetKey below. A key stays held until released; "went down" and "went up" are cleared at the end
-// of every frame, and so are the GUI key events they make (mouse buttons make none). No virtual button is pressed, every axis is at rest, the mouse stays at the origin and no touch comes.
+// caller sets through SetKey below, and virtual buttons of the input settings ("Jump"...) pressed by name through SetButton.
+// A key or button stays held until released; "went down" and "went up" are cleared at the end of every frame, and so are
+// the GUI key events keys make (mouse buttons make none). Every axis is at rest, the mouse stays at the origin and no touch comes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,10 +18,11 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly List<Event> keyEvents = new List<Event>();
+        static readonly HashSet<string> heldButtons = new HashSet<string>(), downButtons = new HashSet<string>();
 
         static Input()
         {
-            FrameLoop.FrameEnded += () => { down.Clear(); up.Clear(); keyEvents.Clear(); };
+            FrameLoop.FrameEnded += () => { down.Clear(); up.Clear(); keyEvents.Clear(); downButtons.Clear(); };
         }
 
         /// <summary>Presses or releases a key or mouse button (KeyCode.Mouse0 for the left button).</summary>
@@ -28,6 +30,13 @@ namespace UnityEngine
         {
             if (pressed) { if (held.Add(key)) { down.Add(key); KeyEvent(EventType.KeyDown, key); } }
             else if (held.Remove(key)) { up.Add(key); KeyEvent(EventType.KeyUp, key); }
+        }
+
+        /// <summary>Presses or releases a virtual button of the input settings by its name ("Jump").</summary>
+        public static void SetButton(string buttonName, bool pressed)
+        {
+            if (pressed) { if (heldButtons.Add(buttonName)) downButtons.Add(buttonName); }
+            else heldButtons.Remove(buttonName);
         }
 
         static void KeyEvent(EventType type, KeyCode key)
@@ -54,7 +63,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
-        public static bool GetButtonDown(string buttonName) => false;
+        public static bool GetButtonDown(string buttonName) => downButtons.Contains(buttonName);
         public static float GetAxis(string axisName) => 0f;
         /// <summary>The key of an input-settings key name: "a", "1", "space", "left shift" and so on.</summary>
         static KeyCode KeyOf(string name)
