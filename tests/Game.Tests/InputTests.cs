@@ -479,6 +479,19 @@ public class InputTests
         Assert.True(walker.GetComponent<CharacterController>().isGrounded);
     }
 
+    [Fact]
+    public void EachCrouchPressLowersTheFirstPersonControllerAndItsCameraOrStandsItUpAgain()
+    {
+        var walker = Walker(new Vector3(0, 1, -2));
+        var camera = Camera.main.transform;
+        Press("Crouch");
+        Assert.Equal(walker.crouchHeight, walker.GetComponent<CharacterController>().height);
+        Assert.Equal(-walker.crouchSpeed, camera.localPosition.y, 3);
+        Press("Crouch");
+        Assert.Equal(walker.standHeight, walker.GetComponent<CharacterController>().height);
+        Assert.Equal(0f, camera.localPosition.y, 3);
+    }
+
     // ---- the boat ----
 
     [Fact]

@@ -40,6 +40,7 @@ namespace IxveTor.Prototyping
             MovePlayer();
             LookAround();
             Jump();
+            Crouch();
         }
 
         private void MovePlayer()
