@@ -850,6 +850,7 @@ public partial class ShopManager : MonoBehaviour
                         // the format that CompareListByLevel parses.
                         var shopItem = Instantiate(ShopPackagePrefab, ViewItemsContent).GetComponent<ShopItem>();
                         shopItem.itemImage.sprite = GameManager.Instance.gamePackages[i].GetImage();
+                        shopItem.itemName.text = GameManager.Instance.gamePackages[i].name;
                         shopItem.itemPrice.text = "$ " + GameManager.Instance.gamePackages[i].GetPrice().ToString("F2");
                         shopItem.itemDesc.text = GameManager.Instance.gamePackages[i].GetDescription("SHORT");
                         shopItem.category = categories;

@@ -249,6 +249,24 @@ public class ShopTests
     }
 
     [Fact]
+    public void PackageCardsListedBySortShowTheirNameAndGoToTheBasketAsPackages()
+    {
+        StartWithProfile();
+        var shop = OpenShop();
+        var homepage = HomepageCards(shop, "PACKAGES");
+        shop.StartCoroutine(shop.ShowItemsFromSort("PACKAGES"));
+        FrameLoop.Step();
+        var card = Assert.Single(shop.ViewItemsContent.GetComponentsInChildren<ShopItem>().Except(homepage));
+        Assert.Equal("Lure pack 1", card.itemName.text);
+
+        card.AddToBasket();
+        shop.ShowBasket();
+        FrameLoop.Step();
+        var row = Assert.Single(shop.ViewItemsContent.GetComponentsInChildren<BasketItem>());
+        Assert.Equal(("Lure pack 1", "$ 45"), (row.itemName.text, row.itemPrice.text));
+    }
+
+    [Fact]
     public void BasketCostingMoreThanThePlayerHasCannotBeBought()
     {
         StartWithProfile();
