@@ -1070,8 +1070,8 @@ public class SettingsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Master volume never shows the Apply button. It is live through AudioListener and stored when
-    /// the menu is destroyed.
+    /// Master volume never shows the Apply button. It is live through AudioListener and stored by
+    /// Apply or when the menu is destroyed.
     /// </summary>
     public void SetSoundVolume()
     {
@@ -1079,7 +1079,7 @@ public class SettingsManager : MonoBehaviour
         currentSoundsVolume = soundVolume.value;
 
         // Master volume is heard at once through AudioListener.volume, which scales all audio
-        // globally. It does not go into SettingsData here; OnDestroy writes it.
+        // globally. It does not go into SettingsData here; Apply or OnDestroy writes it.
         if (currentSoundsVolume != AudioListener.volume)
         {
             AudioListener.volume = currentSoundsVolume;
@@ -2572,6 +2572,7 @@ public class SettingsManager : MonoBehaviour
         if (isSoundsChanged)
         {
             //affect these settings 
+            Singleton<SaveDataManager>.Instance.SettingsData.MasterVolume = currentSoundsVolume;
             Singleton<SaveDataManager>.Instance.SettingsData.IsResidenceMusicEnabled = currentResidenceMusicMode == 1;
             // Residence music works by muting or unmuting the Master Audio group named here, so
             // the change is heard as soon as Apply runs.
@@ -2598,7 +2599,7 @@ public class SettingsManager : MonoBehaviour
         // open is stored when it closes.
         ReInput.userDataStore.Save();
         Debug.Log("exit settings: " + isSoundsChanged);
-        // MasterVolume reaches SettingsData only in this block. The other groups were already
+        // MasterVolume reaches SettingsData only here and in Apply. The other groups were already
         // stored by their setters, so music, FX and underwater are rewritten here with the values
         // they already hold.
         if (isSoundsChanged)

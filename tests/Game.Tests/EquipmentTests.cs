@@ -528,6 +528,23 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void TheMasterVolumeMovedBeforeAnotherSettingIsAppliedIsStoredWhenTheMenuCloses()
+    {
+        BootWithProfile();
+        var sm = OpenSettings();
+        sm.ShowContent(2);
+        sm.soundVolume.value = 0.4f;
+        sm.SetSoundVolume();
+        sm.ShowContent(4);
+        sm.SetFishCursorMode(1);
+        sm.ApplySettings();
+        UnityEngine.Object.Destroy(sm.gameObject);
+        FrameLoop.Step();
+
+        Assert.Equal(0.4f, Settings.MasterVolume);
+    }
+
+    [Fact]
     public void ResettingTheSettingsToDefaultsShowsTheDefaultsOnThePage()
     {
         BootWithProfile();
