@@ -1489,7 +1489,7 @@ public class SettingsManager : MonoBehaviour
         // This matches the running frame-rate cap against the profile's list to set the arrow
         // position. If no entry matches, currentMaxFPSIndex keeps its previous value, which is 0
         // when the menu is first created.
-        for (int i = 0; i < GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps.Length - 1; i++)
+        for (int i = 0; i < GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps.Length; i++)
         {
             if (Application.targetFrameRate == GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[i])
             {

@@ -545,6 +545,24 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void TheFrameCapChosenOnTheGraphicsPageIsKeptWhenTheMenuIsOpenedAgain()
+    {
+        BootWithProfile();
+        Application.targetFrameRate = -1; // the engine's value at a start
+        Settings.IsVSyncEnabled = false;
+        var sm = OpenSettings();
+        sm.SetMaxFps(-1); // wraps to the last entry, 360 fps
+        sm.ApplySettings();
+        UnityEngine.Object.Destroy(sm.gameObject);
+        FrameLoop.Step();
+
+        sm = OpenSettings();
+        sm.SetQualityMode(1);
+        sm.ApplySettings();
+        Assert.Equal((8, 360), (Settings.MaxFpsIndex, Application.targetFrameRate));
+    }
+
+    [Fact]
     public void ResettingTheSettingsToDefaultsShowsTheDefaultsOnThePage()
     {
         BootWithProfile();
