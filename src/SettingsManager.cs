@@ -1511,8 +1511,8 @@ public class SettingsManager : MonoBehaviour
             MaxFpsButtonImage.color = Color.white;
 
             // With vsync off, opening the graphics page already applies the saved frame cap,
-            // before Apply is pressed.
-            Application.targetFrameRate = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex];
+            // before Apply is pressed; index 0 is no cap (-1), as in SetMaxFps.
+            Application.targetFrameRate = Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex >= 1 ? GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex] : -1;
         }
         if (vsyncMode == VsyncMode.On)
         {

@@ -545,7 +545,7 @@ public class EquipmentTests
     }
 
     [Fact]
-    public void TheFrameCapChosenOnTheGraphicsPageIsKeptWhenTheMenuIsOpenedAgain()
+    public void TheFrameCapChosenOnTheGraphicsPageIsKeptWhenTheMenuOrPageIsOpenedAgain()
     {
         BootWithProfile();
         Application.targetFrameRate = -1; // the engine's value at a start
@@ -560,6 +560,11 @@ public class EquipmentTests
         sm.SetQualityMode(1);
         sm.ApplySettings();
         Assert.Equal((8, 360), (Settings.MaxFpsIndex, Application.targetFrameRate));
+
+        sm.SetMaxFps(1); // wraps to the first entry, no cap
+        sm.ApplySettings();
+        sm.ShowContent(1);
+        Assert.Equal((0, -1), (Settings.MaxFpsIndex, Application.targetFrameRate));
     }
 
     [Fact]
