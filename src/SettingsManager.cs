@@ -508,6 +508,7 @@ public class SettingsManager : MonoBehaviour
         currentWaterSSRMode = PlayerPrefs.GetInt(_WaterSSRModeKey, 1);
         currentShadowOnWater = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].shadowOnWater ? 1 : 0;
         targetMaxFPS = Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex >= 1 ? GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex] : -1;
+        currentMaxFPSIndex = Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex;
 
         // The menu opens on the graphics page, which also fills the resolution list used by Apply.
         ShowContent(1);
@@ -1487,8 +1488,8 @@ public class SettingsManager : MonoBehaviour
         displayMaxFps.text = GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[Singleton<SaveDataManager>.Instance.SettingsData.MaxFpsIndex].ToString();
 
         // This matches the running frame-rate cap against the profile's list to set the arrow
-        // position. If no entry matches, currentMaxFPSIndex keeps its previous value, which is 0
-        // when the menu is first created.
+        // position. If no entry matches, currentMaxFPSIndex keeps its previous value, which is the
+        // saved index when the menu is first created.
         for (int i = 0; i < GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps.Length; i++)
         {
             if (Application.targetFrameRate == GameManager.Instance._playerData.Player[GameManager.Instance._playerData.currentPlayerProfileIndex].MaxFps[i])

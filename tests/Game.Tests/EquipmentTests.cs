@@ -550,13 +550,8 @@ public class EquipmentTests
         BootWithProfile();
         Application.targetFrameRate = -1; // the engine's value at a start
         Settings.IsVSyncEnabled = false;
+        Settings.MaxFpsIndex = 8;         // 360 fps, the last entry, chosen in an earlier run
         var sm = OpenSettings();
-        sm.SetMaxFps(-1); // wraps to the last entry, 360 fps
-        sm.ApplySettings();
-        UnityEngine.Object.Destroy(sm.gameObject);
-        FrameLoop.Step();
-
-        sm = OpenSettings();
         sm.SetQualityMode(1);
         sm.ApplySettings();
         Assert.Equal((8, 360), (Settings.MaxFpsIndex, Application.targetFrameRate));
